@@ -1,0 +1,101 @@
+using AudienceNetwork;
+using System;
+using UnityEngine;
+using DG.Tweening;
+
+/// <summary>
+/// Third rewarded video slot, with its own flags and events that listeners must subscribe to
+/// separately.
+/// </summary>
+public class Fb_Reward3 : MonoBehaviour {
+
+    public static Fb_Reward3 Instance;
+
+    private RewardedVideoAd FB_RewardAd;
+    public bool isLoading = false;
+    public bool isLoaded = false;
+    public bool isPlaySuccess = false;
+    string DebugTag = "FbRewardAd3 ";
+
+    public event Action OnRewardedAd;
+    public event Action OnRewardAdStatusChange;
+    public event Action OnRewardPlayFailed;
+    public event Action OnRewardAdClosed;
+
+
+    void Awake() {
+        if (Instance == null) {
+            Instance = this;
+        }
+    }
+
+    void Start () {
+    }
+
+    public void LoadAd(string AdId) {
+        if (isLoaded || isLoading) {
+            return;
+        }
+
+        Debug.Log(DebugTag + "fb is loading");
+        isLoading = true;
+
+        FB_RewardAd = new RewardedVideoAd(AdId);
+		FB_RewardAd.Register (gameObject);
+
+		// Set delegates to get notified on changes or when the user interacts with the ad.
+		FB_RewardAd.RewardedVideoAdDidLoad = delegate () {
+			Debug.Log(DebugTag + "fb is loaded");
+			isLoaded = true;
+            isLoading = false;
+            // Fires after both load and failure, so isLoaded can be re-read on every change.
+            OnRewardAdStatusChange();
+		};
+		FB_RewardAd.RewardedVideoAdDidFailWithError = delegate (string error) {
+            isLoaded = false;
+            isLoading = false;
+            Debug.Log(DebugTag + "fb is failed " +error);
+            OnRewardAdStatusChange();
+        };
+ 	    // This callback only logs. The game is notified from the complete callback instead.
+ 	    FB_RewardAd.RewardedVideoAdDidClose = delegate () {
+            Debug.Log(DebugTag + "Ad is closed relly");
+        };
+
+ 	    // isPlaySuccess is made true just before the test, so this always raises OnRewardedAd and
+ 	    // then OnRewardAdClosed.
+ 	    FB_RewardAd.RewardedVideoAdComplete = delegate () {
+            Debug.Log(DebugTag + "Ad is playSuccess");
+            isPlaySuccess = true;
+            // isLoaded is reset at completion, allowing the next LoadAd to request a new video.
+            isLoaded = false;
+            Debug.Log(DebugTag + "Ad is closed");
+            
+
+            if (isPlaySuccess)
+            {
+                
+                OnRewardedAd();
+            }
+            else
+            {
+                OnRewardPlayFailed();
+            }
+               
+            OnRewardAdClosed();
+		};
+
+		// Initiate the request to load the ad.
+		FB_RewardAd.LoadAd();
+	}
+
+	/// <summary>
+	/// Requires an earlier LoadAd, because FB_RewardAd is not created before that.
+	/// </summary>
+	public void ShowAd(){
+        
+        Debug.Log(DebugTag + "FB show");
+		FB_RewardAd.Show();
+	}
+
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class SaveDataInstanceCtrl : MonoBehaviour
+{
+    private static SaveDataInstanceCtrl _instance;
+
+    public static SaveDataInstanceCtrl instance
+    {
+        get
+        {
+            bool flag = SaveDataInstanceCtrl._instance == null;
+            if (flag)
+            {
+                GameObject gameObject = new GameObject();
+                gameObject.name = "SaveDataInstanceCtrl";
+                gameObject.transform.position = Vector3.zero;
+                SaveDataInstanceCtrl._instance = gameObject.AddComponent<SaveDataInstanceCtrl>();
+            }
+            return SaveDataInstanceCtrl._instance;
+        }
+    }
+
+    public void SaveData(string key, string value)
+    {
+    }
+}
