@@ -26,6 +26,8 @@ public class AdMgr : MonoBehaviour {
         DontDestroyOnLoad(gameObject);
 
         rewardVideoAd = new RewardAd_Ctrl();
+        interAd = InterAd_Ctrl.Instance;
+        bannerAd = Banner_Ctrl.Instance;
     }
 
     public void GetArr()
@@ -34,6 +36,12 @@ public class AdMgr : MonoBehaviour {
         Debug.Log("是服务器信息初始化");
         rewardVideoAd.Init();
         LoadRewardAd();
+        interAd.adArr = ServerConfig.GetInterAdConfig();
+        interAd.Init();
+        LoadInterdAd();
+        bannerAd.adArr = ServerConfig.GetBannerAdConfig();
+        bannerAd.Init();
+        bannerAd.LoadBannerAd();
     }
 
     event Action<bool> AdPlayResult;//是否看完视频
@@ -51,7 +59,7 @@ public class AdMgr : MonoBehaviour {
 
     public void ShowInterAd()
     {
-        Debug.Log("没有插屏广告");
+        interAd.ShowInterAd();
     }
 
     public void ShowRewardAd()
@@ -78,7 +86,7 @@ public class AdMgr : MonoBehaviour {
 
     public void LoadInterdAd()
     {
-
+        interAd.LoadInterAd();
     }
 
     /// <summary>

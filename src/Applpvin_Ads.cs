@@ -21,6 +21,19 @@ public class Applpvin_Ads : MonoSingleton<Applpvin_Ads> {
             
         AppLovin.InitializeSdk();
         interAd = InterAd_Ctrl.Instance;
+        // The zone ids are the applovin1-3 entries of the server's reward and interstitial lists.
+        foreach (var ad in ServerConfig.GetRewardvideoAdConfig())
+        {
+            if (ad.Key == "applovin1") zoneIdReward1 = ad.Value;
+            if (ad.Key == "applovin2") zoneIdReward2 = ad.Value;
+            if (ad.Key == "applovin3") zoneIdReward3 = ad.Value;
+        }
+        foreach (var ad in ServerConfig.GetInterAdConfig())
+        {
+            if (ad.Key == "applovin1") zoneIdInter1 = ad.Value;
+            if (ad.Key == "applovin2") zoneIdInter2 = ad.Value;
+            if (ad.Key == "applovin3") zoneIdInter3 = ad.Value;
+        }
         UnityEngine.Debug.Log("ApplovinInit初始化");
         AppLovin.SetUnityAdListener(gameObject.name);
 

@@ -342,15 +342,16 @@ public class GA_Ctrl
 public class HwSaveRestoreData
 {
 	/// <summary>
-	/// Does nothing. restoreData always returns 0.
+	/// Keeps each land's running total, from 1, in PlayerPrefs; restoreData returns it, 1 when none was saved.
 	/// </summary>
 	public static void saveData(int index, int value)
 	{
+		PlayerPrefs.SetInt("HwRestoreData" + index, restoreData(index) + value);
 	}
 
 	public static int restoreData(int index)
 	{
-		return 0;
+		return PlayerPrefs.HasKey("HwRestoreData" + index) ? PlayerPrefs.GetInt("HwRestoreData" + index) : 1;
 	}
 }
 

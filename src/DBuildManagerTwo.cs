@@ -488,6 +488,7 @@ public class DBuildManagerTwo : ItemBase
             index = id;
             salemolde = ts.Find("0/sale").gameObject;
             Mainmodel = ts.Find("0/Main").gameObject;
+            CurIdelAnimation = Mainmodel.GetComponent<Animation>();
             parUpgrade = ts.Find("0/shengji").GetComponent<ParticleSystem>();
             parGetMoneyAuto = ts.Find("0/qian01").GetComponent<ParticleSystem>();
             parGetMoneyOnce = ts.Find("0/qian02").GetComponent<ParticleSystem>();
@@ -610,8 +611,7 @@ public class DBuildManagerTwo : ItemBase
         /// </summary>
         public void Set()
         {
-            // Slows the "Take 001" idle clip to 0.3 of normal speed. CurIdelAnimation is never
-            // assigned in this class.
+            // Slows the "Take 001" idle clip to 0.3 of normal speed.
             foreach (AnimationState state in CurIdelAnimation)
             {
                 if (state.name == "Take 001")

@@ -22,5 +22,6 @@ public class SaveDataInstanceCtrl : MonoBehaviour
 
     public void SaveData(string key, string value)
     {
+        PlayerPrefs.SetString(key, value);
     }
 }

@@ -269,9 +269,6 @@ public class UiCash : ItemBase
 		{
 			num = PlayerPrefs.GetInt("CashIndex");
 		}
-		// This later assignment overwrites the label set above, so the displayed amount uses
-		// GetOfflineEarningsMath(30).
-		LbMoney.text = ConfigManager.GetOfflineEarningsMath(30).GetUnitText();
 		if (num == 0)
 		{
 			Lb_BtLb.text = ConfigManager.ClinetLanguageConfig[7].describe;
