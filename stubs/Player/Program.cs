@@ -55,7 +55,7 @@ public static class Program
     }
 
     /// <summary>The objects the game's scene holds, each with its component.</summary>
-    private static void BuildScene()
+    public static void BuildScene()
     {
         new GameObject("Main Camera").AddComponent<Camera>();
         new GameObject("Canvas").AddComponent<Canvas>();

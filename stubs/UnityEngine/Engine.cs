@@ -179,12 +179,19 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>A new component of the same type with the serialized (public, non-delegate) fields copied, as Unity copies.</summary>
         internal static object MemberwiseCopy(object o)
         {
-            object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, null);
-            if (copy is MonoBehaviour mb)
+            object copy = Activator.CreateInstance(o.GetType(), true);
+            for (Type t = o.GetType(); t != typeof(Component); t = t.BaseType)
             {
-                mb.awoken = mb.started = false;
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType))
+                    {
+                        f.SetValue(copy, f.GetValue(o));
+                    }
+                }
             }
             return copy;
         }

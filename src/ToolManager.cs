@@ -1,0 +1,57 @@
+using UnityEngine;
+
+/// <summary>
+/// Loads views from Resources: UI views under the "UiRoot" object, 3D views under "3DRoot"; each root
+/// is found by name, or made when missing.
+/// </summary>
+public class ToolManager
+{
+    private static ToolManager self;
+
+    public static ToolManager Self
+    {
+        get
+        {
+            if (self == null)
+            {
+                self = new ToolManager();
+            }
+            return self;
+        }
+    }
+
+    public GameObject LoadUi(string name)
+    {
+        return Load(name, "UiRoot");
+    }
+
+    public GameObject Load3Dobj(string name)
+    {
+        return Load(name, "3DRoot");
+    }
+
+    /// <summary>
+    /// The copy keeps its local position and scale under the new parent.
+    /// </summary>
+    public GameObject CloneObj(GameObject go, Transform parent)
+    {
+        GameObject clone = Object.Instantiate(go);
+        clone.transform.SetParent(parent, false);
+        return clone;
+    }
+
+    /// <summary>
+    /// The instance is named after the view, e.g. "UiManager/UiCash" gives "UiCash".
+    /// </summary>
+    private GameObject Load(string name, string rootname)
+    {
+        GameObject root = GameObject.Find(rootname);
+        if (root == null)
+        {
+            root = new GameObject(rootname);
+        }
+        GameObject go = CloneObj(Resources.Load<GameObject>(name), root.transform);
+        go.name = name.Substring(name.LastIndexOf('/') + 1);
+        return go;
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// The shop guide: step 2 ("ShopMvGuide") points at the free diamond offer, the first shop row.
+/// </summary>
+public class UiGuide
+{
+    private static UiGuide self;
+
+    public static UiGuide Self
+    {
+        get
+        {
+            if (self == null)
+            {
+                self = new UiGuide();
+            }
+            return self;
+        }
+    }
+
+    /// <summary>
+    /// Ends the step once the offer is taken: the guide goes on to 3 and the first row loses the
+    /// panel that lifted it above the rest.
+    /// </summary>
+    public void SetShopGuide()
+    {
+        PlayerPrefs.SetInt("ShopMvGuide", 3);
+        UiShop.Self.DeletePayUiListPanell();
+    }
+}

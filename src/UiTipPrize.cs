@@ -1,0 +1,48 @@
+using UnityEngine;
+
+/// <summary>
+/// Prize tip that panels open on every third refusal for lack of diamonds; closed by its button.
+/// </summary>
+public class UiTipPrize : ItemBase
+{
+    private static UiTipPrize self;
+    public static string UiName = "UiManager/UiTipPrize";
+
+    [HideInInspector]
+    public static UiTipPrize Self
+    {
+        get
+        {
+            if (self == null)
+            {
+                self = new UiTipPrize(ToolManager.Self.LoadUi(UiName).transform);
+            }
+            return self;
+        }
+    }
+
+    public UiTipPrize(Transform transform)
+    {
+        InitTrans(transform);
+        UIEventListener.Get(transform.Find("Bt_Close").gameObject).onClick += (GameObject go) => Hide();
+    }
+
+    public void SetShow()
+    {
+        Show();
+    }
+
+    public override void Show()
+    {
+        SoundHelper.Self.PlaySound("panelopen");
+        GameManager.Self.candrag = false;
+        base.Show();
+    }
+
+    public override void Hide()
+    {
+        SoundHelper.Self.PlaySound("panelclose");
+        GameManager.Self.candrag = true;
+        base.Hide();
+    }
+}

@@ -1,0 +1,54 @@
+using UnityEngine;
+
+/// <summary>
+/// Popup showing a value going up from one amount to another; closed by its button. Both callers pass
+/// type 2, the one kind there is.
+/// </summary>
+public class UiUpAni : ItemBase
+{
+    private static UiUpAni self;
+    public static string UiName = "UiManager/UiUpAni";
+    private UILabel LbFrom, LbTo;
+
+    [HideInInspector]
+    public static UiUpAni Self
+    {
+        get
+        {
+            if (self == null)
+            {
+                self = new UiUpAni(ToolManager.Self.LoadUi(UiName).transform);
+            }
+            return self;
+        }
+    }
+
+    public UiUpAni(Transform transform)
+    {
+        InitTrans(transform);
+        LbFrom = transform.Find("LbFrom").GetComponent<UILabel>();
+        LbTo = transform.Find("LbTo").GetComponent<UILabel>();
+        UIEventListener.Get(transform.Find("Bt_Close").gameObject).onClick += (GameObject go) => Hide();
+    }
+
+    public void SetShow(BigInt from, BigInt to, int type)
+    {
+        LbFrom.text = from.GetUnitText();
+        LbTo.text = to.GetUnitText();
+        Show();
+    }
+
+    public override void Show()
+    {
+        SoundHelper.Self.PlaySound("panelopen");
+        GameManager.Self.candrag = false;
+        base.Show();
+    }
+
+    public override void Hide()
+    {
+        SoundHelper.Self.PlaySound("panelclose");
+        GameManager.Self.candrag = true;
+        base.Hide();
+    }
+}

@@ -1,0 +1,49 @@
+// Stand-in support for the ad SDKs: the test fill switches, the shared fill delay and per-run SDK state.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace StandIn
+{
+    public static class AdFill
+    {
+        // Networks ("facebook", "admob", "applovin", "vungle", "unity", "ironsource") whose loads fail with "No fill".
+        public static readonly HashSet<string> NoFill = new HashSet<string>();
+        // A shown rewarded ad is closed before it completes (no reward).
+        public static bool Skip;
+
+        // Logs the request; ~2 s of game time later reports loaded, or "No fill" when the network was switched off at the request.
+        internal static void Load(string network, string tag, string what, Action loaded, Action<string> failed)
+        {
+            Debug.Log(tag + " load " + what);
+            bool filled = !NoFill.Contains(network);
+            Engine.After(2f, () =>
+            {
+                Debug.Log(tag + (filled ? " loaded " : " No fill ") + what);
+                if (filled) loaded(); else failed("No fill");
+            });
+        }
+    }
+
+    // SDK state lives for one engine run: Engine.Reset destroys the anchor object, so the next use starts afresh.
+    internal static class Session
+    {
+        static GameObject anchor;
+        internal static GameObject Anchor => anchor == null ? anchor = new GameObject("StandIn.Session") : anchor;
+    }
+
+    internal static class Session<T> where T : new()
+    {
+        static GameObject seen;
+        static T value = new T();
+
+        internal static T Get()
+        {
+            if (!ReferenceEquals(seen, Session.Anchor)) { seen = Session.Anchor; value = new T(); }
+            return value;
+        }
+
+        // The current state without a renewal check (for unsubscribing while objects are destroyed).
+        internal static T Peek() => value;
+    }
+}

@@ -1,0 +1,44 @@
+// Stand-in for Unity Ads (UnityEngine.Advertisements): placements fill ~2 s after Initialize and again ~2 s after each show.
+using System;
+using System.Collections.Generic;
+using StandIn;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback { get; set; }
+    }
+
+    public static class Advertisement
+    {
+        class State { public bool initializing, filled; public readonly HashSet<string> used = new HashSet<string>(); }
+        static State S => Session<State>.Get();
+
+        public static void Initialize(string gameId)
+        {
+            Debug.Log("[UnityAds] initialize " + gameId);
+            if (S.initializing) return;
+            S.initializing = true;
+            Engine.After(2f, () => { S.filled = true; Debug.Log("[UnityAds] initialized"); });
+        }
+
+        public static bool IsReady(string placementId) =>
+            S.filled && !AdFill.NoFill.Contains("unity") && !S.used.Contains(placementId);
+
+        // Plays at once: Finished, or Skipped with the skip switch; Failed when nothing is ready.
+        public static void Show(string placementId, ShowOptions options)
+        {
+            ShowResult result = !IsReady(placementId) ? ShowResult.Failed : AdFill.Skip ? ShowResult.Skipped : ShowResult.Finished;
+            Debug.Log("[UnityAds] show " + placementId + ": " + result);
+            if (result != ShowResult.Failed)
+            {
+                S.used.Add(placementId);
+                Engine.After(2f, () => S.used.Remove(placementId));
+            }
+            options?.resultCallback?.Invoke(result);
+        }
+    }
+}
