@@ -31,12 +31,14 @@ public class ToolManager
     }
 
     /// <summary>
-    /// The copy keeps its local position and scale under the new parent.
+    /// The copy keeps its local position and scale under the new parent and is named by its place
+    /// there, so the shop's rows are 0, 1, 2 ... like the template row "0".
     /// </summary>
     public GameObject CloneObj(GameObject go, Transform parent)
     {
         GameObject clone = Object.Instantiate(go);
         clone.transform.SetParent(parent, false);
+        clone.name = (parent.childCount - 1).ToString();
         return clone;
     }
 
@@ -50,7 +52,8 @@ public class ToolManager
         {
             root = new GameObject(rootname);
         }
-        GameObject go = CloneObj(Resources.Load<GameObject>(name), root.transform);
+        GameObject go = Object.Instantiate(Resources.Load<GameObject>(name));
+        go.transform.SetParent(root.transform, false);
         go.name = name.Substring(name.LastIndexOf('/') + 1);
         return go;
     }

@@ -148,7 +148,7 @@ public static class Program
             string path = prefix + child.name;
             UILabel label = child.GetComponent<UILabel>();
             UISprite sprite = child.GetComponent<UISprite>();
-            Console.WriteLine(path + (label != null ? " \"" + label.text + "\"" : "") + (sprite != null && !string.IsNullOrEmpty(sprite.spriteName) ? " [" + sprite.spriteName + "]" : ""));
+            Console.WriteLine(path + (label != null ? " \"" + label.text.Replace("\n", "\\n") + "\"" : "") + (sprite != null && !string.IsNullOrEmpty(sprite.spriteName) ? " [" + sprite.spriteName + "]" : ""));
             Look(child, path + "/");
         }
     }
