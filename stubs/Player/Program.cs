@@ -111,6 +111,7 @@ public static class Program
                 break;
             case "look":
                 Look(GameObject.Find("UiRoot")?.transform, "");
+                Look(GameObject.Find("Canvas").transform, "Canvas/");
                 break;
             case "where":
                 GameObject found = Under(arg) ?? GameObject.Find(arg);

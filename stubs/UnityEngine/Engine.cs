@@ -12,9 +12,10 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        private static readonly List<(float due, Action action)> timers = new List<(float, Action)>();
+        private static readonly List<(float due, int frame, Action action)> timers = new List<(float, int, Action)>();
         private static readonly List<Func<float, bool>> tickers = new List<Func<float, bool>>();
         private static float fixedTime;
+        internal static int frame;
 
         /// <summary>Every line Debug.Log and Debug.LogError wrote, in order.</summary>
         public static readonly List<string> Logged = new List<string>();
@@ -25,6 +26,7 @@ namespace UnityEngine
         /// <summary>One frame of the given length: Start, FixedUpdate, Update, due callbacks, coroutines and tickers.</summary>
         public static void Step(float seconds)
         {
+            frame++;
             float dt = seconds * Time.timeScale;
             Time.deltaTime = dt;
             Time.time += dt;
@@ -47,7 +49,7 @@ namespace UnityEngine
                     mb.Send("Update");
                 }
             }
-            foreach (var timer in timers.Where(t => t.due <= Time.time).ToArray())
+            foreach (var timer in timers.Where(t => t.due <= Time.time && t.frame < frame).ToArray())
             {
                 timers.Remove(timer);
                 timer.action();
@@ -87,7 +89,7 @@ namespace UnityEngine
         /// <summary>Runs the action in a later frame, once the given game time has passed.</summary>
         public static void After(float seconds, Action action)
         {
-            timers.Add((Time.time + seconds, action));
+            timers.Add((Time.time + seconds, frame, action));
         }
 
         /// <summary>Calls tick with each frame's delta time until it returns false.</summary>

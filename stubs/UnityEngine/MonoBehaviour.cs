@@ -113,6 +113,7 @@ namespace UnityEngine
         private readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         private float resumeAt;
+        private int yieldedIn;
         private object waitingOn;
         internal bool endOfFrame;
 
@@ -126,6 +127,10 @@ namespace UnityEngine
         {
             get
             {
+                if (Engine.frame == yieldedIn && !endOfFrame)
+                {
+                    return false;
+                }
                 if (waitingOn is WWW www)
                 {
                     return www.isDone;
@@ -161,7 +166,8 @@ namespace UnityEngine
                     stack.Push(nested);
                     continue;
                 }
-                resumeAt = current is WaitForSeconds w ? Time.time + w.seconds : float.Epsilon + Time.time;
+                yieldedIn = Engine.frame;
+                resumeAt = current is WaitForSeconds w ? Time.time + w.seconds : Time.time;
                 endOfFrame = current is WaitForEndOfFrame;
                 waitingOn = current is WWW || current is Coroutine ? current : null;
                 return;
