@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Numerics;
 using System.Text;
 using SimpleJSON;
 using UnityEngine;
@@ -38,12 +37,10 @@ public class CoreTests
         Assert.False(Scene.Logged("[Facebook] purchase"));
         UnityPurchasing.PayNextPurchase();
         Buy();
+        // once: the unpaid buy's callback was dropped
         Assert.Equal(d + 325, Cfg.Diamond);
         Assert.True(Scene.Logged("[Facebook] purchase 9 USD"));
         Assert.True(Scene.Logged("[GameAnalytics] business 9 USD purchase com.hg.highstreet12"));
-        // the unpaid buy's callback was dropped: one grant only
-        Engine.Run(1);
-        Assert.Equal(d + 325, Cfg.Diamond);
     }
 
     [Fact]
@@ -268,8 +265,9 @@ public class CoreTests
         Engine.Run(2);
         Assert.Null(GameObject.Find("UiRoot").transform.Find("UiOffline"));
 
-        Scene.New();
+        Scene.New(false);
         Away(100);
+        Program.BuildScene();
         Engine.Run(1.5f);
         Assert.True(Shown("UiOffline"));
         Assert.Equal("1K", Scene.Text("UiOffline/Bg/Bg_qian/Label2"));

@@ -10,16 +10,16 @@ namespace UnityEngine
 {
     public class WWW
     {
-        private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
         private volatile bool done;
 
-        /// <summary>Starts a GET of the url; HttpClient honours http_proxy.</summary>
+        /// <summary>Starts a GET of the url; HttpClient honours http_proxy (HttpClient.DefaultProxy at the time).</summary>
         public WWW(string url)
         {
             Task.Run(async () =>
             {
                 try
                 {
+                    using var client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
                     text = await client.GetStringAsync(url);
                 }
                 catch (Exception e)
