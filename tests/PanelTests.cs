@@ -71,14 +71,14 @@ public class PanelTests
 
         Open(T(6), "10");
         Grant("UiCash/Bt_Get", 108000);
-        Assert.Equal(40, Dia);
+        Assert.Equal(490, Dia);
         Assert.Equal(3, PlayerPrefs.GetInt("CashIndex"));
 
         Land.Buflist.Add(new BufItem(99, 0, 0, 0, 0, 1, 0));
         Land.Buflist.Add(new BufItem(99, 0, 0, 0, 0, 1, 0));
         Open(T(6), "10");
         Grant("UiCash/Bt_Get", 108000);
-        Assert.Equal(30, Dia);
+        Assert.Equal(480, Dia);
         Assert.Equal(4, PlayerPrefs.GetInt("CashIndex"));
         Assert.False(On("UiRolePanel/Bt_Cash"));
         Assert.Single(Land.Buflist, b => b.BufIndex == 99);
@@ -153,6 +153,7 @@ public class PanelTests
         Start();
         BufItem b = new BufItem(1, 4320000, 3, 1, 2000000, 2, 2880000);
         Land.Buflist.Add(b);
+        Dia = 50;
         Scene.Tap("UiRolePanel/Bt_Double");
         const string buy = "UiDoubleCash/Root1/Button_buy";
         Scene.Tap(buy);
@@ -258,7 +259,7 @@ public class PanelTests
 
         earn = Away();
         Grant(cost, earn * 3);
-        Assert.Equal(40, Dia);
+        Assert.Equal(490, Dia);
         Assert.False(On("UiOffline"));
 
         earn = Away();

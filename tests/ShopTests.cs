@@ -49,7 +49,7 @@ public class ShopTests
         Assert.Equal(T(29), Scene.Text("UiAdvancedTip/LbText"));
         Scene.Tap("UiAdvancedTip/Bt_Left");
         Assert.Equal("800", L.AngelcoinNub);
-        Assert.Equal(("0", "0", 1, 50), (M.AngelCoin, Coins, L.MainLv, C.Diamond));
+        Assert.Equal(("0", "0", 1, 500), (M.AngelCoin, Coins, L.MainLv, C.Diamond));
         Assert.Equal("1800", GameManager.Self.AllBuildEarn.ToString());
         Assert.Equal("1.8K/s", Scene.Text("UiRolePanel/Earn/Label"));
         Assert.Contains("\"AngelcoinNub\":\"800\"", PlayerPrefs.GetString("CurUseConfig"));
@@ -233,7 +233,7 @@ public class ShopTests
         Scene.Tap("UiShop/UpRoot/Bt_Buy");
         Engine.Step(0.02f);
         Assert.True(Scene.Logged("[Store] purchase com.hg.highstreet16: paid"));
-        Assert.Equal((1050, Plus(before, 864000), 4, "40", 4), (C.Diamond, Coins, L.UnlockingPrice, GameManager.Self.AllBuildEarn.ToString(), HwSaveRestoreData.restoreData(1)));
+        Assert.Equal((1500, Plus(before, 864000), 4, "40", 4), (C.Diamond, Coins, L.UnlockingPrice, GameManager.Self.AllBuildEarn.ToString(), HwSaveRestoreData.restoreData(1)));
 
         // after a day the other variant starts its own day
         Started(86400);
@@ -247,12 +247,12 @@ public class ShopTests
         UnityPurchasing.PayNextPurchase();
         Scene.Tap("UiShop/UpRoot/Bt_Buy");
         Engine.Step(0.02f);
-        Assert.Equal((2050, 2, 4), (C.Diamond, C.Gold, L.UnlockingPrice));
+        Assert.Equal((2500, 2, 4), (C.Diamond, C.Gold, L.UnlockingPrice));
 
         // unpaid: nothing
         Scene.Tap("UiShop/UpRoot/Bt_Buy");
         Engine.Step(0.02f);
-        Assert.Equal((2050, 2), (C.Diamond, C.Gold));
+        Assert.Equal((2500, 2), (C.Diamond, C.Gold));
     }
 
     [Fact]
@@ -295,12 +295,12 @@ public class ShopTests
         Scene.Tap("UiShopZheKouPrize/Bt_Buy");
         Assert.True(On("UiWait"));
         Engine.Run(0.4f);
-        Assert.Equal((false, true, 50, 2), (On("UiWait"), On("UiShopZheKouPrize"), C.Diamond, L.Buflist.Count));
+        Assert.Equal((false, true, 500, 2), (On("UiWait"), On("UiShopZheKouPrize"), C.Diamond, L.Buflist.Count));
         Assert.True(Scene.Logged("[Store] purchase com.hg.highstreet19: not paid"));
         UnityPurchasing.PayNextPurchase();
         Scene.Tap("UiShopZheKouPrize/Bt_Buy");
         Engine.Run(0.4f);
-        Assert.Equal((810, 1, false, true), (C.Diamond, L.Buflist.Count, On("UiShopZheKouPrize"), GameManager.Self.candrag));
+        Assert.Equal((1260, 1, false, true), (C.Diamond, L.Buflist.Count, On("UiShopZheKouPrize"), GameManager.Self.candrag));
 
         // a close of the HUD's bundle offers the offline reward
         PlayerPrefs.SetString(ConfigManager.OfflineTimeKey, (ConfigManager.GetCurrentTimeUnix() - 100).ToString());
