@@ -9,18 +9,15 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// A fresh game for each test: an empty engine with its own save folder, the game's statics back at
-/// their initial values, and the Player's scene built and started.
+/// A fresh game for each test: the game's and the stand-ins' statics back at their initial values, an
+/// empty engine with its own save folder, and the Player's scene built and started.
 /// </summary>
 public static class Scene
 {
     public static void New(bool build = true)
     {
         string data = Path.Combine(Path.GetTempPath(), "idle-tests", Guid.NewGuid().ToString("N"));
-        Engine.Reset(data);
-        StandIn.AdFill.NoFill.Clear();
-        StandIn.AdFill.Skip = false;
-        foreach (Type type in typeof(GameManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+        foreach (Type type in typeof(GameManager).Assembly.GetTypes().Concat(typeof(Engine).Assembly.GetTypes()).Where(t => !t.ContainsGenericParameters))
         {
             ResetStatics(type);
             Type singleton = type.BaseType;
@@ -29,6 +26,7 @@ public static class Scene
                 ResetStatics(singleton);
             }
         }
+        Engine.Reset(data);
         if (build)
         {
             Program.BuildScene();

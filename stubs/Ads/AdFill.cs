@@ -1,4 +1,4 @@
-// Stand-in support for the ad SDKs: the test fill switches, the shared fill delay and per-run SDK state.
+// Stand-in support for the ad SDKs: the test fill switches and the shared fill delay.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -23,27 +23,5 @@ namespace StandIn
                 if (filled) loaded(); else failed("No fill");
             });
         }
-    }
-
-    // SDK state lives for one engine run: Engine.Reset destroys the anchor object, so the next use starts afresh.
-    internal static class Session
-    {
-        static GameObject anchor;
-        internal static GameObject Anchor => anchor == null ? anchor = new GameObject("StandIn.Session") : anchor;
-    }
-
-    internal static class Session<T> where T : new()
-    {
-        static GameObject seen;
-        static T value = new T();
-
-        internal static T Get()
-        {
-            if (!ReferenceEquals(seen, Session.Anchor)) { seen = Session.Anchor; value = new T(); }
-            return value;
-        }
-
-        // The current state without a renewal check (for unsubscribing while objects are destroyed).
-        internal static T Peek() => value;
     }
 }

@@ -71,7 +71,7 @@ namespace GoogleMobileAds.Api
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<Reward> OnAdRewarded;
 
-        public static RewardBasedVideoAd Instance => Session<RewardBasedVideoAd>.Get();
+        public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
 
         public void LoadAd(AdRequest request, string adUnitId)
         {

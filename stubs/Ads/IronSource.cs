@@ -29,35 +29,29 @@ public class IronSourceConfig
 
 public static class IronSourceEvents
 {
-    internal class State
-    {
-        public Action opened, closed, started, ended, interReady, interClosed, interShown;
-        public Action<bool> availability;
-        public Action<IronSourcePlacement> rewarded, clicked;
-        public Action<IronSourceError> showFailed, interFailed;
-    }
-    internal static State S => Session<State>.Get();
-    static State P => Session<State>.Peek();
+    internal static Action opened, closed, started, ended, interReady, interClosed, interShown;
+    internal static Action<bool> availability;
+    internal static Action<IronSourcePlacement> rewarded, clicked;
+    internal static Action<IronSourceError> showFailed, interFailed;
 
-    public static event Action onRewardedVideoAdOpenedEvent { add => S.opened += value; remove => P.opened -= value; }
-    public static event Action onRewardedVideoAdClosedEvent { add => S.closed += value; remove => P.closed -= value; }
-    public static event Action<bool> onRewardedVideoAvailabilityChangedEvent { add => S.availability += value; remove => P.availability -= value; }
-    public static event Action onRewardedVideoAdStartedEvent { add => S.started += value; remove => P.started -= value; }
-    public static event Action onRewardedVideoAdEndedEvent { add => S.ended += value; remove => P.ended -= value; }
-    public static event Action<IronSourcePlacement> onRewardedVideoAdRewardedEvent { add => S.rewarded += value; remove => P.rewarded -= value; }
-    public static event Action<IronSourceError> onRewardedVideoAdShowFailedEvent { add => S.showFailed += value; remove => P.showFailed -= value; }
-    public static event Action<IronSourcePlacement> onRewardedVideoAdClickedEvent { add => S.clicked += value; remove => P.clicked -= value; }
-    public static event Action onInterstitialAdReadyEvent { add => S.interReady += value; remove => P.interReady -= value; }
-    public static event Action<IronSourceError> onInterstitialAdLoadFailedEvent { add => S.interFailed += value; remove => P.interFailed -= value; }
-    public static event Action onInterstitialAdClosedEvent { add => S.interClosed += value; remove => P.interClosed -= value; }
-    public static event Action onInterstitialAdShowSucceededEvent { add => S.interShown += value; remove => P.interShown -= value; }
+    public static event Action onRewardedVideoAdOpenedEvent { add => opened += value; remove => opened -= value; }
+    public static event Action onRewardedVideoAdClosedEvent { add => closed += value; remove => closed -= value; }
+    public static event Action<bool> onRewardedVideoAvailabilityChangedEvent { add => availability += value; remove => availability -= value; }
+    public static event Action onRewardedVideoAdStartedEvent { add => started += value; remove => started -= value; }
+    public static event Action onRewardedVideoAdEndedEvent { add => ended += value; remove => ended -= value; }
+    public static event Action<IronSourcePlacement> onRewardedVideoAdRewardedEvent { add => rewarded += value; remove => rewarded -= value; }
+    public static event Action<IronSourceError> onRewardedVideoAdShowFailedEvent { add => showFailed += value; remove => showFailed -= value; }
+    public static event Action<IronSourcePlacement> onRewardedVideoAdClickedEvent { add => clicked += value; remove => clicked -= value; }
+    public static event Action onInterstitialAdReadyEvent { add => interReady += value; remove => interReady -= value; }
+    public static event Action<IronSourceError> onInterstitialAdLoadFailedEvent { add => interFailed += value; remove => interFailed -= value; }
+    public static event Action onInterstitialAdClosedEvent { add => interClosed += value; remove => interClosed -= value; }
+    public static event Action onInterstitialAdShowSucceededEvent { add => interShown += value; remove => interShown -= value; }
 }
 
 public class IronSource
 {
-    class State { public bool rewardReady, interReady; public string appKey; }
-    static State S => Session<State>.Get();
-    static IronSourceEvents.State E => IronSourceEvents.S;
+    static bool rewardReady, interReady;
+    static string appKey;
 
     public static IronSource Agent { get; } = new IronSource();
     public static string unityVersion() => "stand-in";
@@ -71,42 +65,42 @@ public class IronSource
     public void init(string appKey)
     {
         Debug.Log("[ironSource] init " + appKey);
-        if (S.appKey != null) return;
-        S.appKey = appKey;
+        if (IronSource.appKey != null) return;
+        IronSource.appKey = appKey;
         LoadRewarded();
     }
 
     // The SDK loads rewarded video by itself: after init and after each show.
-    static void LoadRewarded() => AdFill.Load("ironsource", "[ironSource]", "rewarded " + S.appKey,
-        () => { S.rewardReady = true; E.availability?.Invoke(true); }, e => E.availability?.Invoke(false));
+    static void LoadRewarded() => AdFill.Load("ironsource", "[ironSource]", "rewarded " + appKey,
+        () => { rewardReady = true; IronSourceEvents.availability?.Invoke(true); }, e => IronSourceEvents.availability?.Invoke(false));
 
-    public bool isRewardedVideoAvailable() => S.rewardReady;
+    public bool isRewardedVideoAvailable() => rewardReady;
 
     // Opened, started, then ended and rewarded (unless skipped), then closed: the reward comes before the close.
     public void showRewardedVideo()
     {
-        Debug.Log("[ironSource] show rewarded" + (!S.rewardReady ? " (not available)" : AdFill.Skip ? " (skipped)" : ""));
-        if (!S.rewardReady) { E.showFailed?.Invoke(new IronSourceError(0, "No ads to show")); return; }
-        S.rewardReady = false;
-        E.availability?.Invoke(false);
-        E.opened?.Invoke();
-        E.started?.Invoke();
-        if (!AdFill.Skip) { E.ended?.Invoke(); E.rewarded?.Invoke(new IronSourcePlacement("reward", 1)); }
-        E.closed?.Invoke();
+        Debug.Log("[ironSource] show rewarded" + (!rewardReady ? " (not available)" : AdFill.Skip ? " (skipped)" : ""));
+        if (!rewardReady) { IronSourceEvents.showFailed?.Invoke(new IronSourceError(0, "No ads to show")); return; }
+        rewardReady = false;
+        IronSourceEvents.availability?.Invoke(false);
+        IronSourceEvents.opened?.Invoke();
+        IronSourceEvents.started?.Invoke();
+        if (!AdFill.Skip) { IronSourceEvents.ended?.Invoke(); IronSourceEvents.rewarded?.Invoke(new IronSourcePlacement("reward", 1)); }
+        IronSourceEvents.closed?.Invoke();
         LoadRewarded();
     }
 
     public void loadInterstitial() => AdFill.Load("ironsource", "[ironSource]", "interstitial",
-        () => { S.interReady = true; E.interReady?.Invoke(); }, e => E.interFailed?.Invoke(new IronSourceError(0, e)));
+        () => { interReady = true; IronSourceEvents.interReady?.Invoke(); }, e => IronSourceEvents.interFailed?.Invoke(new IronSourceError(0, e)));
 
-    public bool isInterstitialReady() => S.interReady;
+    public bool isInterstitialReady() => interReady;
 
     public void showInterstitial()
     {
-        Debug.Log("[ironSource] show interstitial" + (S.interReady ? "" : " (not loaded)"));
-        if (!S.interReady) return;
-        S.interReady = false;
-        E.interShown?.Invoke();
-        E.interClosed?.Invoke();
+        Debug.Log("[ironSource] show interstitial" + (interReady ? "" : " (not loaded)"));
+        if (!interReady) return;
+        interReady = false;
+        IronSourceEvents.interShown?.Invoke();
+        IronSourceEvents.interClosed?.Invoke();
     }
 }

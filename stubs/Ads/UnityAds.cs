@@ -14,19 +14,19 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        class State { public bool initializing, filled; public readonly HashSet<string> used = new HashSet<string>(); }
-        static State S => Session<State>.Get();
+        static bool initializing, filled;
+        static readonly HashSet<string> used = new HashSet<string>();
 
         public static void Initialize(string gameId)
         {
             Debug.Log("[UnityAds] initialize " + gameId);
-            if (S.initializing) return;
-            S.initializing = true;
-            Engine.After(2f, () => { S.filled = true; Debug.Log("[UnityAds] initialized"); });
+            if (initializing) return;
+            initializing = true;
+            Engine.After(2f, () => { filled = true; Debug.Log("[UnityAds] initialized"); });
         }
 
         public static bool IsReady(string placementId) =>
-            S.filled && !AdFill.NoFill.Contains("unity") && !S.used.Contains(placementId);
+            filled && !AdFill.NoFill.Contains("unity") && !used.Contains(placementId);
 
         // Plays at once: Finished, or Skipped with the skip switch; Failed when nothing is ready.
         public static void Show(string placementId, ShowOptions options)
@@ -35,8 +35,8 @@ namespace UnityEngine.Advertisements
             Debug.Log("[UnityAds] show " + placementId + ": " + result);
             if (result != ShowResult.Failed)
             {
-                S.used.Add(placementId);
-                Engine.After(2f, () => S.used.Remove(placementId));
+                used.Add(placementId);
+                Engine.After(2f, () => used.Remove(placementId));
             }
             options?.resultCallback?.Invoke(result);
         }

@@ -12,41 +12,33 @@ public class AdFinishedEventArgs : EventArgs
 
 public static class Vungle
 {
-    class State
-    {
-        public Action<string> started, log;
-        public Action<string, AdFinishedEventArgs> finished;
-        public Action<string, bool> playable;
-        public Action initialized;
-        public readonly HashSet<string> ready = new HashSet<string>();
-    }
-    static State S => Session<State>.Get();
+    static readonly HashSet<string> ready = new HashSet<string>();
 
-    public static event Action<string> onAdStartedEvent { add => S.started += value; remove => Session<State>.Peek().started -= value; }
-    public static event Action<string, AdFinishedEventArgs> onAdFinishedEvent { add => S.finished += value; remove => Session<State>.Peek().finished -= value; }
-    public static event Action<string, bool> adPlayableEvent { add => S.playable += value; remove => Session<State>.Peek().playable -= value; }
-    public static event Action<string> onLogEvent { add => S.log += value; remove => Session<State>.Peek().log -= value; }
-    public static event Action onInitializeEvent { add => S.initialized += value; remove => Session<State>.Peek().initialized -= value; }
+    public static event Action<string> onAdStartedEvent;
+    public static event Action<string, AdFinishedEventArgs> onAdFinishedEvent;
+    public static event Action<string, bool> adPlayableEvent;
+    public static event Action<string> onLogEvent;
+    public static event Action onInitializeEvent;
 
     public static void init(string appId, string[] placements)
     {
         Debug.Log("[Vungle] init " + appId + " placements " + string.Join(",", placements ?? new string[0]));
-        Engine.After(0f, () => { Debug.Log("[Vungle] initialized"); S.initialized?.Invoke(); });
+        Engine.After(0f, () => { Debug.Log("[Vungle] initialized"); onInitializeEvent?.Invoke(); });
     }
 
     public static void loadAd(string placementId) => AdFill.Load("vungle", "[Vungle]", placementId,
-        () => { S.ready.Add(placementId); S.playable?.Invoke(placementId, true); },
-        e => { S.log?.Invoke(e + " " + placementId); S.playable?.Invoke(placementId, false); });
+        () => { ready.Add(placementId); adPlayableEvent?.Invoke(placementId, true); },
+        e => { onLogEvent?.Invoke(e + " " + placementId); adPlayableEvent?.Invoke(placementId, false); });
 
-    public static bool isAdvertAvailable(string placementId) => S.ready.Contains(placementId);
+    public static bool isAdvertAvailable(string placementId) => ready.Contains(placementId);
 
     // Start, then finished: a completed view unless skipped.
     public static void playAd(string placementId)
     {
-        bool ready = S.ready.Remove(placementId);
-        Debug.Log("[Vungle] play " + placementId + (!ready ? " (not available)" : AdFill.Skip ? " (skipped)" : ""));
-        if (!ready) return;
-        S.started?.Invoke(placementId);
-        S.finished?.Invoke(placementId, new AdFinishedEventArgs { IsCompletedView = !AdFill.Skip });
+        bool available = ready.Remove(placementId);
+        Debug.Log("[Vungle] play " + placementId + (!available ? " (not available)" : AdFill.Skip ? " (skipped)" : ""));
+        if (!available) return;
+        onAdStartedEvent?.Invoke(placementId);
+        onAdFinishedEvent?.Invoke(placementId, new AdFinishedEventArgs { IsCompletedView = !AdFill.Skip });
     }
 }

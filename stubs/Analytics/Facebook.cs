@@ -2,23 +2,22 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using StandIn;
 using UnityEngine;
 
 namespace Facebook.Unity
 {
     public static class FB
     {
-        class State { public bool initialized; }
+        static bool initialized;
 
-        public static bool IsInitialized => Session<State>.Get().initialized;
+        public static bool IsInitialized => initialized;
 
         public static void Init(Action onInitComplete, Action<bool> onHideUnity, string authResponse)
         {
             Debug.Log("[Facebook] init");
             Engine.After(0f, () =>
             {
-                Session<State>.Get().initialized = true;
+                initialized = true;
                 Debug.Log("[Facebook] initialized");
                 onInitComplete?.Invoke();
             });
