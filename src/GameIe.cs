@@ -4,19 +4,11 @@ using UnityEngine;
 /// Hosts the panels' coroutines and counts the game seconds since the last interstitial
 /// (costbadmvtime; the callers reset it when they show one).
 /// </summary>
-public class GameIe : MonoBehaviour
+public class GameIe : MonoSingleton<GameIe>
 {
-    private static GameIe self;
     public static GameIe Self
     {
-        get
-        {
-            if (self == null)
-            {
-                self = new GameObject("GameIe").AddComponent<GameIe>();
-            }
-            return self;
-        }
+        get { return Instance; }
     }
 
     public float costbadmvtime;

@@ -6,7 +6,7 @@ using UnityEngine;
 /// music and one for the other sounds. The settings' prefs decide: "SoundSwitch" / "MusicSwitch"
 /// missing or 0 is on, anything else off.
 /// </summary>
-public class SoundHelper : MonoBehaviour
+public class SoundHelper : MonoSingleton<SoundHelper>
 {
     public enum SoundType
     {
@@ -15,17 +15,9 @@ public class SoundHelper : MonoBehaviour
         Other = 2
     }
 
-    private static SoundHelper self;
     public static SoundHelper Self
     {
-        get
-        {
-            if (self == null)
-            {
-                self = new GameObject("SoundHelper").AddComponent<SoundHelper>();
-            }
-            return self;
-        }
+        get { return Instance; }
     }
 
     private AudioSource backSource;

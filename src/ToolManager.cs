@@ -4,20 +4,15 @@ using UnityEngine;
 /// Loads views from Resources: UI views under the "UiRoot" object, 3D views under "3DRoot"; each root
 /// is found by name, or made when missing.
 /// </summary>
-public class ToolManager
+public class ToolManager : Singleton<ToolManager>
 {
-    private static ToolManager self;
+    private ToolManager()
+    {
+    }
 
     public static ToolManager Self
     {
-        get
-        {
-            if (self == null)
-            {
-                self = new ToolManager();
-            }
-            return self;
-        }
+        get { return Instance; }
     }
 
     public GameObject LoadUi(string name)

@@ -5,7 +5,7 @@ using UnityEngine;
 /// Question popup with a left and a right button. A tap hides the tip first and then runs that
 /// button's action, so the action may open the tip again.
 /// </summary>
-public class UiAdvancedTip : ItemBase
+public class UiAdvancedTip : UiPopup
 {
     private static UiAdvancedTip self;
     public static string UiName = "UiManager/UiAdvancedTip";
@@ -61,19 +61,5 @@ public class UiAdvancedTip : ItemBase
         {
             action();
         }
-    }
-
-    public override void Show()
-    {
-        SoundHelper.Self.PlaySound("panelopen");
-        GameManager.Self.candrag = false;
-        base.Show();
-    }
-
-    public override void Hide()
-    {
-        SoundHelper.Self.PlaySound("panelclose");
-        GameManager.Self.candrag = true;
-        base.Hide();
     }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Popup showing the building coins just granted; closed by its button.
 /// </summary>
-public class UiBuildMoneyAni : ItemBase
+public class UiBuildMoneyAni : UiPopup
 {
     private static UiBuildMoneyAni self;
     public static string UiName = "UiManager/UiBuildMoneyAni";
@@ -33,19 +33,5 @@ public class UiBuildMoneyAni : ItemBase
     {
         LbMoney.text = money.GetUnitText();
         Show();
-    }
-
-    public override void Show()
-    {
-        SoundHelper.Self.PlaySound("panelopen");
-        GameManager.Self.candrag = false;
-        base.Show();
-    }
-
-    public override void Hide()
-    {
-        SoundHelper.Self.PlaySound("panelclose");
-        GameManager.Self.candrag = true;
-        base.Hide();
     }
 }

@@ -3,20 +3,15 @@ using UnityEngine;
 /// <summary>
 /// The shop guide: step 2 ("ShopMvGuide") points at the free diamond offer, the first shop row.
 /// </summary>
-public class UiGuide
+public class UiGuide : Singleton<UiGuide>
 {
-    private static UiGuide self;
+    private UiGuide()
+    {
+    }
 
     public static UiGuide Self
     {
-        get
-        {
-            if (self == null)
-            {
-                self = new UiGuide();
-            }
-            return self;
-        }
+        get { return Instance; }
     }
 
     /// <summary>

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Language list opened from the settings: six buttons named by texts 251-256. A tap stores the
 /// choice (1-6) under "languagekey", which UiSetting reads, and goes back to the settings.
 /// </summary>
-public class UiLanguage : ItemBase
+public class UiLanguage : UiPopup
 {
     private static UiLanguage self;
     public static string UiName = "UiManager/UiLanguage";
@@ -48,19 +48,5 @@ public class UiLanguage : ItemBase
             LbList[i].text = ConfigManager.ClinetLanguageConfig[251 + i].describe;
         }
         Show();
-    }
-
-    public override void Show()
-    {
-        SoundHelper.Self.PlaySound("panelopen");
-        GameManager.Self.candrag = false;
-        base.Show();
-    }
-
-    public override void Hide()
-    {
-        SoundHelper.Self.PlaySound("panelclose");
-        GameManager.Self.candrag = true;
-        base.Hide();
     }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Prize tip that panels open on every third refusal for lack of diamonds; closed by its button.
 /// </summary>
-public class UiTipPrize : ItemBase
+public class UiTipPrize : UiPopup
 {
     private static UiTipPrize self;
     public static string UiName = "UiManager/UiTipPrize";
@@ -30,19 +30,5 @@ public class UiTipPrize : ItemBase
     public void SetShow()
     {
         Show();
-    }
-
-    public override void Show()
-    {
-        SoundHelper.Self.PlaySound("panelopen");
-        GameManager.Self.candrag = false;
-        base.Show();
-    }
-
-    public override void Hide()
-    {
-        SoundHelper.Self.PlaySound("panelclose");
-        GameManager.Self.candrag = true;
-        base.Hide();
     }
 }

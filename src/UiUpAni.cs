@@ -4,7 +4,7 @@ using UnityEngine;
 /// Popup showing a value going up from one amount to another; closed by its button. Both callers pass
 /// type 2, the one kind there is.
 /// </summary>
-public class UiUpAni : ItemBase
+public class UiUpAni : UiPopup
 {
     private static UiUpAni self;
     public static string UiName = "UiManager/UiUpAni";
@@ -36,19 +36,5 @@ public class UiUpAni : ItemBase
         LbFrom.text = from.GetUnitText();
         LbTo.text = to.GetUnitText();
         Show();
-    }
-
-    public override void Show()
-    {
-        SoundHelper.Self.PlaySound("panelopen");
-        GameManager.Self.candrag = false;
-        base.Show();
-    }
-
-    public override void Hide()
-    {
-        SoundHelper.Self.PlaySound("panelclose");
-        GameManager.Self.candrag = true;
-        base.Hide();
     }
 }

@@ -96,8 +96,6 @@ namespace UnityEngine
 
         public bool loop { get; set; }
 
-        public float volume { get; set; } = 1;
-
         public void Play()
         {
             Debug.Log("[Audio] play " + (clip == null ? "nothing" : clip.name) + (loop ? " (loop)" : ""));

@@ -21,13 +21,9 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-        public static implicit operator bool(Object o) { return o != null; }
-
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && this == null; }
 
         public override int GetHashCode() { return base.GetHashCode(); }
-
-        public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         /// <summary>Deep copy of a GameObject with its children and components, named "name(Clone)".</summary>
         public static T Instantiate<T>(T original) where T : Object
