@@ -285,6 +285,12 @@ public class PanelTests
         Scene.Tap("UiFlyChoose/Bt_Close");
         Assert.True(On("UiCoinParAni"));
         Assert.Equal("36K", Scene.Text("UiCoinParAni/Label"));
+        // the icons fly from the bird up to the coin counter
+        float Y(string p) => Scene.Find(p).transform.position.y;
+        Engine.Run(0.1f);
+        float y = Y("UiCoinParAni/0");
+        Engine.Run(0.1f);
+        Assert.True(Y(Bird) < y && y < Y("UiCoinParAni/0") && Y("UiCoinParAni/0") < Y("UiRolePanel/MoveRoot/0"));
         PlayerPrefs.SetInt("CashIndex", 2);
         Scene.Tap("UiRolePanel/Bt_Cash");
         Grant("UiCash/Bt_Get", 108000);

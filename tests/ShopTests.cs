@@ -356,25 +356,21 @@ public class ShopTests
         Assert.Equal(0.3f, clip.Cast<AnimationState>().Single().speed);
 
         // walkers: the effect at the start point, then a mover walks; a second waits for the gap
-        for (int i = 0; i < 12; i++)
-        {
-            root.Find("PathListRight/" + i).position = new Vector3(1, i, 0);
-            root.Find("PathListLeft/" + i).position = new Vector3(-1, i, 0);
-        }
+        Vector3 Path(string side, int i) => root.Find("PathList" + side + "/" + i).position;
         GameObject P(int i) => root.Find("MoveRoot/P" + i).gameObject;
         GameObject right = root.Find("MoveRoot/RightEf").gameObject, left = root.Find("MoveRoot/LeftEf").gameObject;
         GameBuildIe.Self.StartCoroutine(d.PlayIdelAni(3));
         GameBuildIe.Self.StartCoroutine(d.PlayIdelAni(3));
         Engine.Step(0.02f);
-        Assert.Equal((true, new Vector3(1, 3, 0), false, false), (right.activeSelf, right.transform.position, left.activeSelf, P(0).activeSelf));
+        Assert.Equal((true, Path("Right", 3), false, false), (right.activeSelf, right.transform.position, left.activeSelf, P(0).activeSelf));
         Engine.Run(1);
         Assert.Equal((false, true, false), (right.activeSelf, P(0).activeSelf, left.activeSelf));
         Engine.Run(1.2f);
-        Assert.Equal((true, new Vector3(-1, 2, 0), false), (left.activeSelf, left.transform.position, P(1).activeSelf));
+        Assert.Equal((true, Path("Left", 2), false), (left.activeSelf, left.transform.position, P(1).activeSelf));
         Engine.Run(1);
         Assert.True(P(1).activeSelf);
-        Assert.InRange(P(0).transform.position.y, 3.1f, 4f);
-        Assert.Equal(1f, P(0).transform.position.x, 3);
+        Assert.InRange(P(0).transform.position.y, Path("Right", 3).y + 0.1f, Path("Right", 4).y);
+        Assert.Equal(Path("Right", 3).x, P(0).transform.position.x, 3);
         d.Hide();
         Engine.Run(10);
         Assert.Equal((false, false, false, false), (d.Father.activeSelf, P(0).activeSelf, P(1).activeSelf, right.activeSelf || left.activeSelf));

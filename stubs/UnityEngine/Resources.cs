@@ -1,6 +1,7 @@
 // Stand-in for Unity's engine: Resources.Load of views (plain-text .prefab files), data (TextAsset) and sounds (AudioClip).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -40,8 +41,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Builds a GameObject tree from lines of "path Component...": "." is the root, "!" before a path
-        /// starts that object inactive, "#" starts a comment.
+        /// Builds a GameObject tree from lines of "path Component... [@x,y,z]": "." is the root, "!" before a
+        /// path starts that object inactive, "@" gives its local position (else the origin), "#" starts a comment.
         /// </summary>
         private static GameObject Prefab(string[] lines, string name)
         {
@@ -67,6 +68,12 @@ namespace UnityEngine
                 go.activeSelfValue = !words[0].StartsWith("!");
                 foreach (string component in words.Skip(1))
                 {
+                    if (component.StartsWith("@"))
+                    {
+                        float[] xyz = component.Substring(1).Split(',').Select(n => float.Parse(n, CultureInfo.InvariantCulture)).ToArray();
+                        go.transform.localPosition = new Vector3(xyz[0], xyz[1], xyz[2]);
+                        continue;
+                    }
                     ((Component)Activator.CreateInstance(ComponentType(component), true)).Reattach(go);
                 }
             }
