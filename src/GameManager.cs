@@ -55,6 +55,19 @@ public class GameManager : MonoBehaviour
     {
         UpdateEarns(-1);
         SoundHelper.Self.SetBackSound(!PlayerPrefs.HasKey("MusicSwitch") || PlayerPrefs.GetInt("MusicSwitch") == 0);
+        // The second land's 3D scene: its ten buildings open, one idle walk each from its place
+        // (1-10) on the path, and DragManagerTwo scrolls the scene's camera.
+        if (ConfigManager.CurUseConfig.CurLandIndex == 2)
+        {
+            DBuildManagerTwo scene = DBuildManagerTwo.Self;
+            scene.SetShow();
+            FindObjectOfType<DragManagerTwo>().DragTransform = scene.Father.transform.Find("DragPos");
+            for (int n = 1; n <= scene.indexlist.Length; n++)
+            {
+                scene.SetLockType(false, scene.indexlist[n - 1], false);
+                GameBuildIe.Self.StartCoroutine(scene.PlayIdelAni(n));
+            }
+        }
         // A frame later, so that the other objects' Start (AdMgr's, which the offline panel asks)
         // have run.
         yield return null;

@@ -220,7 +220,7 @@ public class CoreTests
         Land.Buflist.Add(timed);
         Land.Buflist.Add(lasting);
         GameManager.Self.UpdateAllBuildEarn();
-        Assert.Equal("60", GameManager.Self.AllBuildEarn.ToString());
+        Assert.Equal("1200", GameManager.Self.AllBuildEarn.ToString());
         Engine.Run(0.5f);
         Assert.InRange(timed.HaveRunTime, 48, 52);
         Assert.Equal(0, lasting.HaveRunTime);
@@ -231,8 +231,8 @@ public class CoreTests
         Engine.Run(0.6f);
         Assert.Equal(new[] { lasting }, Land.Buflist);
         Assert.Equal((1, 1f, 0), seen.Last());
-        Assert.Equal("30", GameManager.Self.AllBuildEarn.ToString());
-        Assert.Equal("30/s", Scene.Text("UiRolePanel/Earn/Label"));
+        Assert.Equal("600", GameManager.Self.AllBuildEarn.ToString());
+        Assert.Equal("600/s", Scene.Text("UiRolePanel/Earn/Label"));
         Assert.Contains("\"Buflist\":[[1,0,3,1,0,3,0]]", PlayerPrefs.GetString("CurUseConfig"));
     }
 
@@ -245,16 +245,16 @@ public class CoreTests
         Land.Buflist.Add(new BufItem(1, 0, 3, 1, 0, 2, 0));
         Land.Buflist.Add(new BufItem(97, 0, 3, 1, 0, 5, 0));
         GameManager.Self.UpdateAllBuildEarn();
-        // 10 x 3 x 2 x (55 x 10 / 100 + 100) / 100
-        Assert.Equal("63", GameManager.Self.AllBuildEarn.ToString());
+        // 200 x 3 x 2 x (55 x 10 / 100 + 100) / 100
+        Assert.Equal("1260", GameManager.Self.AllBuildEarn.ToString());
         Land.AngelcoinNub = "1000";
         Land.Angelmod = 20;
         GameManager.Self.UpdateAllBuildEarn();
-        Assert.Equal("180", GameManager.Self.AllBuildEarn.ToString());
+        Assert.Equal("3600", GameManager.Self.AllBuildEarn.ToString());
         Assert.Equal("0", Money.BuildCoin.ToString());
         Engine.Run(1.5f);
-        Assert.Equal("180", Money.BuildCoin.ToString());
-        Assert.Equal("5400", ConfigManager.GetOfflineEarningsMath(30).ToString());
+        Assert.Equal("3600", Money.BuildCoin.ToString());
+        Assert.Equal("108000", ConfigManager.GetOfflineEarningsMath(30).ToString());
     }
 
     [Fact]
@@ -270,8 +270,8 @@ public class CoreTests
         Program.BuildScene();
         Engine.Run(1.5f);
         Assert.True(Shown("UiOffline"));
-        Assert.Equal("1K", Scene.Text("UiOffline/Bg/Bg_qian/Label2"));
-        Assert.Equal("01:40", Scene.Text("UiOffline/Bg/Label2"));
+        // the clock may pass a second while the scene starts
+        Assert.Contains((Scene.Text("UiOffline/Bg/Bg_qian/Label2"), Scene.Text("UiOffline/Bg/Label2")), new[] { ("20K", "01:40"), ("20.2K", "01:41") });
         Assert.Equal("", PlayerPrefs.GetString(ConfigManager.OfflineTimeKey));
         UiOffline.Self.Hide();
 
@@ -286,7 +286,7 @@ public class CoreTests
         Engine.Pause(false);
         Engine.Run(1.1f);
         Assert.True(Shown("UiOffline"));
-        Assert.Equal("37.25K", Scene.Text("UiOffline/Bg/Bg_qian/Label2"));
+        Assert.Equal("745K", Scene.Text("UiOffline/Bg/Bg_qian/Label2"));
         Assert.Equal("1:02:05", Scene.Text("UiOffline/Bg/Label2"));
         Assert.NotEqual(coins, Money.BuildCoin.ToString());
 

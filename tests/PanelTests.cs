@@ -6,8 +6,8 @@ using Xunit;
 
 public class PanelTests
 {
-    static BigInt Coins => ConfigManager.CurUseConfig.LandCoinList[1].Landmoney.BuildCoin;
-    static LandData Land => ConfigManager.CurUseConfig.LandList[1].land;
+    static BigInt Coins => ConfigManager.CurUseConfig.LandCoinList[ConfigManager.CurUseConfig.CurLandIndex].Landmoney.BuildCoin;
+    static LandData Land => ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land;
     static int Dia { get => ConfigManager.CurUseConfig.Diamond; set => ConfigManager.CurUseConfig.Diamond = value; }
     static string T(int id) => ConfigManager.ClinetLanguageConfig[id].describe;
     static bool On(string p) => GameObject.Find("UiRoot").transform.Find(p)?.gameObject.activeInHierarchy == true;
@@ -53,31 +53,31 @@ public class PanelTests
         {
             Scene.Tap("UiRolePanel/Bt_Cash");
             Engine.Run(0.4f);
-            Assert.Equal("108K", Scene.Text("UiCash/BtBg0/Money"));
+            Assert.Equal("2.16M", Scene.Text("UiCash/BtBg0/Money"));
             Assert.Equal(bt, Scene.Text("UiCash/Bt_Get/Label"));
             Assert.Equal(cost != null, On("UiCash/BtBg0/CoinLb"));
             if (cost != null) Assert.Equal(cost, Scene.Text("UiCash/BtBg0/CoinLb"));
         }
         Open(T(7), "0");
-        Grant("UiCash/Bt_Get", 108000);
-        Assert.Equal("108K", Scene.Text("UiBuildMoneyAni/Money"));
+        Grant("UiCash/Bt_Get", 2160000);
+        Assert.Equal("2.16M", Scene.Text("UiBuildMoneyAni/Money"));
         Assert.Equal(1, PlayerPrefs.GetInt("CashIndex"));
         Assert.False(On("UiCash"));
 
         Open(T(31), null);
-        Grant("UiCash/Bt_Get", 108000);
+        Grant("UiCash/Bt_Get", 2160000);
         Assert.Equal(2, PlayerPrefs.GetInt("CashIndex"));
         Assert.False(On("UiCash"));
 
         Open(T(6), "10");
-        Grant("UiCash/Bt_Get", 108000);
+        Grant("UiCash/Bt_Get", 2160000);
         Assert.Equal(490, Dia);
         Assert.Equal(3, PlayerPrefs.GetInt("CashIndex"));
 
         Land.Buflist.Add(new BufItem(99, 0, 0, 0, 0, 1, 0));
         Land.Buflist.Add(new BufItem(99, 0, 0, 0, 0, 1, 0));
         Open(T(6), "10");
-        Grant("UiCash/Bt_Get", 108000);
+        Grant("UiCash/Bt_Get", 2160000);
         Assert.Equal(480, Dia);
         Assert.Equal(4, PlayerPrefs.GetInt("CashIndex"));
         Assert.False(On("UiRolePanel/Bt_Cash"));
@@ -129,7 +129,7 @@ public class PanelTests
         BufItem b = Land.Buflist.Single(x => x.BufIndex == 1);
         Assert.Equal(2, b.BufUpClinet);
         Assert.Equal(4320000, b.TotalTime);
-        Assert.Equal(new BigInt(20), GameManager.Self.AllBuildEarn);
+        Assert.Equal(new BigInt(400), GameManager.Self.AllBuildEarn);
         Assert.False(On("UiDoubleCash/Root0"));
         Assert.True(On("UiDoubleCash/Root1"));
         Assert.Equal("X2", Scene.Text("UiDoubleCash/Root1/Label4"));
@@ -142,7 +142,7 @@ public class PanelTests
         Assert.Equal("00:01", Scene.Text("UiDoubleCash/Root1/LbTime"));
         Engine.Run(2);
         Assert.Empty(Land.Buflist);
-        Assert.Equal(new BigInt(10), GameManager.Self.AllBuildEarn);
+        Assert.Equal(new BigInt(200), GameManager.Self.AllBuildEarn);
         Assert.True(On("UiDoubleCash/Root0"));
         Assert.False(On("UiDoubleCash/Root1"));
     }
@@ -165,14 +165,14 @@ public class PanelTests
         Scene.Tap(buy);
         Assert.Equal(900, Dia);
         Assert.Equal(3, b.BufUpClinet);
-        Assert.Equal(3, PlayerPrefs.GetInt("addCashBufNub_1"));
+        Assert.Equal(3, PlayerPrefs.GetInt("addCashBufNub_2"));
         Assert.Equal("200", Scene.Text(buy + "/Label2"));
         Assert.Equal("X3", Scene.Text("UiDoubleCash/Root1/Label4"));
         Assert.Equal("x3", Scene.Text("UiRolePanel/Bt_Double/Lb1"));
-        Assert.Equal(new BigInt(30), GameManager.Self.AllBuildEarn);
+        Assert.Equal(new BigInt(600), GameManager.Self.AllBuildEarn);
 
         // The price stops at 500.
-        PlayerPrefs.SetInt("addCashBufNub_1", 7);
+        PlayerPrefs.SetInt("addCashBufNub_2", 7);
         b.BufUpClinet = 7;
         Scene.Tap(buy);
         Assert.Equal(400, Dia);
@@ -196,9 +196,9 @@ public class PanelTests
     {
         Start();
         Scene.Tap(Bird);
-        Assert.Equal("36K", Scene.Text("UiFlyChoose/Money"));
-        Assert.Equal("180K", Scene.Text("UiFlyChoose/Label"));
-        Grant("UiFlyChoose/Info0/Bt_Get", 180000);
+        Assert.Equal("720K", Scene.Text("UiFlyChoose/Money"));
+        Assert.Equal("3.6M", Scene.Text("UiFlyChoose/Label"));
+        Grant("UiFlyChoose/Info0/Bt_Get", 3600000);
         Engine.Run(1.1f);
         Assert.False(On("UiFlyChoose"));
         Assert.False(On(Bird));
@@ -211,7 +211,7 @@ public class PanelTests
         Grant("UiFlyChoose/Info0/Bt_Get", 0, 0.2f);
         Assert.Equal(T(1), Scene.Text("UiAdvancedTip/LbText"));
         Assert.True(On("UiFlyChoose"));
-        Grant("UiFlyChoose/Bt_Close", 36000, 1.1f);
+        Grant("UiFlyChoose/Bt_Close", 720000, 1.1f);
         Assert.False(On("UiFlyChoose"));
         Assert.False(On(Bird));
     }
@@ -228,7 +228,7 @@ public class PanelTests
             Assert.True(On("UiOffline"));
             string t = Scene.Text("UiOffline/Bg/Label2");
             Assert.StartsWith("1:00:0", t);
-            int earn = 10 * (3600 + int.Parse(t.Substring(5)));
+            int earn = 200 * (3600 + int.Parse(t.Substring(5)));
             Assert.Equal(new BigInt(earn).GetUnitText(), Scene.Text("UiOffline/Bg/Bg_qian/Label2"));
             Assert.Equal(new BigInt(earn * 2).GetUnitText(), Scene.Text(ad + "/Lb_Coin"));
             Assert.Equal(new BigInt(earn * 3).GetUnitText(), Scene.Text(cost + "/Lb_Coin"));
@@ -284,7 +284,7 @@ public class PanelTests
         Scene.Tap(Bird);
         Scene.Tap("UiFlyChoose/Bt_Close");
         Assert.True(On("UiCoinParAni"));
-        Assert.Equal("36K", Scene.Text("UiCoinParAni/Label"));
+        Assert.Equal("720K", Scene.Text("UiCoinParAni/Label"));
         // the icons fly from the bird up to the coin counter
         float Y(string p) => Scene.Find(p).transform.position.y;
         Engine.Run(0.1f);
@@ -293,8 +293,8 @@ public class PanelTests
         Assert.True(Y(Bird) < y && y < Y("UiCoinParAni/0") && Y("UiCoinParAni/0") < Y("UiRolePanel/MoveRoot/0"));
         PlayerPrefs.SetInt("CashIndex", 2);
         Scene.Tap("UiRolePanel/Bt_Cash");
-        Grant("UiCash/Bt_Get", 108000);
-        Assert.Equal("36K", Scene.Text("UiCoinParAni/Label"));
+        Grant("UiCash/Bt_Get", 2160000);
+        Assert.Equal("720K", Scene.Text("UiCoinParAni/Label"));
         Engine.Run(1.5f);
         int Icons() => fly.Cast<Transform>().Count(t => int.TryParse(t.name, out _));
         Assert.Equal(20, Icons());
@@ -303,7 +303,7 @@ public class PanelTests
 
         Scene.Tap("UiRolePanel/Bt_Cash");
         Scene.Tap("UiCash/Bt_Get");
-        Assert.Equal("108K", Scene.Text("UiCoinParAni/Label"));
+        Assert.Equal("2.16M", Scene.Text("UiCoinParAni/Label"));
         Engine.Run(1.5f);
         Assert.Equal(20, Icons());
     }

@@ -6,8 +6,8 @@ using Xunit;
 public class ShopTests
 {
     static LocalConfiguration C => ConfigManager.CurUseConfig;
-    static LandData L => C.LandList[1].land;
-    static LandMoney M => C.LandCoinList[1].Landmoney;
+    static LandData L => C.LandList[C.CurLandIndex].land;
+    static LandMoney M => C.LandCoinList[C.CurLandIndex].Landmoney;
     static string T(int id) => ConfigManager.ClinetLanguageConfig[id].describe;
     static void Click(GameObject go) => UIEventListener.Get(go).onClick(go);
     static string Coins => M.BuildCoin.ToString();
@@ -128,11 +128,11 @@ public class ShopTests
         Click(UiShop.Self.PayUiList[1].Bt_Buy);
         Scene.Tap("UiShop/Bt_Close");
         Engine.Run(0.4f);
-        Assert.Equal((2, "20"), (L.UnlockingPrice, GameManager.Self.AllBuildEarn.ToString()));
+        Assert.Equal((2, "400"), (L.UnlockingPrice, GameManager.Self.AllBuildEarn.ToString()));
         Restore();
         Scene.Tap("UiAdvancedTip/Bt_Right");
         Assert.Equal(T(47), Scene.Text("UiTip/Label"));
-        Assert.Equal((2, "20", 1, 1), (L.UnlockingPrice, GameManager.Self.AllBuildEarn.ToString(), C.LandList[2].land.UnlockingPrice, PlayerPrefs.GetInt("usereset")));
+        Assert.Equal((2, "400", 1, 1), (L.UnlockingPrice, GameManager.Self.AllBuildEarn.ToString(), C.LandList[1].land.UnlockingPrice, PlayerPrefs.GetInt("usereset")));
         Restore();
         Assert.Equal(T(46), Scene.Text("UiTip/Label"));
         Assert.False(On("UiAdvancedTip"));
@@ -158,7 +158,7 @@ public class ShopTests
         int Shown() => rows.Count(r => r.Father.activeSelf);
         Assert.Equal((true, false, true), (On("UiShop/TogBtRoot/Bt_Diamond/0"), On("UiShop/TogBtRoot/Bt_Diamond/1"), On("UiShop/TogBtRoot/Bt_Props/1")));
         Assert.Equal(6, Shown());
-        Assert.Equal(("Free", "Free: 18K coins", "100"), (Row(0, "Bt_Buy/Label"), Row(0, "LbTip"), Row(1, "Bt_Buy/Label")));
+        Assert.Equal(("Free", "Free: 360K coins", "100"), (Row(0, "Bt_Buy/Label"), Row(0, "LbTip"), Row(1, "Bt_Buy/Label")));
         Scene.Tap("UiShop/TogBtRoot/Bt_Props/1");
         Assert.Equal((5, "4.99", "icon_rmb"), (Shown(), Row(0, "Bt_Buy/Label"), rows[0].Father.transform.Find("Bt_Buy/MoneyIcon").GetComponent<UISprite>().spriteName));
         Assert.Equal((false, true), (On("UiShop/TogBtRoot/Bt_Props/1"), On("UiShop/TogBtRoot/Bt_Diamond/1")));
@@ -168,7 +168,7 @@ public class ShopTests
         // the free offer: 1800 s of earnings, then hidden for good
         string before = Coins;
         Click(rows[0].Bt_Buy);
-        Assert.Equal((Plus(before, 18000), "18K", 1000), (Coins, Scene.Text("UiBuildMoneyAni/Money"), C.Diamond));
+        Assert.Equal((Plus(before, 360000), "360K", 1000), (Coins, Scene.Text("UiBuildMoneyAni/Money"), C.Diamond));
         Assert.Equal((5, false), (Shown(), rows[0].Father.activeSelf));
         Scene.Tap("UiBuildMoneyAni/Bt_Close");
         UiShop.Self.SetShow(3);
@@ -177,20 +177,20 @@ public class ShopTests
         // +price (additiontype 9): the price steps show as (price - 1) x 100
         Click(rows[1].Bt_Buy);
         Assert.Equal((900, 2, "1", "0", "100"), (C.Diamond, L.UnlockingPrice, Scene.Text("UiShop/Tip3"), Scene.Text("UiUpAni/LbFrom"), Scene.Text("UiUpAni/LbTo")));
-        Assert.Equal("20/s", Scene.Text("UiRolePanel/Earn/Label"));
+        Assert.Equal("400/s", Scene.Text("UiRolePanel/Earn/Label"));
         Click(rows[2].Bt_Buy);
         Assert.Equal((450, 7, "6", "100", "600"), (C.Diamond, L.UnlockingPrice, Scene.Text("UiShop/Tip3"), Scene.Text("UiUpAni/LbFrom"), Scene.Text("UiUpAni/LbTo")));
-        Assert.Equal((6, 7), (PlayerPrefs.GetInt("LandUnLockPriceForShow_1"), HwSaveRestoreData.restoreData(1)));
+        Assert.Equal((6, 7), (PlayerPrefs.GetInt("LandUnLockPriceForShow_2"), HwSaveRestoreData.restoreData(2)));
         Scene.Tap("UiUpAni/Bt_Close");
         UiShop.Self.SetShow(3);
         Assert.Equal("6", Scene.Text("UiShop/Tip3"));
 
         // angel bonus (5) and coins (7)
         Click(rows[3].Bt_Buy);
-        Assert.Equal((250, 15, "70"), (C.Diamond, L.Angelmod, GameManager.Self.AllBuildEarn.ToString()));
+        Assert.Equal((250, 15, "1400"), (C.Diamond, L.Angelmod, GameManager.Self.AllBuildEarn.ToString()));
         before = Coins;
         Click(rows[4].Bt_Buy);
-        Assert.Equal((200, Plus(before, 70 * 7200)), (C.Diamond, Coins));
+        Assert.Equal((200, Plus(before, 1400 * 7200)), (C.Diamond, Coins));
         Assert.True(On("UiCoinParAni"));
 
         // too few diamonds: nothing taken, the prompt leads to the cash tab
@@ -233,7 +233,7 @@ public class ShopTests
         Scene.Tap("UiShop/UpRoot/Bt_Buy");
         Engine.Step(0.02f);
         Assert.True(Scene.Logged("[Store] purchase com.hg.highstreet16: paid"));
-        Assert.Equal((1500, Plus(before, 864000), 4, "40", 4), (C.Diamond, Coins, L.UnlockingPrice, GameManager.Self.AllBuildEarn.ToString(), HwSaveRestoreData.restoreData(1)));
+        Assert.Equal((1500, Plus(before, 17280000), 4, "800", 4), (C.Diamond, Coins, L.UnlockingPrice, GameManager.Self.AllBuildEarn.ToString(), HwSaveRestoreData.restoreData(2)));
 
         // after a day the other variant starts its own day
         Started(86400);
@@ -318,9 +318,24 @@ public class ShopTests
         Transform root = GameObject.Find("3DRoot").transform.Find("3DBuildRootTwo/BuildRoot0");
         GameObject B(int i, string p) => root.Find("Build" + i + "/0/" + p).gameObject;
         bool[] Fx(int i) => new[] { "sale", "Main", "jianzhu", "shengji", "SjParIntensify", "qian01", "qian02" }.Select(p => B(i, p).activeSelf).ToArray();
-        d.SetShow();
+        // the start on land 2 shows the scene with its ten buildings open and starts a walk for each:
+        // the effect at the start point, then a mover walks; the next waits for the gap and goes left
+        Vector3 Path(string side, int i) => root.Find("PathList" + side + "/" + i).position;
+        GameObject P(int i) => root.Find("MoveRoot/P" + i).gameObject;
+        GameObject right = root.Find("MoveRoot/RightEf").gameObject, left = root.Find("MoveRoot/LeftEf").gameObject;
         Assert.True(d.Father.activeSelf);
-        Assert.Equal(new[] { true, true, false, false, false, false, false }, Fx(0));
+        Assert.All(Enumerable.Range(0, 10), i => Assert.Equal(new[] { false, true, false, false, false, false, false }, Fx(i)));
+        Assert.Equal((true, Path("Right", 1), false, false), (right.activeSelf, right.transform.position, left.activeSelf, P(0).activeSelf));
+        Engine.Run(1.1f);
+        Assert.Equal((false, true, false), (right.activeSelf, P(0).activeSelf, left.activeSelf));
+        Engine.Run(1.1f);
+        Assert.Equal((true, Path("Left", 1), false), (left.activeSelf, left.transform.position, P(1).activeSelf));
+        Engine.Run(1);
+        Assert.True(P(1).activeSelf);
+        Assert.InRange(P(0).transform.position.y, Path("Right", 1).y + 0.1f, Path("Right", 2).y);
+        Assert.Equal(Path("Right", 1).x, P(0).transform.position.x, 3);
+
+        // lock and unlock by id; an id not in the list does nothing
         d.SetLockType(true, 11, false);
         Assert.Equal((true, false), (B(0, "sale").activeSelf, B(0, "Main").activeSelf));
         d.SetLockType(false, 11, false);
@@ -355,22 +370,6 @@ public class ShopTests
         d.list[0].Set();
         Assert.Equal(0.3f, clip.Cast<AnimationState>().Single().speed);
 
-        // walkers: the effect at the start point, then a mover walks; a second waits for the gap
-        Vector3 Path(string side, int i) => root.Find("PathList" + side + "/" + i).position;
-        GameObject P(int i) => root.Find("MoveRoot/P" + i).gameObject;
-        GameObject right = root.Find("MoveRoot/RightEf").gameObject, left = root.Find("MoveRoot/LeftEf").gameObject;
-        GameBuildIe.Self.StartCoroutine(d.PlayIdelAni(3));
-        GameBuildIe.Self.StartCoroutine(d.PlayIdelAni(3));
-        Engine.Step(0.02f);
-        Assert.Equal((true, Path("Right", 3), false, false), (right.activeSelf, right.transform.position, left.activeSelf, P(0).activeSelf));
-        Engine.Run(1);
-        Assert.Equal((false, true, false), (right.activeSelf, P(0).activeSelf, left.activeSelf));
-        Engine.Run(1.2f);
-        Assert.Equal((true, Path("Left", 2), false), (left.activeSelf, left.transform.position, P(1).activeSelf));
-        Engine.Run(1);
-        Assert.True(P(1).activeSelf);
-        Assert.InRange(P(0).transform.position.y, Path("Right", 3).y + 0.1f, Path("Right", 4).y);
-        Assert.Equal(Path("Right", 3).x, P(0).transform.position.x, 3);
         d.Hide();
         Engine.Run(10);
         Assert.Equal((false, false, false, false), (d.Father.activeSelf, P(0).activeSelf, P(1).activeSelf, right.activeSelf || left.activeSelf));
@@ -380,7 +379,7 @@ public class ShopTests
     public void DragMovesAllFourRootsWithMomentumAndBouncesBackIntoRange()
     {
         Scene.New();
-        Transform[] roots = new[] { "One", "Two", "Three", "Four" }.Select(n => GameObject.Find("DragRoot" + n).transform).ToArray();
+        Transform[] roots = new[] { "DragRootOne", "DragPos", "DragRootThree", "DragRootFour" }.Select(n => GameObject.Find(n).transform).ToArray();
         float Y() => roots[0].position.y;
         void Drag(params float[] ys)
         {
