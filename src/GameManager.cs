@@ -76,7 +76,7 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Base earnings x UnlockingPrice x each earning buff's BufUpClinet x the angel bonus
-    /// (angels x Angelmod / 100 + 100) / 100.
+    /// (angels x Angelmod / 100 + 100) / 100, shown on the HUD.
     /// </summary>
     public void UpdateAllBuildEarn()
     {
@@ -90,6 +90,7 @@ public class GameManager : MonoBehaviour
             }
         }
         AllBuildEarn = earn * ((new BigInt(land.AngelcoinNub) * land.Angelmod) / 100 + 100) / 100;
+        UiRolePanel.Self.SetEarns(AllBuildEarn);
     }
 
     /// <summary>

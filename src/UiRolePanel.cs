@@ -3,8 +3,8 @@ using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
-/// The HUD: coins, diamonds and earnings per second, the buttons that open the panels, and the gift
-/// bird that comes every ServerConfig.Gift_Time minutes.
+/// The HUD: coins, diamonds and earnings per second, the buttons that open the panels and share, and
+/// the gift bird that comes every ServerConfig.Gift_Time minutes.
 /// </summary>
 public class UiRolePanel : ItemBase
 {
@@ -53,6 +53,7 @@ public class UiRolePanel : ItemBase
         UIEventListener.Get(transform.Find("Bt_Setting").gameObject).onClick += (GameObject go) => UiSetting.Self.SetShow();
         UIEventListener.Get(transform.Find("Bt_Reincarnation").gameObject).onClick += (GameObject go) => UiReincarnation.Self.SetShow();
         UIEventListener.Get(transform.Find("Bt_Bag").gameObject).onClick += (GameObject go) => UiShopZheKouPrize.Self.SetShow(1);
+        UIEventListener.Get(transform.Find("Bt_Share").gameObject).onClick += (GameObject go) => ShareScript.instance.ShareWithNative();
         rananiroot = new RanAniRoot(transform.Find("RanAniRoot"));
         int addcashnub = 2;
         if (PlayerPrefs.HasKey("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex))
@@ -110,7 +111,13 @@ public class UiRolePanel : ItemBase
             while (true)
             {
                 SpAni.gameObject.SetActive(true);
-                yield return new WaitForSeconds(ServerConfig.Gift_Time * 60);
+                // Gift_Time is read each frame, so the ad server's value counts once it arrives.
+                float waited = 0;
+                do
+                {
+                    yield return null;
+                    waited += Time.deltaTime;
+                } while (waited < ServerConfig.Gift_Time * 60);
             }
         }
     }

@@ -92,6 +92,15 @@ public class AdTests
             Assert.Equal((7, 8, 9, 4, 5, 0, 0.5f, 0), (ServerConfig.NewUserNoAdTime, ServerConfig.NewUserNoAdDayTime, ServerConfig.InterAdsInteral,
                 ServerConfig.InterAdsCount, ServerConfig.Gift_Time, ServerConfig.AdBreak_Switch, ServerConfig.AdBreak_Time, ServerConfig.upltv_switch_on));
             Assert.True(Scene.Logged("Reward Ads:vungle value:R-1") && Scene.Logged("InterAds i:0 key:vungle value:I-1") && Scene.Logged("Banners i:0 key:admob_1 value:B-1"));
+            // the gift bird, shown at start, comes back after the server's 5 minutes
+            const string bird = "UiRolePanel/RanAniRoot/SpAni";
+            Scene.Tap(bird);
+            Scene.Tap("UiFlyChoose/Bt_Close");
+            Engine.Run(2);
+            Engine.Step(290 - Time.time);
+            Assert.False(Scene.Find(bird).activeSelf);
+            Engine.Step(20);
+            Assert.True(Scene.Find(bird).activeSelf);
 
             // A cached country skips the lookup; a malformed list keeps the defaults.
             body = "<html>";

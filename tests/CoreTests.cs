@@ -92,7 +92,7 @@ public class CoreTests
     {
         Scene.New();
         string f = Path.Combine(Application.persistentDataPath, "shareAndroid001.png");
-        ShareScript.instance.ShareWithNative();
+        Scene.Tap("UiRolePanel/Bt_Share");
         Engine.Step(0.02f);
         byte[] b = File.ReadAllBytes(f);
         int I(int o) => b[o] << 24 | b[o + 1] << 16 | b[o + 2] << 8 | b[o + 3];

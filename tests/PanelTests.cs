@@ -129,7 +129,7 @@ public class PanelTests
         BufItem b = Land.Buflist.Single(x => x.BufIndex == 1);
         Assert.Equal(2, b.BufUpClinet);
         Assert.Equal(4320000, b.TotalTime);
-        Assert.Equal(new BigInt(400), GameManager.Self.AllBuildEarn);
+        Assert.Equal((new BigInt(400), "400/s"), (GameManager.Self.AllBuildEarn, Scene.Text("UiRolePanel/Earn/Label")));
         Assert.False(On("UiDoubleCash/Root0"));
         Assert.True(On("UiDoubleCash/Root1"));
         Assert.Equal("X2", Scene.Text("UiDoubleCash/Root1/Label4"));
