@@ -24,13 +24,21 @@ public static class ConfigManager
         return JSONNode.Parse(Resources.Load<TextAsset>("Config/" + name).text);
     }
 
-    public static void Load()
+    /// <summary>
+    /// Each row of Config/Language holds a text in the six languages, in the order of keys 1-6.
+    /// </summary>
+    public static void LoadLanguage()
     {
         ClinetLanguageConfig = new Dictionary<int, LanguageItem>();
         foreach (JSONNode item in LoadJson("Language").Childs)
         {
-            ClinetLanguageConfig[item["id"].AsInt] = new LanguageItem { describe = item["describe"] };
+            ClinetLanguageConfig[item["id"].AsInt] = new LanguageItem { describe = item["describe"][UiSetting.LanguageKey() - 1] };
         }
+    }
+
+    public static void Load()
+    {
+        LoadLanguage();
         ShopTextConfig = new Dictionary<int, List<ShopItem>>();
         foreach (JSONNode item in LoadJson("Shop").Childs)
         {

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Language list opened from the settings: six buttons named by texts 251-256. A tap stores the
-/// choice (1-6) under "languagekey", which UiSetting reads, and goes back to the settings.
+/// choice (1-6) under "languagekey", which UiSetting reads, loads its texts and goes back to the
+/// settings.
 /// </summary>
 public class UiLanguage : UiPopup
 {
@@ -37,6 +38,7 @@ public class UiLanguage : UiPopup
     private void ClickLanguage(int key)
     {
         PlayerPrefs.SetInt("languagekey", key);
+        ConfigManager.LoadLanguage();
         Hide();
         UiSetting.Self.SetShow();
     }

@@ -152,7 +152,8 @@ public class UiSetting : ItemBase {
 		}
 	}
 
-	public void SetShow (){
+	// The language shown and loaded (ConfigManager.LoadLanguage).
+	public static int LanguageKey (){
 
 		int curlanguage;
 		// A saved choice wins. Otherwise the system language maps to 1-6, and any unlisted
@@ -175,6 +176,12 @@ public class UiSetting : ItemBase {
 				curlanguage = 1;
 			}
 		}
+		return curlanguage;
+	}
+
+	public void SetShow (){
+
+		int curlanguage = LanguageKey ();
 		Debug.Log (curlanguage);
 		// Language codes 1-6 map to text entries 251-256. A stored code outside that range leaves
 		// the label unchanged.

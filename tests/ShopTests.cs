@@ -148,6 +148,30 @@ public class ShopTests
     }
 
     [Fact]
+    public void ChosenLanguageSpeaksInPanelsOpenedAfterAndHoldsAfterAReload()
+    {
+        Scene.New();
+        Open("Bt_Setting");
+        Scene.Tap("UiSetting/PopupList");
+        Scene.Tap("UiLanguage/Bt_Lang4");
+        Assert.Equal(("設定", "日本語"), (Scene.Text("UiSetting/LbHead"), Scene.Text("UiSetting/PopupList/Label")));
+        Scene.Tap("UiSetting/Bt_Close");
+        Engine.Run(0.4f);
+        Open("Bt_Shop");
+        Assert.Equal(("ショップ", "ダイヤ"), (Scene.Text("UiShop/Tip1"), Scene.Text("UiShop/TogBtRoot/Bt_Diamond/text")));
+        Scene.Tap("UiShop/Bt_Close");
+        Engine.Run(0.4f);
+
+        // a new start on the same save loads Japanese; the first key brings English back
+        ConfigManager.Load();
+        Open("Bt_Setting");
+        Assert.Equal("設定", Scene.Text("UiSetting/LbHead"));
+        Scene.Tap("UiSetting/PopupList");
+        Scene.Tap("UiLanguage/Bt_Lang1");
+        Assert.Equal(("Settings", "English"), (Scene.Text("UiSetting/LbHead"), Scene.Text("UiSetting/PopupList/Label")));
+    }
+
+    [Fact]
     public void ShopTabsEachDiamondOfferKindFreeOfferOnceAndCashOffers()
     {
         Scene.New();
