@@ -1,7 +1,7 @@
 // Stand-in for the game's ad-config server: answers the two URLs ServerConfig calls,
 // http://config.example/advertise/getcountry and http://ads.example/advertise/advlist?appid=76&country=..,
 // which reach it through http_proxy (the request line then carries the game's absolute URL).
-// Usage: AdServer [port]   (else env AD_SERVER_PORT, else 8765)
+// Usage: AdServer [port [advlist.json path]]   (port else env AD_SERVER_PORT, else 8765; path else advlist.json in the current folder)
 using System;
 using System.IO;
 using System.Net;
@@ -9,7 +9,7 @@ using System.Text;
 
 string portText = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("AD_SERVER_PORT");
 int port = string.IsNullOrEmpty(portText) ? 8765 : int.Parse(portText);
-string advlistPath = Path.Combine(AppContext.BaseDirectory, "advlist.json");
+string advlistPath = args.Length > 1 ? args[1] : "advlist.json";
 
 var listener = new HttpListener();
 // "+" accepts any Host: proxied requests name the game's hosts, not 127.0.0.1.
