@@ -99,7 +99,7 @@ public static class Program
                 }
                 else
                 {
-                    UIEventListener.Get(target).onClick?.Invoke(target);
+                    Engine.Call(() => UIEventListener.Get(target).onClick?.Invoke(target));
                 }
                 break;
             case "press":

@@ -52,12 +52,14 @@ namespace UnityEngine
             foreach (var timer in timers.Where(t => t.due <= Time.time && t.frame < frame).ToArray())
             {
                 timers.Remove(timer);
-                timer.action();
+                Call(timer.action);
             }
             RunCoroutines(false);
             foreach (Func<float, bool> tick in tickers.ToArray())
             {
-                if (!tick(dt))
+                bool more = false;
+                Call(() => more = tick(dt));
+                if (!more)
                 {
                     tickers.Remove(tick);
                 }
@@ -74,6 +76,21 @@ namespace UnityEngine
                 {
                     co.MoveNext();
                 }
+            }
+        }
+
+        /// <summary>Runs game code as the engine does: an exception is logged as an error and the caller goes on; false when it threw.</summary>
+        public static bool Call(Action action)
+        {
+            try
+            {
+                action();
+                return true;
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(e is TargetInvocationException t ? t.InnerException : e);
+                return false;
             }
         }
 

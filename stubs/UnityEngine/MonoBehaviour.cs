@@ -62,7 +62,8 @@ namespace UnityEngine
             {
                 return null;
             }
-            object result = m.Invoke(this, args);
+            object result = null;
+            Engine.Call(() => result = m.Invoke(this, args));
             if (result is IEnumerator routine)
             {
                 StartCoroutine(routine);
@@ -143,7 +144,13 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Runs to the next yield; a coroutine that threw ends.</summary>
         internal void MoveNext()
+        {
+            done = !Engine.Call(Advance) || done;
+        }
+
+        private void Advance()
         {
             waitingOn = null;
             endOfFrame = false;
