@@ -183,19 +183,27 @@ public class AdTests
     [Fact]
     public void BannerRotatesUntilLoadedThenShowsAndHides()
     {
+        // The default lists' banner ids are empty: no network fills them, so the rotation goes on.
         Scene.New();
+        Ready();
+        Engine.Run(35);
+        Assert.Equal("Banners i:0 key:facebook_1 value:|Banners i:1 key:admob_1 value:", Lines("Banners i:"));
+        Assert.False(Fb_Banner1.Instance.isLoaded || Admob_Banner1.Instance.isLoaded);
+
+        Scene.New();
+        ServerConfig.BannerArr.AddRange(new[] { P("facebook_1", "B-1"), P("admob_1", "B-2") });
         AdFill.NoFill.UnionWith(new[] { "facebook", "admob" });
         Ready();
         Engine.Run(45);
         AdFill.NoFill.Clear();
         Engine.Run(50);
-        Assert.Equal("Banners i:0 key:facebook_1 value:|Banners i:1 key:admob_1 value:|Banners i:0 key:facebook_1 value:", Lines("Banners i:"));
+        Assert.Equal("Banners i:0 key:facebook_1 value:B-1|Banners i:1 key:admob_1 value:B-2|Banners i:0 key:facebook_1 value:B-1", Lines("Banners i:"));
         Assert.True(Fb_Banner1.Instance.isLoaded && Scene.Logged("Banner Ads yield break"));
         Banner_Ctrl.Instance.ShowBannerAd();
-        Assert.Contains("[Audience] show banner  at y 1280", Engine.Logged);
+        Assert.Contains("[Audience] show banner B-1 at y 1280", Engine.Logged);
         // Hiding disposes the banner and starts the rotation again.
         Banner_Ctrl.Instance.HideBannerAd();
-        Assert.Contains("[Audience] dispose banner ", Engine.Logged);
+        Assert.Contains("[Audience] dispose banner B-1", Engine.Logged);
         Assert.False(Fb_Banner1.Instance.isLoaded);
         Assert.Equal(3, Count("Banners i:0 key:facebook_1"));
     }

@@ -12,11 +12,11 @@ namespace StandIn
         // A shown rewarded ad is closed before it completes (no reward).
         public static bool Skip;
 
-        // Logs the request; ~2 s of game time later reports loaded, or "No fill" when the network was switched off at the request.
-        internal static void Load(string network, string tag, string what, Action loaded, Action<string> failed)
+        // Logs the request; ~2 s of game time later reports loaded, or "No fill" when the id is empty or the network was switched off at the request.
+        internal static void Load(string network, string tag, string what, string id, Action loaded, Action<string> failed)
         {
             Debug.Log(tag + " load " + what);
-            bool filled = !NoFill.Contains(network);
+            bool filled = !NoFill.Contains(network) && !string.IsNullOrEmpty(id);
             Engine.After(2f, () =>
             {
                 Debug.Log(tag + (filled ? " loaded " : " No fill ") + what);

@@ -19,10 +19,10 @@ public static class AppLovin
     public static bool IsIncentInterstitialReady(string zoneId) => rewards.Contains(zoneId);
     public static bool HasPreloadedInterstitial(string zoneId) => inters.Contains(zoneId);
 
-    public static void PreloadInterstitial(string zoneId) => AdFill.Load("applovin", "[AppLovin]", "interstitial " + zoneId,
+    public static void PreloadInterstitial(string zoneId) => AdFill.Load("applovin", "[AppLovin]", "interstitial " + zoneId, zoneId,
         () => { inters.Add(zoneId); Send("LOADEDINTER"); }, e => Send("LOADINTERFAILED"));
 
-    public static void LoadRewardedInterstitial(string zoneId) => AdFill.Load("applovin", "[AppLovin]", "rewarded " + zoneId,
+    public static void LoadRewardedInterstitial(string zoneId) => AdFill.Load("applovin", "[AppLovin]", "rewarded " + zoneId, zoneId,
         () => { rewards.Add(zoneId); Send("LOADEDREWARDED"); }, e => Send("LOADREWARDEDFAILED"));
 
     public static void ShowInterstitialForZoneId(string zoneId)

@@ -15,7 +15,7 @@ namespace AudienceNetwork
         protected FbAd(string placementId) { id = placementId; }
         public void Register(GameObject gameObject) => Debug.Log("[Audience] register " + id + " on " + gameObject.name);
         protected void Load(string kind, Action loaded, Action<string> failed) =>
-            AdFill.Load("facebook", "[Audience]", kind + " " + id, () => { this.loaded = true; loaded?.Invoke(); }, e => failed?.Invoke(e));
+            AdFill.Load("facebook", "[Audience]", kind + " " + id, id, () => { this.loaded = true; loaded?.Invoke(); }, e => failed?.Invoke(e));
         // Logs the show; true when a loaded ad is played (and so used up).
         protected bool Play(string kind, bool skip = false)
         {

@@ -33,7 +33,7 @@ namespace GoogleMobileAds.Api
 
         public BannerView(string adUnitId, AdSize size, AdPosition position) { id = adUnitId; Debug.Log("[AdMob] banner " + id + " at " + position); }
 
-        public void LoadAd(AdRequest request) => AdFill.Load("admob", "[AdMob]", "banner " + id,
+        public void LoadAd(AdRequest request) => AdFill.Load("admob", "[AdMob]", "banner " + id, id,
             () => { loaded = true; OnAdLoaded?.Invoke(this, EventArgs.Empty); },
             e => OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = e }));
 
@@ -50,7 +50,7 @@ namespace GoogleMobileAds.Api
 
         public InterstitialAd(string adUnitId) { id = adUnitId; }
 
-        public void LoadAd(AdRequest request) => AdFill.Load("admob", "[AdMob]", "interstitial " + id,
+        public void LoadAd(AdRequest request) => AdFill.Load("admob", "[AdMob]", "interstitial " + id, id,
             () => { loaded = true; OnAdLoaded?.Invoke(this, EventArgs.Empty); },
             e => OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = e }));
 
@@ -76,7 +76,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request, string adUnitId)
         {
             id = adUnitId;
-            AdFill.Load("admob", "[AdMob]", "rewarded " + id,
+            AdFill.Load("admob", "[AdMob]", "rewarded " + id, id,
                 () => { loaded = true; OnAdLoaded?.Invoke(this, EventArgs.Empty); },
                 e => OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = e }));
         }

@@ -71,7 +71,7 @@ public class IronSource
     }
 
     // The SDK loads rewarded video by itself: after init and after each show.
-    static void LoadRewarded() => AdFill.Load("ironsource", "[ironSource]", "rewarded " + appKey,
+    static void LoadRewarded() => AdFill.Load("ironsource", "[ironSource]", "rewarded " + appKey, appKey,
         () => { rewardReady = true; IronSourceEvents.availability?.Invoke(true); }, e => IronSourceEvents.availability?.Invoke(false));
 
     public bool isRewardedVideoAvailable() => rewardReady;
@@ -90,7 +90,7 @@ public class IronSource
         LoadRewarded();
     }
 
-    public void loadInterstitial() => AdFill.Load("ironsource", "[ironSource]", "interstitial",
+    public void loadInterstitial() => AdFill.Load("ironsource", "[ironSource]", "interstitial", appKey,
         () => { interReady = true; IronSourceEvents.interReady?.Invoke(); }, e => IronSourceEvents.interFailed?.Invoke(new IronSourceError(0, e)));
 
     public bool isInterstitialReady() => interReady;

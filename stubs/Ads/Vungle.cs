@@ -26,7 +26,7 @@ public static class Vungle
         Engine.After(0f, () => { Debug.Log("[Vungle] initialized"); onInitializeEvent?.Invoke(); });
     }
 
-    public static void loadAd(string placementId) => AdFill.Load("vungle", "[Vungle]", placementId,
+    public static void loadAd(string placementId) => AdFill.Load("vungle", "[Vungle]", placementId, placementId,
         () => { ready.Add(placementId); adPlayableEvent?.Invoke(placementId, true); },
         e => { onLogEvent?.Invoke(e + " " + placementId); adPlayableEvent?.Invoke(placementId, false); });
 
