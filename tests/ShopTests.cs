@@ -144,25 +144,14 @@ public class ShopTests
         Assert.Equal(Enumerable.Range(251, 6).Select(T), Enumerable.Range(1, 6).Select(i => Scene.Text("UiLanguage/Bt_Lang" + i + "/Label")));
         Scene.Tap("UiLanguage/Bt_Lang4");
         Assert.Equal((4, false, true), (PlayerPrefs.GetInt("languagekey"), On("UiLanguage"), On("UiSetting")));
-        Assert.Equal(T(254), Scene.Text("UiSetting/PopupList/Label"));
-    }
-
-    [Fact]
-    public void ChosenLanguageSpeaksInPanelsOpenedAfterAndHoldsAfterAReload()
-    {
-        Scene.New();
-        Open("Bt_Setting");
-        Scene.Tap("UiSetting/PopupList");
-        Scene.Tap("UiLanguage/Bt_Lang4");
         Assert.Equal(("設定", "日本語"), (Scene.Text("UiSetting/LbHead"), Scene.Text("UiSetting/PopupList/Label")));
+        // panels opened after it speak it, and so does a new start on the same save; the first key brings English back
         Scene.Tap("UiSetting/Bt_Close");
         Engine.Run(0.4f);
         Open("Bt_Shop");
         Assert.Equal(("ショップ", "ダイヤ"), (Scene.Text("UiShop/Tip1"), Scene.Text("UiShop/TogBtRoot/Bt_Diamond/text")));
         Scene.Tap("UiShop/Bt_Close");
         Engine.Run(0.4f);
-
-        // a new start on the same save loads Japanese; the first key brings English back
         ConfigManager.Load();
         Open("Bt_Setting");
         Assert.Equal("設定", Scene.Text("UiSetting/LbHead"));
