@@ -30,9 +30,10 @@ public static class ConfigManager
     public static void LoadLanguage()
     {
         ClinetLanguageConfig = new Dictionary<int, LanguageItem>();
+        int column = UiSetting.LanguageKey() - 1;
         foreach (JSONNode item in LoadJson("Language").Childs)
         {
-            ClinetLanguageConfig[item["id"].AsInt] = new LanguageItem { describe = item["describe"][UiSetting.LanguageKey() - 1] };
+            ClinetLanguageConfig[item["id"].AsInt] = new LanguageItem { describe = item["describe"][column] };
         }
     }
 
