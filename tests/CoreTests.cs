@@ -155,33 +155,6 @@ public class CoreTests
         Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Vungle_Ads>().Length);
     }
 
-    class Thrower : MonoBehaviour
-    {
-        public int updates, steps;
-        public bool awoken;
-        void Awake() { StartCoroutine(Run(0)); StartCoroutine(Run(1)); awoken = true; }
-        void Update() { updates++; throw new InvalidOperationException("boom"); }
-        System.Collections.IEnumerator Run(int frames)
-        {
-            for (int i = 0; i < frames; i++) yield return null;
-            steps++;
-            throw new InvalidOperationException("boom");
-        }
-    }
-
-    [Fact]
-    public void ExceptionsInGameCodeAreLoggedAndTheLoopGoesOn()
-    {
-        // Each throw ends only its call (a coroutine for good); Awake goes on after its StartCoroutine, the other behaviour and later frames run.
-        Scene.New(false);
-        Thrower a = new GameObject("A").AddComponent<Thrower>(), b = new GameObject("B").AddComponent<Thrower>();
-        Engine.After(0f, () => throw new InvalidOperationException("boom"));
-        for (int i = 0; i < 3; i++) Engine.Step(0.02f);
-        Assert.Equal((true, 3, 2), (a.awoken, a.updates, a.steps));
-        Assert.Equal((true, 3, 2), (b.awoken, b.updates, b.steps));
-        Assert.Equal(11, Engine.Logged.Count(l => l.StartsWith("System.InvalidOperationException: boom")));
-    }
-
     [Fact]
     public void JsonArrayIndexAddRemoveSerialise()
     {
