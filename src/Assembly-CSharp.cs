@@ -778,6 +778,7 @@ public class ShareScript : MonoBehaviour
 		// A fixed file name, so each share overwrites the previous image.
 		string destination = Path.Combine(Application.persistentDataPath, "shareAndroid001.png");
 		File.WriteAllBytes(destination, tex.EncodeToPNG());
+		Object.Destroy(tex);
 		yield return new WaitForSeconds(0.3f);
 		// The Android intent classes exist only on a device, so the editor stops after saving the
 		// file.

@@ -127,8 +127,12 @@ public class DBuildManagerTwo : ItemBase
     public System.Collections.IEnumerator PlayIdelAni(int buildindex)
     {
         // The first call waits 2 s before releasing the gate, while a queued call waits 3 s. Each
-        // call takes the next mover, and mover 0 goes right, 1 left, 2 right, and so on. After ten
-        // calls useindex reaches 10, and MoveTranList has only ten entries (0..9).
+        // call takes the next mover, and mover 0 goes right, 1 left, 2 right, and so on. Once all
+        // ten movers walk, a further call starts nothing.
+        if (useindex >= MoveTranList.Count)
+        {
+            yield break;
+        }
         if (!isplaying)
         {
             isplaying = true;
@@ -151,6 +155,10 @@ public class DBuildManagerTwo : ItemBase
             while (isplaying)
             {
                 yield return new WaitForSeconds(0.1f);
+            }
+            if (useindex >= MoveTranList.Count)
+            {
+                yield break;
             }
             isplaying = true;
             if (useindex % 2 == 0)

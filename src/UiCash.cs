@@ -72,8 +72,8 @@ public class UiCash : ItemBase
 		{
 			ConfigManager.UpdateCurLandBuildCoin(money, isadd: true);
 			PlayerPrefs.SetInt("CashIndex", 1);
+			Hide();
 			UiBuildMoneyAni.Self.SetShow(money);
-			base.Hide();
 		}
 		else if (num == 1)
 		{

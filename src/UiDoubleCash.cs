@@ -383,7 +383,8 @@ public class UiDoubleCash : ItemBase
             {
                 ConfigManager.UpdateDiamond(costnub, false);
                 // The label shows the price of the following step, which is one more multiplier
-                // level and so 100 gems more, held at 500 once the cap is reached.
+                // level and so 100 gems more, held at 500 once the cap is reached; a fresh boost
+                // below does not raise the level and sets the same price again.
                 if (costnub < 500)
                     LbCostNub.text = (costnub + 100).ToString();
                 else
@@ -424,6 +425,7 @@ public class UiDoubleCash : ItemBase
                     UiRolePanel.Self.LbAdvBtNubLb1.text = "x" + stapddnub;
                     UiRolePanel.Self.LbAdvBtNubLb2.text = "x" + stapddnub;
                     TbLbAddNub.text ="X"+stapddnub.ToString();
+                    LbCostNub.text = costnub.ToString();
                 }          
 
                 GameManager.Self.UpdateAllBuildEarn();
@@ -471,8 +473,9 @@ public class UiDoubleCash : ItemBase
                 {
                     addcashnub = PlayerPrefs.GetInt("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex);
                 }
-                // With no active boost, the price is shown uncapped from the stored multiplier.
-                LbCostNub.text = ((addcashnub-1) * 100).ToString();
+                // With no active boost, the price comes from the stored multiplier, capped at 500 as
+                // in ClickMoneyAdd.
+                LbCostNub.text = System.Math.Min((addcashnub-1) * 100, 500).ToString();
                 LbMainAddNub.text = string.Format(ConfigManager.ClinetLanguageConfig[50].describe, addcashnub);
                 LbAddCurNub.text = string.Format(ConfigManager.ClinetLanguageConfig[51].describe,addcashnub);
                 TbLbAddNub.text = "X" + addcashnub.ToString();
@@ -540,6 +543,7 @@ public class UiDoubleCash : ItemBase
                             }
 
                             ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist.Add(new BufItem(1, 4320000, 3, 1, 0, addcashnub, 2880000));
+                            GameManager.Self.UpdateAllBuildEarn();
                             GA_Ctrl.GA_EVENT("UiDoubleCash", "Root0", "Button_green");
 
                         }

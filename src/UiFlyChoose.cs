@@ -67,7 +67,7 @@ public class UiFlyChoose : ItemBase
     }
     void ClickTwo(GameObject go)
     {
-        if (isplaymv)
+        if (isplaymv || !bgblack.activeSelf)
             return;
         isplaymv = true;
 
@@ -131,6 +131,9 @@ public class UiFlyChoose : ItemBase
     /// </summary>
     void ClickOne(GameObject go)
     {
+        // AniHide turns the black background off first, so a tap during the close grants nothing.
+        if (!bgblack.activeSelf)
+            return;
         if (curtype == 1)
         {
             ConfigManager.UpdateCurLandBuildCoin(curbigint, true);

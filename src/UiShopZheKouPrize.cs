@@ -132,7 +132,12 @@ public class UiShopZheKouPrize : ItemBase
             Father.transform.DOScale(new Vector3(0.01f, 0.01f, 0.01f), 0.15f).SetEase(Ease.OutCirc).OnComplete(() =>
             {
                 // curtpye is read when the close animation ends, so a SetShow call during the
-                // tween changes what happens here.
+                // tween changes what happens here. A second close started during the first ends
+                // here once the popup is hidden.
+                if (!Father.activeSelf)
+                {
+                    return;
+                }
                 if (curtpye == 1)
                 {
                     ConfigManager.OfflineEarnings();

@@ -63,6 +63,7 @@ public class PanelTests
         Assert.Equal("2.16M", Scene.Text("UiBuildMoneyAni/Money"));
         Assert.Equal(1, PlayerPrefs.GetInt("CashIndex"));
         Assert.False(On("UiCash"));
+        Assert.True(Scene.Logged("play panelclose"));
 
         Open(T(31), null);
         Grant("UiCash/Bt_Get", 2160000);
@@ -211,7 +212,9 @@ public class PanelTests
         Grant("UiFlyChoose/Info0/Bt_Get", 0, 0.2f);
         Assert.Equal(T(1), Scene.Text("UiAdvancedTip/LbText"));
         Assert.True(On("UiFlyChoose"));
-        Grant("UiFlyChoose/Bt_Close", 720000, 1.1f);
+        // a second tap while it closes grants nothing more
+        Grant("UiFlyChoose/Bt_Close", 720000);
+        Grant("UiFlyChoose/Bt_Close", 0, 1.1f);
         Assert.False(On("UiFlyChoose"));
         Assert.False(On(Bird));
     }

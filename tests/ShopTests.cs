@@ -383,6 +383,11 @@ public class ShopTests
         d.list[0].Set();
         Assert.Equal(0.3f, clip.Cast<AnimationState>().Single().speed);
 
+        // an eleventh walk, with all ten movers out, starts none
+        GameBuildIe.Self.StartCoroutine(d.PlayIdelAni(1));
+        Engine.Run(32);
+        Assert.False(Scene.Logged("Exception"));
+
         d.Hide();
         Engine.Run(10);
         Assert.Equal((false, false, false, false), (d.Father.activeSelf, P(0).activeSelf, P(1).activeSelf, right.activeSelf || left.activeSelf));
