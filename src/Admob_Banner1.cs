@@ -43,6 +43,10 @@ public class Admob_Banner1 : MonoBehaviour {
 
         #if UNITY_ANDROID
         Debug.Log("Banner AdPosition.Bottom:" + AdPosition.Bottom);
+        if (bannerView != null)
+        {
+            bannerView.Destroy();
+        }
         bannerView = new BannerView(AdId, AdSize.Banner, AdPosition.Bottom);
         bannerView.OnAdLoaded += HandleOnAdLoaded;
         bannerView.OnAdFailedToLoad += HandleOnAdFailedToLoad;

@@ -75,8 +75,7 @@ public class Applpvin_Ads : MonoSingleton<Applpvin_Ads> {
             Debug.Log(DebugTag + "reward play success");
             isPlaySuccess = true;
         }
-        // Zones are checked in order 1, 2, 3, and only the first one found ready is marked loaded.
-        // Other ready zones are not updated by this event.
+        // The event names no zone, so every zone found ready is marked loaded, as for interstitials.
         if (ev.Contains("LOADEDREWARDED")) {
             if(AppLovin.IsIncentInterstitialReady(zoneIdReward1))
             {
@@ -84,13 +83,13 @@ public class Applpvin_Ads : MonoSingleton<Applpvin_Ads> {
                 IsRewardLoaded1 = true;
                 IsRewardLoading1 = false;
             }
-            else if(AppLovin.IsIncentInterstitialReady(zoneIdReward2))
+            if(AppLovin.IsIncentInterstitialReady(zoneIdReward2))
             {
                 Debug.Log(DebugTag +"reward2 load reward success");
                 IsRewardLoaded2 = true;
                 IsRewardLoading2 = false;
             }
-            else if(AppLovin.IsIncentInterstitialReady(zoneIdReward3))
+            if(AppLovin.IsIncentInterstitialReady(zoneIdReward3))
             {
                 Debug.Log(DebugTag +"reward3 load reward success");
                 IsRewardLoaded3 = true;
@@ -136,7 +135,7 @@ public class Applpvin_Ads : MonoSingleton<Applpvin_Ads> {
             Debug.Log(DebugTag + "reward close");
             OnRewardAdClosed();
         }
-        // Unlike the rewarded branch, every ready zone is marked here, not just the first.
+        // As in the rewarded branch, every ready zone is marked.
         if (ev.Contains("LOADEDINTER"))
         {
              

@@ -72,9 +72,9 @@ public class Fb_Banner1 : MonoBehaviour {
     public void ShowAd() {
         Debug.Log(DebugTag + "fb banner one show");
         Debug.Log("banner Camera Height:"+Camera.main.pixelRect.height+ " AdUtility.height():"+AdUtility.height());
-        // Places the banner at AdUtility.height(). The log above compares that value with the
-        // camera's pixel height.
-        fbBanner.Show(AdUtility.height());
+        // Places the banner's top edge its height (50) above the bottom, AdUtility.height(). The
+        // log above compares that value with the camera's pixel height.
+        fbBanner.Show(AdUtility.height() - 50);
     }
 
     public void HideAd() {

@@ -41,6 +41,10 @@ public class Fb_Reward1 : MonoBehaviour {
         Debug.Log(DebugTag + "fb is loading");
         isLoading = true;
 
+        if (FB_RewardAd != null)
+        {
+            FB_RewardAd.Dispose();
+        }
         FB_RewardAd = new RewardedVideoAd(AdId);
 		FB_RewardAd.Register (gameObject);
 
@@ -59,9 +63,16 @@ public class Fb_Reward1 : MonoBehaviour {
             Debug.Log(DebugTag + "fb is failed " +error);
             OnRewardAdStatusChange();
         };
- 	    // Close only logs. The reward and close events are raised from the complete callback.
+ 	    // After a completed view the complete callback has cleared isLoaded and raised the reward
+ 	    // and close. A close with the ad still loaded is a skip: it reports failure and close.
  	    FB_RewardAd.RewardedVideoAdDidClose = delegate () {
             Debug.Log(DebugTag + "Ad is closed relly");
+            if (isLoaded)
+            {
+                isLoaded = false;
+                OnRewardPlayFailed();
+                OnRewardAdClosed();
+            }
         };
 
  	    // isPlaySuccess is set to true just above the check, so this path always raises

@@ -40,6 +40,10 @@ public class Fb_Reward2 : MonoBehaviour {
         Debug.Log(DebugTag + "fb is loading");
         isLoading = true;
 
+        if (FB_RewardAd != null)
+        {
+            FB_RewardAd.Dispose();
+        }
         FB_RewardAd = new RewardedVideoAd(AdId);
 		FB_RewardAd.Register (gameObject);
 
@@ -57,9 +61,16 @@ public class Fb_Reward2 : MonoBehaviour {
             Debug.Log(DebugTag + "fb is failed " +error);
             OnRewardAdStatusChange();
         };
- 	    // Only logs. Reward delivery and the closed event come from RewardedVideoAdComplete.
+ 	    // After a completed view the complete callback has cleared isLoaded and raised the reward
+ 	    // and close. A close with the ad still loaded is a skip: it reports failure and close.
  	    FB_RewardAd.RewardedVideoAdDidClose = delegate () {
             Debug.Log(DebugTag + "Ad is closed relly");
+            if (isLoaded)
+            {
+                isLoaded = false;
+                OnRewardPlayFailed();
+                OnRewardAdClosed();
+            }
         };
 
  	    // isPlaySuccess is set right before the test, so OnRewardedAd always fires here and is

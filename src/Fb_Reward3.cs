@@ -40,6 +40,10 @@ public class Fb_Reward3 : MonoBehaviour {
         Debug.Log(DebugTag + "fb is loading");
         isLoading = true;
 
+        if (FB_RewardAd != null)
+        {
+            FB_RewardAd.Dispose();
+        }
         FB_RewardAd = new RewardedVideoAd(AdId);
 		FB_RewardAd.Register (gameObject);
 
@@ -57,9 +61,16 @@ public class Fb_Reward3 : MonoBehaviour {
             Debug.Log(DebugTag + "fb is failed " +error);
             OnRewardAdStatusChange();
         };
- 	    // This callback only logs. The game is notified from the complete callback instead.
+ 	    // After a completed view the complete callback has cleared isLoaded and raised the reward
+ 	    // and close. A close with the ad still loaded is a skip: it reports failure and close.
  	    FB_RewardAd.RewardedVideoAdDidClose = delegate () {
             Debug.Log(DebugTag + "Ad is closed relly");
+            if (isLoaded)
+            {
+                isLoaded = false;
+                OnRewardPlayFailed();
+                OnRewardAdClosed();
+            }
         };
 
  	    // isPlaySuccess is made true just before the test, so this always raises OnRewardedAd and

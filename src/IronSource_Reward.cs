@@ -90,7 +90,8 @@ public class IronSource_Reward : MonoBehaviour
     {
         Debug.Log(DebugTag + "RewardedVideoAvailabilityChangedEvent, value = " + canShowAd);
 
-        // Only true updates the flags. A false value leaves isLoaded and isLoading as they were.
+        // True marks an ad ready. False (the ad was shown, or is gone) clears isLoaded and leaves
+        // isLoading as it was.
         if (canShowAd)
         {
             isLoading = false;
@@ -98,6 +99,10 @@ public class IronSource_Reward : MonoBehaviour
             isLoaded = true;
 
             OnRewardAdStatusChange();
+        }
+        else
+        {
+            isLoaded = false;
         }
     }
 
@@ -120,13 +125,10 @@ public class IronSource_Reward : MonoBehaviour
     //
     void RewardedVideoAdRewardedEvent(IronSourcePlacement ssp)
     {
-        // Both this handler and the closed handler raise OnRewardAdClosed, so its listeners may
-        // run twice for one view. The reward is raised before the close, so the game can grant it
-        // first.
+        // The close follows from the closed handler, so the game grants the reward first.
         Debug.Log(DebugTag + "RewardedVideoAdRewardedEvent, amount = " + ssp.getRewardAmount() + " name = " + ssp.getRewardName());
 
         OnRewardedAd();
-        OnRewardAdClosed();
     }
 
     //Invoked when the Rewarded Video failed to show

@@ -125,6 +125,7 @@ public class RewardAd_Ctrl
                     Applpvin_Ads.Instance.OnRewardAdStatusChange += new Action(AdMgr.Instance.OnRewardAdStatusChange);
                     Applpvin_Ads.Instance.OnRewardPlayFailed += new Action(AdMgr.Instance.OnRewardPlayFailed);
                     Applpvin_Ads.Instance.OnRewardAdClosed += new Action(AdMgr.Instance.OnRewardAdClosed);
+                    Applpvin_Ads.Instance.Init();
                 }
             }
             else if (str == "applovin3")
@@ -138,6 +139,7 @@ public class RewardAd_Ctrl
                     Applpvin_Ads.Instance.OnRewardAdStatusChange += new Action(AdMgr.Instance.OnRewardAdStatusChange);
                     Applpvin_Ads.Instance.OnRewardPlayFailed += new Action(AdMgr.Instance.OnRewardPlayFailed);
                     Applpvin_Ads.Instance.OnRewardAdClosed += new Action(AdMgr.Instance.OnRewardAdClosed);
+                    Applpvin_Ads.Instance.Init();
                 }
             }
             else if (str == "vungle")
@@ -202,6 +204,10 @@ public class RewardAd_Ctrl
             {
                 Fb_Reward3.Instance.LoadAd(AdId);
             }
+            else if (str == "facebook_4")
+            {
+                Fb_Reward4.Instance.LoadAd(AdId);
+            }
             else if (str == "admob_1")
             {
                 this.admob_1Ad.LoadAd(AdId);
@@ -250,6 +256,10 @@ public class RewardAd_Ctrl
             {
                 bool isLoaded = Fb_Reward3.Instance.isLoaded;
                 return isLoaded;
+            }
+            if (str == "facebook_4")
+            {
+                return Fb_Reward4.Instance.isLoaded;
             }
             if (str == "admob_1")
             {
@@ -300,6 +310,10 @@ public class RewardAd_Ctrl
             else if (str == "facebook_3")
             {
                 Fb_Reward3.Instance.ShowAd();
+            }
+            else if (str == "facebook_4")
+            {
+                Fb_Reward4.Instance.ShowAd();
             }
             else if (str == "admob_1")
             {

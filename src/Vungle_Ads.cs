@@ -38,8 +38,10 @@ public class Vungle_Ads : MonoSingleton<Vungle_Ads>
         {
             placementIdList.Add(ServerConfig.vungleIdArr[1]);
         }
-        // Replaces the iOS app id set by the field initializer.
+        // On Android, replaces the iOS app id set by the field initializer.
+#if UNITY_ANDROID
         appID = Config_Android.AD_DEFAULT_VUNGLE_APP_ID;
+#endif
     }
 
     private void initializeEventHandlers()
@@ -99,11 +101,19 @@ public class Vungle_Ads : MonoSingleton<Vungle_Ads>
             }
             else
             {
-                // A false state clears the reward flags whatever the placement, and the
-                // interstitial flags stay as they were.
-                UnityEngine.Debug.Log(DebugTag + "reward Load failed");
-                isRewardLoaded = false;
-                isRewardLoading = false;
+                // A false state clears the flags of the placement it names, as a true one sets them.
+                if (placementID == placementIdList[1])
+                {
+                    UnityEngine.Debug.Log(DebugTag + "reward Load failed");
+                    isRewardLoaded = false;
+                    isRewardLoading = false;
+                }
+                else
+                {
+                    UnityEngine.Debug.Log(DebugTag + "inter Load failed");
+                    isInterLoaded = false;
+                    isInterLoading = false;
+                }
             }
 
         };

@@ -30,6 +30,10 @@ public class admob_1
         isLoading = true;
 
 #if UNITY_ANDROID
+        if (admobInter != null)
+        {
+            admobInter.Destroy();
+        }
         admobInter = new InterstitialAd(AdId);
         admobInter.OnAdLoaded += InterstitialOnOnAdLoadedOne;
         admobInter.OnAdClosed += InterstitialOnOnAdCloseOne;

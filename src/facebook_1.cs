@@ -39,7 +39,11 @@ public class facebook_1 : MonoBehaviour {
 
         Debug.Log(DebugTag +" fb one is loading");
         isLoading = true;
-        // A new ad object is built for every load and replaces the previous one.
+        // A new ad object is built for every load; the previous one is disposed first.
+        if (fbInter != null)
+        {
+            fbInter.Dispose();
+        }
         fbInter = new InterstitialAd(AdId);
         fbInter.Register(gameObject);
 

@@ -39,6 +39,10 @@ public class facebook_2 : MonoBehaviour {
         Debug.Log(DebugTag + " fb two is loading");
         isLoading = true;
         // Each load creates a fresh InterstitialAd, and ShowAd uses whichever was made last.
+        if (fbInter != null)
+        {
+            fbInter.Dispose();
+        }
         fbInter = new InterstitialAd(AdId);
         fbInter.Register(gameObject);
 

@@ -39,6 +39,10 @@ public class facebook_3 : MonoBehaviour {
         Debug.Log(DebugTag + " fb three is loading");
         isLoading = true;
         // Each load replaces fbInter with a new ad object.
+        if (fbInter != null)
+        {
+            fbInter.Dispose();
+        }
         fbInter = new InterstitialAd(AdId);
         fbInter.Register(gameObject);
 

@@ -156,6 +156,60 @@ public class AdTests
     }
 
     [Fact]
+    public void RewardedNetworksMarkTheirLoadsAndReportEachViewOnce()
+    {
+        var results = new List<bool>();
+        void Start(params string[] ads)
+        {
+            Scene.New();
+            ServerConfig.RewardvideoArr.AddRange(ads.Select(a => P(a.Split('=')[0], a.Split('=')[1])));
+            Ready();
+            for (int i = 0; i < 200 && !AdMgr.Instance.IsRewardVideoAdLoaded; i++) Engine.Step(0.02f);
+            Assert.True(AdMgr.Instance.IsRewardVideoAdLoaded);
+            results.Clear();
+        }
+        // A skipped facebook video reports false and loads again.
+        Start("facebook_1=R-1");
+        AdFill.Skip = true;
+        AdMgr.Instance.ShowRewardAd(results.Add);
+        Assert.Equal(new[] { false }, results);
+        Engine.Run(3);
+        Assert.True(Fb_Reward1.Instance.isLoaded);
+
+        // The fourth facebook slot loads and plays.
+        Start("facebook_4=R-4");
+        AdMgr.Instance.ShowRewardAd(results.Add);
+        Assert.Equal(new[] { true }, results);
+
+        // ironSource: once shown it is no longer loaded, and one view starts one reload.
+        Start("ironsource=R-5");
+        int loads = Count("Reward Ads 循环加载");
+        AdMgr.Instance.ShowRewardAd(results.Add);
+        Assert.False(IronSource_Reward.Instance.isLoaded);
+        Engine.Step(0.02f);
+        Assert.Equal(new[] { true }, results);
+        Assert.Equal(loads + 1, Count("Reward Ads 循环加载"));
+
+        // AppLovin starts from any of its zones, and a zone loaded while another is ready is marked.
+        Start("applovin2=Z-2");
+        Start("applovin1=Z-1", "applovin2=Z-2");
+        Applpvin_Ads.Instance.LoadRewardAd("Z-2");
+        Engine.Run(2.1f);
+        Assert.True(Applpvin_Ads.Instance.IsRewardLoaded2 && !Applpvin_Ads.Instance.IsRewardLoading2);
+
+        // A failed Vungle interstitial load can be tried again.
+        AdFill.NoFill.Add("vungle");
+        ServerConfig.vungleIdArr[0] = "I-6";
+        ServerConfig.vungleIdArr[1] = "R-6";
+        Vungle_Ads.Instance.LoadAd("I-6");
+        Engine.Step(0.02f);
+        Vungle_Ads.Instance.LoadAd("I-6");
+        Assert.True(Vungle_Ads.Instance.isInterLoading);
+        Engine.Run(2.1f);
+        Assert.False(Vungle_Ads.Instance.isInterLoading);
+    }
+
+    [Fact]
     public void InterstitialShowsOnPanelCloseAfterInterval()
     {
         void Close(string ui)
@@ -209,10 +263,10 @@ public class AdTests
         Assert.Equal("Banners i:0 key:facebook_1 value:B-1|Banners i:1 key:admob_1 value:B-2|Banners i:0 key:facebook_1 value:B-1", Lines("Banners i:"));
         Assert.True(Fb_Banner1.Instance.isLoaded && Scene.Logged("Banner Ads yield break"));
         Banner_Ctrl.Instance.ShowBannerAd();
-        Assert.Contains("[Audience] show banner B-1 at y 1280", Engine.Logged);
+        Assert.Contains("[Audience] show banner B-1 at y 1230", Engine.Logged);
         // Hiding disposes the banner and starts the rotation again.
         Banner_Ctrl.Instance.HideBannerAd();
-        Assert.Contains("[Audience] dispose banner B-1", Engine.Logged);
+        Assert.Contains("[Audience] dispose B-1", Engine.Logged);
         Assert.False(Fb_Banner1.Instance.isLoaded);
         Assert.Equal(3, Count("Banners i:0 key:facebook_1"));
     }

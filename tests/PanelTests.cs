@@ -19,8 +19,8 @@ public class PanelTests
         Ads();
     }
 
-    // The ad config fetch ends in real time, then the first network fills in ~2 s. A skipped facebook
-    // ad reports nothing (Fb_Reward1), so skip tests leave it unfilled and get admob.
+    // The ad config fetch ends in real time, then the first network fills in ~2 s. Skip tests leave
+    // facebook unfilled and skip admob's video.
     static void Ads(bool fb = true)
     {
         if (!fb) StandIn.AdFill.NoFill.Add("facebook");

@@ -24,6 +24,7 @@ namespace AudienceNetwork
             loaded = false;
             return true;
         }
+        public void Dispose() { loaded = false; Debug.Log("[Audience] dispose " + id); }
     }
 
     public class AdView : FbAd
@@ -33,7 +34,6 @@ namespace AudienceNetwork
         public AdView(string placementId, AdSize size) : base(placementId) { }
         public void LoadAd() => Load("banner", () => AdViewDidLoad?.Invoke(), AdViewDidFailWithError);
         public void Show(double y) => Debug.Log("[Audience] show banner " + id + " at y " + y + (loaded ? "" : " (not loaded)"));
-        public void Dispose() { loaded = false; Debug.Log("[Audience] dispose banner " + id); }
     }
 
     public class InterstitialAd : FbAd

@@ -39,6 +39,7 @@ namespace GoogleMobileAds.Api
 
         public void Show() => Debug.Log("[AdMob] show banner " + id + (loaded ? "" : " (not loaded)"));
         public void Hide() => Debug.Log("[AdMob] hide banner " + id);
+        public void Destroy() { loaded = false; Debug.Log("[AdMob] destroy banner " + id); }
     }
 
     public class InterstitialAd
@@ -61,6 +62,8 @@ namespace GoogleMobileAds.Api
             loaded = false;
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
+
+        public void Destroy() { loaded = false; Debug.Log("[AdMob] destroy interstitial " + id); }
     }
 
     public class RewardBasedVideoAd
