@@ -178,11 +178,17 @@ public class ServerConfig : MonoBehaviour {
     public void GetServerNetWork(string url) {
         if (Application.internetReachability == NetworkReachability.NotReachable) {
             Debug.Log("网络不可用，等待30秒");
-            Invoke("GetServerNetWork", 30f);
+            // Invoke by name passes no argument, so the wait is a coroutine that keeps the url.
+            StartCoroutine(WaitGetServerNetWork(url));
         }else{
             StartCoroutine(LoadProcess(url));
             GA_Ctrl.GA_NetOk();
         }
+    }
+
+    IEnumerator WaitGetServerNetWork(string url) {
+        yield return new WaitForSeconds(30f);
+        GetServerNetWork(url);
     }
 
     IEnumerator LoadProcess(string url) {
@@ -191,6 +197,7 @@ public class ServerConfig : MonoBehaviour {
         yield return newUrl;
 
         string configStr = newUrl.text;
+        newUrl.Dispose();
         Debug.Log("AD Config content:" + configStr);
         try {
             JSONNode N = JSONNode.Parse(configStr);
@@ -238,18 +245,20 @@ public class ServerConfig : MonoBehaviour {
                 }
             }
 
-            // Only these eight values are read from the server. GetBanner, BannerStartShow,
-            // NoAdsInterval and RequestAdsAgain keep the values set in Awake.
-            NewUserNoAdTime = configArr[NewUserNoAdTimeKey].AsInt;
-            NewUserNoAdDayTime = configArr[NewUserNoAdDayTimeKey].AsInt;
-            InterAdsInteral = configArr[InterAdsInteralKey].AsInt;
-            InterAdsCount = configArr[InterAdsCountKey].AsInt;
-            Gift_Time = configArr[Gift_TimeKey].AsInt;
-            AdBreak_Switch = configArr[AdBreak_Key].AsInt;
-            AdBreak_Time= configArr[AdBreakTime_Key].AsFloat;
-            upltv_switch_on = configArr[upltv_switch_on_Key].AsInt;
+            // Only these eight values are read from the server, and one that is missing or not a
+            // number keeps its value. GetBanner, BannerStartShow, NoAdsInterval and
+            // RequestAdsAgain keep the values set in Awake.
+            NewUserNoAdTime = StringToInt(configArr[NewUserNoAdTimeKey], NewUserNoAdTime);
+            NewUserNoAdDayTime = StringToInt(configArr[NewUserNoAdDayTimeKey], NewUserNoAdDayTime);
+            InterAdsInteral = StringToInt(configArr[InterAdsInteralKey], InterAdsInteral);
+            InterAdsCount = StringToInt(configArr[InterAdsCountKey], InterAdsCount);
+            Gift_Time = StringToInt(configArr[Gift_TimeKey], Gift_Time);
+            AdBreak_Switch = StringToInt(configArr[AdBreak_Key], AdBreak_Switch);
+            AdBreak_Time= configArr[AdBreakTime_Key] != null ? configArr[AdBreakTime_Key].AsFloat : AdBreak_Time;
+            upltv_switch_on = StringToInt(configArr[upltv_switch_on_Key], upltv_switch_on);
 
             Debug.Log("InterAdsCount:" + InterAdsCount + " NewUserNoAdTime:" + NewUserNoAdTime + " NewUserNoAdDayTime:" + NewUserNoAdDayTime + " InterAdsInteral:" + InterAdsInteral + " Gift_Time:" + Gift_Time );
+            GA_Ctrl.GA_GetServersDateSuccess();
         } catch (Exception e) {
             GA_Ctrl.GA_GetServersDateFailed();
             Debug.LogError("Server Error:" + e.Message);
@@ -258,7 +267,6 @@ public class ServerConfig : MonoBehaviour {
             // the getters hand it the defaults.
             Debug.Log("AdMgr getArr()");
             AdMgr.Instance.GetArr();
-            GA_Ctrl.GA_GetServersDateSuccess();
         }
     }
 
@@ -302,6 +310,7 @@ public class ServerConfig : MonoBehaviour {
         yield return newUrl;
 
         string configStr = newUrl.text;
+        newUrl.Dispose();
         // Stays "-1" when the reply can't be parsed.
         string countryCode = "-1";
         Debug.Log("Country code content:" + configStr);
@@ -317,8 +326,12 @@ public class ServerConfig : MonoBehaviour {
         serverUrl = Config_Android.SERVER_URL;
         Debug.Log("CountryCode:" + countryCode);
         serverUrl = serverUrl + "&country=" + countryCode;
-        // Cached even when it is "-1". Being non-empty, it makes later launches skip the lookup.
-        PlayerPrefs.SetString("Hw_UserCountryCode",countryCode);
+        // Cached only when the lookup gave a code, which makes later launches skip it; after a
+        // failed lookup ("-1") the next launch asks again.
+        if (countryCode != "-1")
+        {
+            PlayerPrefs.SetString("Hw_UserCountryCode",countryCode);
+        }
         StartCoroutine(LoadProcess(serverUrl));
     }
 

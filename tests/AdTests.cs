@@ -112,12 +112,21 @@ public class AdTests
             Assert.Equal(new[] { "http://ads.example/advertise/advlist?appid=76&country=FR" }, asked);
             Defaults();
 
-            // Unreachable: the country is cached as -1 and the defaults stay.
+            // Unreachable: no country is cached, so the next start asks again, and the defaults stay.
             http.Stop();
             Scene.New();
             Ready();
-            Assert.Equal("-1", PlayerPrefs.GetString("Hw_UserCountryCode"));
+            Assert.False(PlayerPrefs.HasKey("Hw_UserCountryCode"));
             Defaults();
+
+            // With no network the request waits 30 s, then goes out with its url.
+            Application.internetReachability = NetworkReachability.NotReachable;
+            Object.FindObjectOfType<ServerConfig>().GetServerNetWork("http://ads.example/retry");
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            Engine.Run(29);
+            Assert.False(Scene.Logged("请求服务器信息:http://ads.example/retry"));
+            Engine.Run(2);
+            Assert.True(Scene.Logged("请求服务器信息:http://ads.example/retry"));
         }
         finally
         {

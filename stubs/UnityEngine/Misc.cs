@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW
+    public class WWW : IDisposable
     {
         private volatile bool done;
 
@@ -35,6 +35,11 @@ namespace UnityEngine
         public string error { get; private set; }
 
         public bool isDone { get { return done; } }
+
+        /// <summary>The request's client is released when the request ends, so nothing is held here.</summary>
+        public void Dispose()
+        {
+        }
     }
 
     public enum TextureFormat
