@@ -69,6 +69,10 @@ public class UiOffline : ItemBase
     /// </summary>
     void ClcikCostPlay(GameObject go)
     {
+        if (!bgblack.activeSelf)
+        {
+            return;
+        }
         if (ConfigManager.CurUseConfig.Diamond < 10)
         {
             GameManager.Self.moneynub += 1;
@@ -104,7 +108,7 @@ public class UiOffline : ItemBase
     /// </summary>
     void ClcikPlayGg(GameObject go)
     {
-        if (isplaymv)
+        if (isplaymv || !bgblack.activeSelf)
         {
 
             return;
@@ -287,6 +291,11 @@ public class UiOffline : ItemBase
     }
     void ClickHide(GameObject go)
     {
+        // AniHide turns the black background off first, so a tap during the close pays nothing more.
+        if (!bgblack.activeSelf)
+        {
+            return;
+        }
         AniHide();
     }
 }

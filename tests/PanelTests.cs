@@ -273,7 +273,12 @@ public class PanelTests
         Scene.Tap("UiAdvancedTip/Bt_Left");
         // Earnings stop so that only the collect adds coins during the close.
         Freeze();
-        Grant("UiOffline/Bt_Close", earn, 0.3f);
+        // a second tap during the close pays nothing more
+        BigInt before = Coins;
+        Scene.Tap("UiOffline/Bt_Close");
+        Scene.Tap("UiOffline/Bt_Close");
+        Engine.Run(0.3f);
+        Assert.Equal(before + earn, Coins);
         Assert.False(On("UiOffline"));
         Engine.Quit();
         Assert.NotEqual("", PlayerPrefs.GetString(key));
