@@ -30,12 +30,12 @@ public static class AnalyticsCtrl
 
         if (FB.IsInitialized)
         {
-            Dictionary<string, object> eventValo = new Dictionary<string, object>();
+            Dictionary<string, object> eventParams = new Dictionary<string, object>();
             // Keyed by the action. A null action, or one equal to "ACTION_EVENT", makes an Add
             // throw. The value to sum is always 0.
-            eventValo.Add(action, label);
-            eventValo.Add("ACTION_EVENT", action);
-            FB.LogAppEvent(category, 0f, eventValo);
+            eventParams.Add(action, label);
+            eventParams.Add("ACTION_EVENT", action);
+            FB.LogAppEvent(category, 0f, eventParams);
         }
     }
 }

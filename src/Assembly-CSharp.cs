@@ -151,9 +151,9 @@ public class GA_Ctrl
 	/// Builds a colon-joined GameAnalytics design event id. ("A","B","C") gives "A:B:C", and a null
 	/// third part gives "A:B". A colon inside any part adds another level to the id.
 	/// </summary>
-	public static void GameAnalyticsDoor(string armoryType, string itemRarity, string itemType = null)
+	public static void GameAnalyticsDoor(string category, string action, string label = null)
 	{
-		string key = ((itemType != null) ? (armoryType + ":" + itemRarity + ":" + itemType) : (armoryType + ":" + itemRarity));
+		string key = ((label != null) ? (category + ":" + action + ":" + label) : (category + ":" + action));
 		GameAnalyticsSDK.GameAnalytics.NewDesignEvent(key);
 	}
 
@@ -164,10 +164,9 @@ public class GA_Ctrl
 	/// </summary>
 	public static bool IsToday()
 	{
-		System.DateTime dateTime = default(System.DateTime);
-		dateTime = System.DateTime.Now;
-		int month = dateTime.Month;
-		int day = dateTime.Day;
+		System.DateTime now = System.DateTime.Now;
+		int month = now.Month;
+		int day = now.Day;
 		if (day == PlayerPrefs.GetInt("DayTime") && month == PlayerPrefs.GetInt("MonthTime"))
 		{
 			Debug.LogError("Daytime" + day + "MonthTime" + month);
@@ -179,27 +178,27 @@ public class GA_Ctrl
 		return false;
 	}
 
-	public static void GA_IntertRequest()
+	public static void GA_InterRequest()
 	{
 		AnalyticsCtrl.PostEvent("Hw_AD", "Interstitial", "Request");
 	}
 
-	public static void GA_IntertRequestSuccess()
+	public static void GA_InterRequestSuccess()
 	{
 		AnalyticsCtrl.PostEvent("Hw_AD", "Interstitial", "Load_success");
 	}
 
-	public static void GA_IntertRequestTime(long interLoadedTime)
+	public static void GA_InterRequestTime(long interLoadedTime)
 	{
 		AnalyticsCtrl.PostEvent("Hw_AD", "Interstitial_expend", interLoadedTime + string.Empty);
 	}
 
-	public static void GA_IntertRequestOutTime()
+	public static void GA_InterRequestOutTime()
 	{
 		AnalyticsCtrl.PostEvent("Hw_AD", "Interstitial", "Load_expiredtime");
 	}
 
-	public static void GA_IntertRequestFailed()
+	public static void GA_InterRequestFailed()
 	{
 		AnalyticsCtrl.PostEvent("Hw_AD", "Interstitial", "Load_failed");
 	}
@@ -248,39 +247,39 @@ public class GA_Ctrl
 		AnalyticsCtrl.PostEvent("Hw_AD", "Internet_ok", "Begin");
 	}
 
-	public static void GA_GetServersDateSuccess()
+	public static void GA_GetServersDataSuccess()
 	{
 		AnalyticsCtrl.PostEvent("Hw_AD", "Server_success", "once");
 		AnalyticsCtrl.PostEvent("Hw_AD", "Server_success", "Begin");
 	}
 
-	public static void GA_GetServersDateFailed()
+	public static void GA_GetServersDataFailed()
 	{
 		AnalyticsCtrl.PostEvent("Hw_AD", "Server_failed", "once");
 		AnalyticsCtrl.PostEvent("Hw_AD", "Server_failed", "Begin");
 	}
 
-	public static void GA_IntertRequest_UPLTV()
+	public static void GA_InterRequest_UPLTV()
 	{
 		AnalyticsCtrl.PostEvent("Hw_AD_UPLTV", "Interstitial", "Request");
 	}
 
-	public static void GA_IntertRequestSuccess_UPLTV()
+	public static void GA_InterRequestSuccess_UPLTV()
 	{
 		AnalyticsCtrl.PostEvent("Hw_AD_UPLTV", "Interstitial", "Load_success");
 	}
 
-	public static void GA_IntertRequestTime_UPLTV(long interLoadedTime)
+	public static void GA_InterRequestTime_UPLTV(long interLoadedTime)
 	{
 		AnalyticsCtrl.PostEvent("Hw_AD_UPLTV", "Interstitial_expend", interLoadedTime + string.Empty);
 	}
 
-	public static void GA_IntertRequestOutTime_UPLTV()
+	public static void GA_InterRequestOutTime_UPLTV()
 	{
 		AnalyticsCtrl.PostEvent("Hw_AD_UPLTV", "Interstitial", "Load_expiredtime");
 	}
 
-	public static void GA_IntertRequestFailed_UPLTV()
+	public static void GA_InterRequestFailed_UPLTV()
 	{
 		AnalyticsCtrl.PostEvent("Hw_AD_UPLTV", "Interstitial", "Load_failed");
 	}
@@ -326,13 +325,13 @@ public class GA_Ctrl
 		AnalyticsCtrl.PostEvent("Hw_AD_UPLTV", "Internet_ok", "Begin");
 	}
 
-	public static void GA_GetServersDateSuccess_UPLTV()
+	public static void GA_GetServersDataSuccess_UPLTV()
 	{
 		AnalyticsCtrl.PostEvent("Hw_AD_UPLTV", "Server_success", "once");
 		AnalyticsCtrl.PostEvent("Hw_AD_UPLTV", "Server_success", "Begin");
 	}
 
-	public static void GA_GetServersDateFailed_UPLTV()
+	public static void GA_GetServersDataFailed_UPLTV()
 	{
 		AnalyticsCtrl.PostEvent("Hw_AD_UPLTV", "Server_failed", "once");
 		AnalyticsCtrl.PostEvent("Hw_AD_UPLTV", "Server_failed", "Begin");

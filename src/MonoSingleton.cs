@@ -28,13 +28,13 @@ public abstract class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T
                 if (_instance == null)
                 {
                     string instanceName = typeof(T).Name;
-                    var instancgObj = GameObject.Find(instanceName);
-                    if (instancgObj == null)
+                    var instanceObj = GameObject.Find(instanceName);
+                    if (instanceObj == null)
                     {
-                        instancgObj = new GameObject(instanceName);
+                        instanceObj = new GameObject(instanceName);
                     }
-                    _instance = instancgObj.AddComponent<T>();
-                    DontDestroyOnLoad(instancgObj);
+                    _instance = instanceObj.AddComponent<T>();
+                    DontDestroyOnLoad(instanceObj);
                 }
             }
             return _instance;

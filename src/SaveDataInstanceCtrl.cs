@@ -8,8 +8,7 @@ public class SaveDataInstanceCtrl : MonoBehaviour
     {
         get
         {
-            bool flag = SaveDataInstanceCtrl._instance == null;
-            if (flag)
+            if (SaveDataInstanceCtrl._instance == null)
             {
                 GameObject gameObject = new GameObject();
                 gameObject.name = "SaveDataInstanceCtrl";

@@ -193,11 +193,11 @@ public class ServerConfig : MonoBehaviour {
 
     IEnumerator LoadProcess(string url) {
         Debug.Log("请求服务器信息:" + url);
-        WWW newUrl = new WWW(url);
-        yield return newUrl;
+        WWW request = new WWW(url);
+        yield return request;
 
-        string configStr = newUrl.text;
-        newUrl.Dispose();
+        string configStr = request.text;
+        request.Dispose();
         Debug.Log("AD Config content:" + configStr);
         try {
             JSONNode N = JSONNode.Parse(configStr);
@@ -258,9 +258,9 @@ public class ServerConfig : MonoBehaviour {
             upltv_switch_on = StringToInt(configArr[upltv_switch_on_Key], upltv_switch_on);
 
             Debug.Log("InterAdsCount:" + InterAdsCount + " NewUserNoAdTime:" + NewUserNoAdTime + " NewUserNoAdDayTime:" + NewUserNoAdDayTime + " InterAdsInteral:" + InterAdsInteral + " Gift_Time:" + Gift_Time );
-            GA_Ctrl.GA_GetServersDateSuccess();
+            GA_Ctrl.GA_GetServersDataSuccess();
         } catch (Exception e) {
-            GA_Ctrl.GA_GetServersDateFailed();
+            GA_Ctrl.GA_GetServersDataFailed();
             Debug.LogError("Server Error:" + e.Message);
         } finally {
             // Runs on success and failure alike, so AdMgr always reloads. With empty server lists
@@ -306,24 +306,22 @@ public class ServerConfig : MonoBehaviour {
     IEnumerator LoadProcess() {
         Debug.Log("通过网络反向确定国家码");
         string url = "http://config.example/advertise/getcountry";
-        WWW newUrl = new WWW(url);
-        yield return newUrl;
+        WWW request = new WWW(url);
+        yield return request;
 
-        string configStr = newUrl.text;
-        newUrl.Dispose();
+        string configStr = request.text;
+        request.Dispose();
         // Stays "-1" when the reply can't be parsed.
         string countryCode = "-1";
         Debug.Log("Country code content:" + configStr);
         try {
             JSONNode N = JSONNode.Parse(configStr);
-            JSONNode countryCodeNode = N[CC_COUNTRY_CODE];
-            countryCode = countryCodeNode;
+            countryCode = N[CC_COUNTRY_CODE];
         } catch (Exception e) {
             Debug.LogError("Server Error:" + e.Message);
         }
 
         string serverUrl = Config_Android.SERVER_URL;
-        serverUrl = Config_Android.SERVER_URL;
         Debug.Log("CountryCode:" + countryCode);
         serverUrl = serverUrl + "&country=" + countryCode;
         // Cached only when the lookup gave a code, which makes later launches skip it; after a
@@ -339,8 +337,7 @@ public class ServerConfig : MonoBehaviour {
     public static long GetSecondsByCurrentTime() {
         // Seconds since the Unix epoch in UTC, with the fraction dropped: 90.7 s gives 90.
         TimeSpan ts = System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-        long timestamp = (int)ts.TotalSeconds;
-        return timestamp;
+        return (int)ts.TotalSeconds;
     }
 
     public static int StringToInt(string val, int defVal) {
