@@ -56,7 +56,7 @@ public class UiDoubleCash : ItemBase
     private List<UILabel> LbList = new List<UILabel>();
     public override void Hide()
     {
-        SoundHelper.Self.PlaySound("panelclose", 2, 1.0f);
+        SoundHelper.Self.PlaySound("panelclose", (int) SoundHelper.SoundType.Other, 1.0f);
         // Dragging the map is disabled while the panel is open and enabled again on every hide
         // path.
         GameManager.Self.candrag = true;
@@ -81,7 +81,7 @@ public class UiDoubleCash : ItemBase
 
     public override void Show()
     {
-        SoundHelper.Self.PlaySound("panelopen", 2, 1.0f);
+        SoundHelper.Self.PlaySound("panelopen", (int) SoundHelper.SoundType.Other, 1.0f);
         GameManager.Self.candrag = false;
         base.Show();
         bgblack.SetActive(true);
@@ -262,20 +262,20 @@ public class UiDoubleCash : ItemBase
             UIEventListener.Get(Bt_CostMoneyAdd).onClick += ClickMoneyAdd;
             // The handler is added once for the life of this singleton, and it runs on every
             // buffer tick even while the panel is hidden.
-            GameManager.Self.UpdateBuffer += updatesilder;
+            GameManager.Self.UpdateBuffer += updateslider;
             Sequence nSequence = DOTween.Sequence();
             nSequence.Insert(0, Bt_Add.transform.DOScale(new Vector3(1.07f, 1.07f, 1.07f), 0.2f).SetEase(Ease.OutQuad).SetLoops(2));
             nSequence.AppendInterval(1.5f);
             nSequence.SetLoops(-1);
         }
 
-        private void updatesilder(int Buffindex, float timer,int lasttime)
+        private void updateslider(int Buffindex, float progress,int lasttime)
         {
             if (Buffindex == 1)
             {
-                // timer is the fraction of time used, so the bar empties as the boost runs down.
-                Slider.value = 1 - timer;
-                string tmemstr = string.Empty;
+                // progress is the fraction of time used, so the bar empties as the boost runs down.
+                Slider.value = 1 - progress;
+                string timestr = string.Empty;
                 // The remaining time comes in units of 1/100 second, so it is divided by 100 to
                 // get whole seconds: 4320000 becomes 43200 seconds, shown as "12:00:00".
                 lasttime = lasttime / 100;
@@ -286,7 +286,7 @@ public class UiDoubleCash : ItemBase
                 // and seconds are always two digits.
                 if (tmpi > 0)
                 {
-                    tmemstr += tmpi + ":";
+                    timestr += tmpi + ":";
                 }
 
                 tmpi = (lasttime % 3600) / 60;
@@ -295,27 +295,27 @@ public class UiDoubleCash : ItemBase
 
                     if (tmpi.ToString().Length < 2)
                     {
-                        tmemstr += "0";
+                        timestr += "0";
                     }
-                    tmemstr += tmpi + ":";
+                    timestr += tmpi + ":";
                 }
                 else
                 {
-                    tmemstr += "00" + ":";
+                    timestr += "00" + ":";
                 }
 
                 tmpi = lasttime % 60;
                 if (tmpi.ToString().Length < 2)
                 {
-                    tmemstr += "0";
+                    timestr += "0";
                 }
-                tmemstr += tmpi + string.Empty;
+                timestr += tmpi + string.Empty;
 
 
 
-                LbTime.text = tmemstr;
+                LbTime.text = timestr;
                 // When the boost has run out, the panel goes back to the ad offer view.
-                if (timer >= 1)
+                if (progress >= 1)
                 {
                     UiDoubleCash.Self.noneroot.Show();
                     Hide();
@@ -329,7 +329,7 @@ public class UiDoubleCash : ItemBase
         UILabel LbAddCurNub;
         UILabel TbLbAddNub;
         UISlider Slider;
-        private int curtime;
+        private int totaltime;
         UILabel LbTime;
         private void ClickMoneyAdd(GameObject go)
         {
@@ -414,17 +414,17 @@ public class UiDoubleCash : ItemBase
                 // raising it, while the gems are still taken.
                 if (ishave==false)
                 {
-                    int stapddnub = 2;
+                    int savedaddcashnub = 2;
                     if (PlayerPrefs.HasKey("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex))
                     {
-                        stapddnub = PlayerPrefs.GetInt("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex);
+                        savedaddcashnub = PlayerPrefs.GetInt("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex);
                     }
-                    ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist.Add(new BufItem(1, 4320000, 3, 1, 0, stapddnub, 2880000));
-                    LbMainAddNub.text = string.Format(ConfigManager.ClinetLanguageConfig[50].describe, stapddnub);
-                    LbAddCurNub.text = string.Format(ConfigManager.ClinetLanguageConfig[51].describe, stapddnub);
-                    UiRolePanel.Self.LbAdvBtNubLb1.text = "x" + stapddnub;
-                    UiRolePanel.Self.LbAdvBtNubLb2.text = "x" + stapddnub;
-                    TbLbAddNub.text ="X"+stapddnub.ToString();
+                    ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist.Add(new BufItem(1, 4320000, 3, 1, 0, savedaddcashnub, 2880000));
+                    LbMainAddNub.text = string.Format(ConfigManager.ClinetLanguageConfig[50].describe, savedaddcashnub);
+                    LbAddCurNub.text = string.Format(ConfigManager.ClinetLanguageConfig[51].describe, savedaddcashnub);
+                    UiRolePanel.Self.LbAdvBtNubLb1.text = "x" + savedaddcashnub;
+                    UiRolePanel.Self.LbAdvBtNubLb2.text = "x" + savedaddcashnub;
+                    TbLbAddNub.text ="X"+savedaddcashnub.ToString();
                     LbCostNub.text = costnub.ToString();
                 }          
 
@@ -443,9 +443,9 @@ public class UiDoubleCash : ItemBase
             {
                 if (ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufIndex == 1)
                 {
-                    // curtime takes the active boost's total duration; the time label itself is
-                    // updated by updatesilder.
-                    curtime = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].TotalTime;
+                    // totaltime takes the active boost's total duration; the time label itself is
+                    // updated by updateslider.
+                    totaltime = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].TotalTime;
                     break;
                 }
             }

@@ -26,7 +26,7 @@ public class UiShop : ItemBase
     GameObject Bt_UnProps;
     //关闭按钮
     GameObject Bt_Close;
-    UISlider ScorllBar;
+    UISlider ScrollBar;
     UIScrollView scrollview;
     UpPayItem upitem;
     //背景
@@ -35,7 +35,7 @@ public class UiShop : ItemBase
     UILabel LbAddNub;
     public List<PayItem> PayUiList = new List<PayItem>();
     UIGrid grid;
-    GameObject CloneIten;
+    GameObject CloneItem;
     private UiShop()
     {
        
@@ -57,22 +57,22 @@ public class UiShop : ItemBase
         Bt_Props = transform.Find("TogBtRoot/Bt_Props/0").gameObject;
         LbAddNub = transform.Find("Tip3").GetComponent<UILabel>();
         bgblack = transform.Find("Bg/Bg_Black").gameObject;
-        CloneIten = transform.Find("ScrollView/Grid/0").gameObject;
+        CloneItem = transform.Find("ScrollView/Grid/0").gameObject;
         Bt_Close = transform.Find("Bt_Close").gameObject;
-        ScorllBar = transform.Find("ScrollView/Bar").GetComponent<UISlider>();
+        ScrollBar = transform.Find("ScrollView/Bar").GetComponent<UISlider>();
         // The grid's own child row is the first entry, and eleven clones follow it, so no more
         // than 12 offers can ever be shown for one type.
-        PayUiList.Add(new PayItem(CloneIten.transform));
+        PayUiList.Add(new PayItem(CloneItem.transform));
         for (int i = 1; i < 12; i++)
         {
-            PayUiList.Add(new PayItem(ToolManager.Self.CloneObj(CloneIten, CloneIten.transform.parent).transform));
+            PayUiList.Add(new PayItem(ToolManager.Self.CloneObj(CloneItem, CloneItem.transform.parent).transform));
         }
         grid = transform.Find("ScrollView/Grid").GetComponent<UIGrid>();
         grid.Reposition();
         scrollview = transform.Find("ScrollView").GetComponent<UIScrollView>();
         upitem = new UpPayItem(transform.Find("UpRoot"));
         UIEventListener.Get(Bt_Close).onClick += ClickHide;
-        UIEventListener.Get(Bt_UnDiamond).onClick += ClickDimond;
+        UIEventListener.Get(Bt_UnDiamond).onClick += ClickDiamond;
         UIEventListener.Get(Bt_UnProps).onClick += ClickProp;
       
         // This refreshes the bundle countdown once per second for as long as GameIe lives, even
@@ -156,7 +156,7 @@ public class UiShop : ItemBase
     public override void Hide()
     {
 
-        SoundHelper.Self.PlaySound("panelclose", 2);
+        SoundHelper.Self.PlaySound("panelclose", (int) SoundHelper.SoundType.Other);
         GameManager.Self.candrag = true;
         base.Hide();
     }
@@ -186,7 +186,7 @@ public class UiShop : ItemBase
     public override void Show()
     {
 
-        SoundHelper.Self.PlaySound("panelopen", 2);
+        SoundHelper.Self.PlaySound("panelopen", (int) SoundHelper.SoundType.Other);
         GameManager.Self.candrag = false;
         base.Show();
         bgblack.SetActive(true);
@@ -214,7 +214,7 @@ public class UiShop : ItemBase
         AniHide();
     }
 
-    private void ClickDimond(GameObject go)
+    private void ClickDiamond(GameObject go)
     {
         SetItem(3);
         Bt_Diamond.SetActive(true);
@@ -263,7 +263,7 @@ public class UiShop : ItemBase
             }
         }
         // The scroll is reset to the top and the grid is rebuilt so hidden rows leave no gaps.
-        ScorllBar.value = 0;
+        ScrollBar.value = 0;
         scrollview.UpdatePosition();
         grid.Reposition();
     }
@@ -296,10 +296,10 @@ public class UiShop : ItemBase
         int addcoin = 0;
         // LbAddNub shows the running total of additiontype 9 boosts bought on the current land,
         // stored under a key for each land.
-        string keyday = "LandUnLockPriceForShow_" + ConfigManager.CurUseConfig.CurLandIndex;
-        if (PlayerPrefs.HasKey(keyday))
+        string pricekey = "LandUnLockPriceForShow_" + ConfigManager.CurUseConfig.CurLandIndex;
+        if (PlayerPrefs.HasKey(pricekey))
         {
-            addcoin = PlayerPrefs.GetInt(keyday);
+            addcoin = PlayerPrefs.GetInt(pricekey);
         }
         // This goes through the static self, so it needs the instance made by Self.
         self.LbAddNub.text = addcoin.ToString();
@@ -362,7 +362,7 @@ public class UiShop : ItemBase
         {
             // Any purchase attempt stops the discount popup from opening on the next close.
             GameManager.Self.canshowshopzhekou = false;
-            SoundHelper.Self.PlaySound("level", 2);
+            SoundHelper.Self.PlaySound("level", (int) SoundHelper.SoundType.Other);
             if (Curconfig.type == 3)
             {
                 // Free diamond offer: it grants offline earnings for costnumber and records the
@@ -387,7 +387,7 @@ public class UiShop : ItemBase
                 // Without enough diamonds, the player is sent to the cash tab after confirming.
                 if (ConfigManager.CurUseConfig.Diamond < (int.Parse(Curconfig.number)))
                 {
-                    GA_Ctrl.GA_EVENT("UiShop", Curconfig.productId.ToString().Replace(".", string.Empty), false);
+                    GA_Ctrl.GA_EVENT("UiShop", Curconfig.productId.Replace(".", string.Empty), false);
                     GameManager.Self.moneynub++;
 
                     UiAdvancedTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[2].describe, ConfigManager.ClinetLanguageConfig[4].describe, ConfigManager.ClinetLanguageConfig[3].describe, () =>
@@ -399,22 +399,22 @@ public class UiShop : ItemBase
                     return;
                 }
 
-                GA_Ctrl.GA_EVENT("UiShop", Curconfig.productId.ToString().Replace(".", string.Empty), true);
+                GA_Ctrl.GA_EVENT("UiShop", Curconfig.productId.Replace(".", string.Empty), true);
                 // Diamonds are taken off before the reward is granted.
                 ConfigManager.UpdateDiamond(int.Parse(Curconfig.number), false);
 
                 if (Curconfig.additiontype == 9)
                 {
                     int addcoin = 0;
-                    string keyday = "LandUnLockPriceForShow_" + ConfigManager.CurUseConfig.CurLandIndex;
-                    if (PlayerPrefs.HasKey(keyday))
+                    string pricekey = "LandUnLockPriceForShow_" + ConfigManager.CurUseConfig.CurLandIndex;
+                    if (PlayerPrefs.HasKey(pricekey))
                     {
-                        addcoin = PlayerPrefs.GetInt(keyday);
+                        addcoin = PlayerPrefs.GetInt(pricekey);
                     }
 
                     addcoin += Curconfig.costnumber;
                     Debug.Log(addcoin);
-                    PlayerPrefs.SetInt(keyday, addcoin);
+                    PlayerPrefs.SetInt(pricekey, addcoin);
                     UiShop.self.LbAddNub.text = addcoin.ToString();
                     // Old and new values are captured around the price change, both less 1 and
                     // times 100. For example, a price of 5 raised by 3 goes from 400 to 700.
@@ -452,7 +452,7 @@ public class UiShop : ItemBase
                     if (state)
                     {
 
-                        GA_Ctrl.GA_EVENT("UiShop", Curconfig.productId.ToString().Replace(".", string.Empty), true);
+                        GA_Ctrl.GA_EVENT("UiShop", Curconfig.productId.Replace(".", string.Empty), true);
 
 
                         UiCoinParAni.Self.SetShow(Father.transform.position, UiRolePanel.Self.moveroot[3].position, new BigInt(Curconfig.costnumber), 2);
@@ -462,7 +462,7 @@ public class UiShop : ItemBase
                     }
                     else
                     {
-                        GA_Ctrl.GA_EVENT("UiShop", Curconfig.productId.ToString().Replace(".", string.Empty), false);
+                        GA_Ctrl.GA_EVENT("UiShop", Curconfig.productId.Replace(".", string.Empty), false);
                         UiAdvancedTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[10].describe, "Ok", "Ok", null, null, true, string.Empty);
                     }
                 });

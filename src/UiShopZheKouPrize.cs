@@ -18,7 +18,7 @@ public class UiShopZheKouPrize : ItemBase
     /// <summary>
     /// When it is 1, closing the popup also runs offline earnings.
     /// </summary>
-    int curtpye = 0;//1代表是在rolepanel打开
+    int curtype = 0;//1代表是在rolepanel打开
     private UiShopZheKouPrize()
     {
        
@@ -96,7 +96,7 @@ public class UiShopZheKouPrize : ItemBase
 
     public void SetShow(int type)
     {
-        curtpye = type;
+        curtype = type;
         GA_Ctrl.GA_EVENT("UiRolePanel", "Bt_bag" + 3, true);
         // The offline popup is hidden first so the two don't overlap.
         UiOffline.Self.Hide();
@@ -115,7 +115,7 @@ public class UiShopZheKouPrize : ItemBase
     public override void Hide()
     {
 
-        SoundHelper.Self.PlaySound("panelclose", 2);
+        SoundHelper.Self.PlaySound("panelclose", (int) SoundHelper.SoundType.Other);
         GameManager.Self.candrag = true;
         base.Hide();
     }
@@ -131,14 +131,14 @@ public class UiShopZheKouPrize : ItemBase
         {
             Father.transform.DOScale(new Vector3(0.01f, 0.01f, 0.01f), 0.15f).SetEase(Ease.OutCirc).OnComplete(() =>
             {
-                // curtpye is read when the close animation ends, so a SetShow call during the
+                // curtype is read when the close animation ends, so a SetShow call during the
                 // tween changes what happens here. A second close started during the first ends
                 // here once the popup is hidden.
                 if (!Father.activeSelf)
                 {
                     return;
                 }
-                if (curtpye == 1)
+                if (curtype == 1)
                 {
                     ConfigManager.OfflineEarnings();
                 }
@@ -151,7 +151,7 @@ public class UiShopZheKouPrize : ItemBase
     public override void Show()
     {
 
-        SoundHelper.Self.PlaySound("panelopen", 2);
+        SoundHelper.Self.PlaySound("panelopen", (int) SoundHelper.SoundType.Other);
         GameManager.Self.candrag = false;
         base.Show();
         Father.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
