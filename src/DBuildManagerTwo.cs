@@ -138,11 +138,11 @@ public class DBuildManagerTwo : ItemBase
             isplaying = true;
             if (useindex % 2 == 0)
             {
-                GameBuildIe.Self.StartCoroutine(IdelPoepleRight(useindex, buildindex));
+                GameBuildIe.Self.StartCoroutine(IdlePeopleRight(useindex, buildindex));
             }
             else
             {
-                GameBuildIe.Self.StartCoroutine(IdelPoepleLeft(useindex, buildindex));
+                GameBuildIe.Self.StartCoroutine(IdlePeopleLeft(useindex, buildindex));
             }
             useindex++;
             yield return new WaitForSeconds(2);
@@ -163,11 +163,11 @@ public class DBuildManagerTwo : ItemBase
             isplaying = true;
             if (useindex % 2 == 0)
             {
-                GameBuildIe.Self.StartCoroutine(IdelPoepleRight(useindex, buildindex));
+                GameBuildIe.Self.StartCoroutine(IdlePeopleRight(useindex, buildindex));
             }
             else
             {
-                GameBuildIe.Self.StartCoroutine(IdelPoepleLeft(useindex, buildindex));
+                GameBuildIe.Self.StartCoroutine(IdlePeopleLeft(useindex, buildindex));
             }
             useindex++;
 
@@ -178,7 +178,7 @@ public class DBuildManagerTwo : ItemBase
         }
     }
 
-    private System.Collections.IEnumerator IdelPoepleRight(int index, int buildindex)
+    private System.Collections.IEnumerator IdlePeopleRight(int index, int buildindex)
     {
         var actindex = buildindex;
         // The build effect flashes at the start point for 1 s before the mover appears there.
@@ -186,36 +186,35 @@ public class DBuildManagerTwo : ItemBase
         ParRightBuild.SetActive(true);
         yield return new WaitForSeconds(1);
         ParRightBuild.SetActive(false);
-        var curindex = index;
-        MoveTranList[curindex].gameObject.SetActive(true);
-        MoveTranList[curindex].position = PathListRight[actindex].position;
+        MoveTranList[index].gameObject.SetActive(true);
+        MoveTranList[index].position = PathListRight[actindex].position;
 
         // Walks from the point after the start to the last point (11). A start of 11 gives no
         // segments, and the mover hides again straight away.
         for (var i = actindex + 1; i < PathListRight.Count; i++)
         {
-            MoveTranList[curindex].LookAt(PathListRight[i]);
+            MoveTranList[index].LookAt(PathListRight[i]);
             // People get a z tilt of +280 or -280 that alternates with the point index. Cars use
             // fixed angles so the vehicle faces along each leg.
-            if (curindex < 5)
+            if (index < 5)
             {
-                var a = 280f;
+                var tilt = 280f;
                 if (i % 2 == 0)
                 {
-                    a = -a;
+                    tilt = -tilt;
                 }
-                MoveTranList[curindex].localEulerAngles = new Vector3(MoveTranList[curindex].transform.localEulerAngles.x,
-                    MoveTranList[curindex].transform.localEulerAngles.y, a);
+                MoveTranList[index].localEulerAngles = new Vector3(MoveTranList[index].transform.localEulerAngles.x,
+                    MoveTranList[index].transform.localEulerAngles.y, tilt);
             }
             else
             {
                 if (i % 2 == 0)
                 {
-                    MoveTranList[curindex].localEulerAngles = new Vector3(0, 180f, 135);
+                    MoveTranList[index].localEulerAngles = new Vector3(0, 180f, 135);
                 }
                 else
                 {
-                    MoveTranList[curindex].localEulerAngles = new Vector3(0, 180f, 225);
+                    MoveTranList[index].localEulerAngles = new Vector3(0, 180f, 225);
                 }
             }
             // A new Random is created on every segment. Values 0 and 1 out of 0..4 give a 2-in-5
@@ -225,101 +224,18 @@ public class DBuildManagerTwo : ItemBase
             if (rdid < 2)
             {
                 //跑
-                if (curindex < 5)
+                if (index < 5)
                 {
-                    MoveAniListPeo[curindex].Play("Run");
+                    MoveAniListPeo[index].Play("Run");
                 }
                 else
                 {
-                    MoveAniListCar[curindex - 5].Play("Take 001");
+                    MoveAniListCar[index - 5].Play("Take 001");
                 }
 
                 // The wait equals the tween time, so the next LookAt starts from the point the
                 // mover has just reached.
-                MoveTranList[curindex].DOMove(PathListRight[i].position, 3).SetEase(Ease.Linear);
-                yield return new WaitForSeconds(3);
-            }
-            else
-            {
-                //步行
-                if (curindex < 5)
-                {
-                    MoveAniListPeo[curindex].Play("Walk");
-                }
-                else
-                {
-                    MoveAniListCar[curindex - 5].Play("Take 001");
-                }
-                MoveTranList[curindex].DOMove(PathListRight[i].position, 6).SetEase(Ease.Linear);
-                yield return new WaitForSeconds(6);
-            }
-        }
-        MoveTranList[curindex].gameObject.SetActive(false);
-        yield return new WaitForSeconds(2);
-        // Loops forever: after a 2 s pause the same mover repeats from the same start until the
-        // coroutines are stopped.
-        GameBuildIe.Self.StartCoroutine(IdelPoepleRight(index, buildindex));
-    }
-
-    /// <summary>
-    /// Idels the poeple left.
-    /// </summary>
-    /// <returns>The poeple left.</returns>
-    /// <param name="index">Index.</param>
-    private System.Collections.IEnumerator IdelPoepleLeft(int index, int buildindex)
-    {
-        // The left path is offset by one, so buildindex 1 starts at left point 0.
-        var actindex = buildindex - 1;
-        ParLeftBuild.transform.position = PathListLeft[actindex].position;
-        ParLeftBuild.SetActive(true);
-        yield return new WaitForSeconds(1);
-        ParLeftBuild.SetActive(false);
-        var curindex = index;
-        MoveTranList[curindex].gameObject.SetActive(true);
-        MoveTranList[curindex].position = PathListLeft[actindex].position;
-
-        for (var i = actindex + 1; i < PathListLeft.Count; i++)
-        {
-            MoveTranList[curindex].LookAt(PathListLeft[i]);
-            if (curindex < 5)
-            {
-                var a = 280f;
-                // The left side flips the tilt on odd points, the opposite parity to the right
-                // side.
-                if (i % 2 == 1)
-                {
-                    a = -a;
-                }
-                MoveTranList[curindex].localEulerAngles = new Vector3(MoveTranList[curindex].transform.localEulerAngles.x,
-                    MoveTranList[curindex].transform.localEulerAngles.y, a);
-            }
-            else
-            {
-                if (i % 2 == 0)
-                {
-                    MoveTranList[curindex].localEulerAngles = new Vector3(0, 180f, 310);
-                }
-                else
-                {
-                    MoveTranList[curindex].localEulerAngles = new Vector3(0, 180f, 45);
-                }
-            }
-            var rd = new System.Random();
-            var rdid = rd.Next(0, 5);
-            if (rdid < 2)
-            {
-                //跑
-                if (curindex < 5)
-                {
-                    MoveAniListPeo[curindex].Play("Run");
-                }
-                else
-                {
-                    // Cars on the left play their default clip, while the right side names "Take
-                    // 001".
-                    MoveAniListCar[curindex - 5].Play();
-                }
-                MoveTranList[curindex].DOMove(PathListLeft[i].position, 3).SetEase(Ease.Linear);
+                MoveTranList[index].DOMove(PathListRight[i].position, 3).SetEase(Ease.Linear);
                 yield return new WaitForSeconds(3);
             }
             else
@@ -327,19 +243,101 @@ public class DBuildManagerTwo : ItemBase
                 //步行
                 if (index < 5)
                 {
-                    MoveAniListPeo[curindex].Play("Walk");
+                    MoveAniListPeo[index].Play("Walk");
                 }
                 else
                 {
-                    MoveAniListCar[curindex - 5].Play();
+                    MoveAniListCar[index - 5].Play("Take 001");
                 }
-                MoveTranList[curindex].DOMove(PathListLeft[i].position, 6).SetEase(Ease.Linear);
+                MoveTranList[index].DOMove(PathListRight[i].position, 6).SetEase(Ease.Linear);
                 yield return new WaitForSeconds(6);
             }
         }
-        MoveTranList[curindex].gameObject.SetActive(false);
+        MoveTranList[index].gameObject.SetActive(false);
         yield return new WaitForSeconds(2);
-        GameBuildIe.Self.StartCoroutine(IdelPoepleLeft(index, buildindex));
+        // Loops forever: after a 2 s pause the same mover repeats from the same start until the
+        // coroutines are stopped.
+        GameBuildIe.Self.StartCoroutine(IdlePeopleRight(index, buildindex));
+    }
+
+    /// <summary>
+    /// Idels the people left.
+    /// </summary>
+    /// <returns>The people left.</returns>
+    /// <param name="index">Index.</param>
+    private System.Collections.IEnumerator IdlePeopleLeft(int index, int buildindex)
+    {
+        // The left path is offset by one, so buildindex 1 starts at left point 0.
+        var actindex = buildindex - 1;
+        ParLeftBuild.transform.position = PathListLeft[actindex].position;
+        ParLeftBuild.SetActive(true);
+        yield return new WaitForSeconds(1);
+        ParLeftBuild.SetActive(false);
+        MoveTranList[index].gameObject.SetActive(true);
+        MoveTranList[index].position = PathListLeft[actindex].position;
+
+        for (var i = actindex + 1; i < PathListLeft.Count; i++)
+        {
+            MoveTranList[index].LookAt(PathListLeft[i]);
+            if (index < 5)
+            {
+                var tilt = 280f;
+                // The left side flips the tilt on odd points, the opposite parity to the right
+                // side.
+                if (i % 2 == 1)
+                {
+                    tilt = -tilt;
+                }
+                MoveTranList[index].localEulerAngles = new Vector3(MoveTranList[index].transform.localEulerAngles.x,
+                    MoveTranList[index].transform.localEulerAngles.y, tilt);
+            }
+            else
+            {
+                if (i % 2 == 0)
+                {
+                    MoveTranList[index].localEulerAngles = new Vector3(0, 180f, 310);
+                }
+                else
+                {
+                    MoveTranList[index].localEulerAngles = new Vector3(0, 180f, 45);
+                }
+            }
+            var rd = new System.Random();
+            var rdid = rd.Next(0, 5);
+            if (rdid < 2)
+            {
+                //跑
+                if (index < 5)
+                {
+                    MoveAniListPeo[index].Play("Run");
+                }
+                else
+                {
+                    // Cars on the left play their default clip, while the right side names "Take
+                    // 001".
+                    MoveAniListCar[index - 5].Play();
+                }
+                MoveTranList[index].DOMove(PathListLeft[i].position, 3).SetEase(Ease.Linear);
+                yield return new WaitForSeconds(3);
+            }
+            else
+            {
+                //步行
+                if (index < 5)
+                {
+                    MoveAniListPeo[index].Play("Walk");
+                }
+                else
+                {
+                    MoveAniListCar[index - 5].Play();
+                }
+                MoveTranList[index].DOMove(PathListLeft[i].position, 6).SetEase(Ease.Linear);
+                yield return new WaitForSeconds(6);
+            }
+        }
+        MoveTranList[index].gameObject.SetActive(false);
+        yield return new WaitForSeconds(2);
+        GameBuildIe.Self.StartCoroutine(IdlePeopleLeft(index, buildindex));
     }
 
     /// <summary>
@@ -475,15 +473,15 @@ public class DBuildManagerTwo : ItemBase
     /// </summary>
     public class BuildItem : ItemBase
     {
-        private Animation CurIdelAnimation;
+        private Animation CurIdleAnimation;
         private ParticleSystem parUpgrade;
         private ParticleSystem parGetMoneyAuto;
         private ParticleSystem parGetMoneyOnce;
         private ParticleSystem parBuild;
         private MeshRenderer renderer;
-        private ParticleSystem ParParIntensify;
+        private ParticleSystem parIntensify;
         private GameObject Mainmodel;
-        private GameObject salemolde;
+        private GameObject salemodel;
         public int index;
 
         /// <summary>
@@ -494,23 +492,23 @@ public class DBuildManagerTwo : ItemBase
         {
             InitTrans(ts);
             index = id;
-            salemolde = ts.Find("0/sale").gameObject;
+            salemodel = ts.Find("0/sale").gameObject;
             Mainmodel = ts.Find("0/Main").gameObject;
-            CurIdelAnimation = Mainmodel.GetComponent<Animation>();
+            CurIdleAnimation = Mainmodel.GetComponent<Animation>();
             parUpgrade = ts.Find("0/shengji").GetComponent<ParticleSystem>();
             parGetMoneyAuto = ts.Find("0/qian01").GetComponent<ParticleSystem>();
             parGetMoneyOnce = ts.Find("0/qian02").GetComponent<ParticleSystem>();
-            ParParIntensify = ts.Find("0/SjParIntensify").GetComponent<ParticleSystem>();
+            parIntensify = ts.Find("0/SjParIntensify").GetComponent<ParticleSystem>();
             parBuild = ts.Find("0/jianzhu").GetComponent<ParticleSystem>();
             // Every effect starts hidden and paused, so nothing plays until one of the setters
             // turns it on.
             parBuild.gameObject.SetActive(false);
-            ParParIntensify.Pause();
+            parIntensify.Pause();
             parUpgrade.Pause();
             parGetMoneyAuto.Pause();
             parGetMoneyOnce.Pause();
 
-            ParParIntensify.gameObject.SetActive(false);
+            parIntensify.gameObject.SetActive(false);
             parGetMoneyOnce.gameObject.SetActive(false);
             parGetMoneyAuto.gameObject.SetActive(false);
             parUpgrade.gameObject.SetActive(false);
@@ -520,23 +518,23 @@ public class DBuildManagerTwo : ItemBase
         /// Sets the type of the lock.
         /// </summary>
         /// <param name="islock">If set to <c>true</c> islock.</param>
-        public void SetBuildLockType(bool islock, bool neadani)
+        public void SetBuildLockType(bool islock, bool needani)
         {
             // Changing the lock state always clears the intensify and both money effects. The
             // upgrade effect is left as it is.
-            ParParIntensify.gameObject.SetActive(false);
+            parIntensify.gameObject.SetActive(false);
             parGetMoneyOnce.gameObject.SetActive(false);
             parGetMoneyAuto.gameObject.SetActive(false);
             if (islock)
             {
-                salemolde.SetActive(true);
+                salemodel.SetActive(true);
                 Mainmodel.SetActive(false);
             }
             else
             {
-                if (!neadani)
+                if (!needani)
                 {
-                    salemolde.SetActive(false);
+                    salemodel.SetActive(false);
                     Mainmodel.SetActive(true);
                 }
                 else
@@ -553,7 +551,7 @@ public class DBuildManagerTwo : ItemBase
             parBuild.gameObject.SetActive(true);
             yield return new WaitForSeconds(2);
             parBuild.gameObject.SetActive(false);
-            salemolde.SetActive(false);
+            salemodel.SetActive(false);
             Mainmodel.SetActive(true);
             // The main model rises from 3.42 units below its rest height to 0 over 1 s.
             Mainmodel.transform.localPosition = new Vector3(0, -3.42f, 0);
@@ -566,8 +564,8 @@ public class DBuildManagerTwo : ItemBase
         /// </summary>
         public void UpGradeIntensifyParPlay()
         {
-            ParParIntensify.gameObject.SetActive(true);
-            ParParIntensify.Play();
+            parIntensify.gameObject.SetActive(true);
+            parIntensify.Play();
         }
 
         /// <summary>
@@ -620,7 +618,7 @@ public class DBuildManagerTwo : ItemBase
         public void Set()
         {
             // Slows the "Take 001" idle clip to 0.3 of normal speed.
-            foreach (AnimationState state in CurIdelAnimation)
+            foreach (AnimationState state in CurIdleAnimation)
             {
                 if (state.name == "Take 001")
                 {

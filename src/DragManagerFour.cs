@@ -9,9 +9,9 @@ public class DragManagerFour : MonoBehaviour
     /// <summary>
     /// 越大移动越慢
     /// </summary>
-    private int Draggragle = 1;
+    private int DragDivisor = 1;
 
-    private float offesty = 0f;
+    private float offsety = 0f;
     // Use this for initialization
 
     public void Start()
@@ -38,23 +38,22 @@ public class DragManagerFour : MonoBehaviour
             isDrag = true;
             if (LastMousePos == Vector3.zero)
             {
-                var mousePos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0);
                 //鼠标按下时，重置LastMousePos的值，并记录第一次的位置
-                LastMousePos = mousePos;
+                LastMousePos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0);
             }
             else
             {
                 //计算鼠标的偏移量
                 var nowMousePos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0);
-                var screenPos1 = Camera.main.ScreenToWorldPoint(LastMousePos);
-                var screenPos2 = Camera.main.ScreenToWorldPoint(nowMousePos);
+                var lastWorldPos = Camera.main.ScreenToWorldPoint(LastMousePos);
+                var nowWorldPos = Camera.main.ScreenToWorldPoint(nowMousePos);
                 // World-space y movement since the anchor. Dragging up moves the root down by the
                 // same amount.
-                offesty = screenPos2.y - screenPos1.y;
-                offesty = offesty / Draggragle;
+                offsety = nowWorldPos.y - lastWorldPos.y;
+                offsety = offsety / DragDivisor;
                 // Motions of 0.005 or less keep the old anchor, so slow drags build up until they
                 // pass the threshold.
-                if (offesty > 0.005f || offesty < -0.005f)
+                if (offsety > 0.005f || offsety < -0.005f)
                 {
                     // The root only moves while y is inside (-1.5, 10.5). Once a step lands
                     // outside that range, dragging stops moving it until release.
@@ -63,7 +62,7 @@ public class DragManagerFour : MonoBehaviour
                         if (DragTransform.position.y > -1.5f)
                         {
                             DragTransform.position = new Vector3(DragTransform.position.x,
-                                DragTransform.position.y - offesty);
+                                DragTransform.position.y - offsety);
                         }
                     }
                     LastMousePos = nowMousePos;
@@ -76,23 +75,23 @@ public class DragManagerFour : MonoBehaviour
             isani = true;
             // Momentum: each fixed step divides the last offset by 1.1, so 0.1 falls below 0.02
             // after about 17 steps. It also stops as soon as y leaves [0, 9].
-            if (offesty != 0)
+            if (offsety != 0)
             {
-                offesty = offesty / 1.1f;
-                if (Mathf.Abs(offesty) < 0.02f)
+                offsety = offsety / 1.1f;
+                if (Mathf.Abs(offsety) < 0.02f)
                 {
-                    offesty = 0;
+                    offsety = 0;
                 }
                 else
                 {
                     if (DragTransform.position.y < 0 || DragTransform.position.y > 9)
                     {
-                        offesty = 0;
+                        offsety = 0;
                     }
                     else
                     {
                         DragTransform.position = new Vector3(DragTransform.position.x,
-                            DragTransform.position.y - offesty);
+                            DragTransform.position.y - offsety);
                     }
                 }
             }

@@ -90,36 +90,34 @@ public class UiCoinParAni : ItemBase
 			{
 				AniList[i].SetActive(value: true);
 				AniList[i].transform.position = beginpos;
-				GameObject go2 = AniList[i];
-				float num = Random.Range(-0.1f, 0.1f);
+				GameObject icon = AniList[i];
+				float jitter = Random.Range(-0.1f, 0.1f);
 				// The midpoint is jittered horizontally by up to 0.1 so the icons do not share one
 				// path; z is forced to 0.
-				Vector3 vector = new Vector3(num + (beginpos.x + endpos.x) / 2f, (endpos.y + beginpos.y) / 2f, 0f);
-				Vector3[] array = new Vector3[3] { beginpos, vector, endpos };
-				AniList[i].transform.DOPath(array, 0.5f, PathType.CatmullRom, PathMode.Ignore).OnComplete(delegate
+				Vector3 midpoint = new Vector3(jitter + (beginpos.x + endpos.x) / 2f, (endpos.y + beginpos.y) / 2f, 0f);
+				Vector3[] path = new Vector3[3] { beginpos, midpoint, endpos };
+				AniList[i].transform.DOPath(path, 0.5f, PathType.CatmullRom, PathMode.Ignore).OnComplete(delegate
 				{
-					go2.SetActive(value: false);
+					icon.SetActive(value: false);
 				});
 				AniList[i].name = i.ToString();
 			}
 			else
 			{
-				GameObject go;
-				int num2 = Random.Range(0, 2);
-				go = ((num2 != 0) ? Object.Instantiate(CloneMoney) : Object.Instantiate(CloneCoin));
+				GameObject icon = Random.Range(0, 2) != 0 ? Object.Instantiate(CloneMoney) : Object.Instantiate(CloneCoin);
 				// Clones are parented under the overlay so they inherit its coefficient scale,
 				// then reset to unit local scale.
-				go.transform.parent = Father.transform;
-				go.transform.localScale = Vector3.one;
-				AniList.Add(go);
+				icon.transform.parent = Father.transform;
+				icon.transform.localScale = Vector3.one;
+				AniList.Add(icon);
 				AniList[i].SetActive(value: true);
 				AniList[i].transform.position = beginpos;
-				float num3 = Random.Range(-0.1f, 0.1f);
-				Vector3 vector2 = new Vector3(num3 + (beginpos.x + endpos.x) / 2f, (endpos.y + beginpos.y) / 2f, 0f);
-				Vector3[] array2 = new Vector3[3] { beginpos, vector2, endpos };
-				AniList[i].transform.DOPath(array2, 0.5f, PathType.CatmullRom, PathMode.Ignore).OnComplete(delegate
+				float jitter = Random.Range(-0.1f, 0.1f);
+				Vector3 midpoint = new Vector3(jitter + (beginpos.x + endpos.x) / 2f, (endpos.y + beginpos.y) / 2f, 0f);
+				Vector3[] path = new Vector3[3] { beginpos, midpoint, endpos };
+				AniList[i].transform.DOPath(path, 0.5f, PathType.CatmullRom, PathMode.Ignore).OnComplete(delegate
 				{
-					go.SetActive(value: false);
+					icon.SetActive(value: false);
 				});
 				AniList[i].name = i.ToString();
 			}
@@ -164,30 +162,30 @@ public class UiCoinParAni : ItemBase
 			{
 				dimalist[i].SetActive(value: true);
 				dimalist[i].transform.position = beginpos;
-				GameObject go2 = dimalist[i];
-				float num = Random.Range(-0.1f, 0.1f);
-				Vector3 vector = new Vector3(num + (beginpos.x + endpos.x) / 2f, (endpos.y + beginpos.y) / 2f, 0f);
-				Vector3[] array = new Vector3[3] { beginpos, vector, endpos };
-				dimalist[i].transform.DOPath(array, 0.5f, PathType.CatmullRom, PathMode.Ignore).OnComplete(delegate
+				GameObject icon = dimalist[i];
+				float jitter = Random.Range(-0.1f, 0.1f);
+				Vector3 midpoint = new Vector3(jitter + (beginpos.x + endpos.x) / 2f, (endpos.y + beginpos.y) / 2f, 0f);
+				Vector3[] path = new Vector3[3] { beginpos, midpoint, endpos };
+				dimalist[i].transform.DOPath(path, 0.5f, PathType.CatmullRom, PathMode.Ignore).OnComplete(delegate
 				{
-					go2.SetActive(value: false);
+					icon.SetActive(value: false);
 				});
 				dimalist[i].name = i.ToString();
 			}
 			else
 			{
-				GameObject obj = Object.Instantiate(CloneDim);
-				obj.transform.parent = Father.transform;
-				obj.transform.localScale = Vector3.one;
-				dimalist.Add(obj);
+				GameObject icon = Object.Instantiate(CloneDim);
+				icon.transform.parent = Father.transform;
+				icon.transform.localScale = Vector3.one;
+				dimalist.Add(icon);
 				dimalist[i].SetActive(value: true);
 				dimalist[i].transform.position = beginpos;
-				float num2 = Random.Range(-0.1f, 0.1f);
-				Vector3 vector2 = new Vector3(num2 + (beginpos.x + endpos.x) / 2f, (endpos.y + beginpos.y) / 2f, 0f);
-				Vector3[] array2 = new Vector3[3] { beginpos, vector2, endpos };
-				dimalist[i].transform.DOPath(array2, 0.5f, PathType.CatmullRom, PathMode.Ignore).OnComplete(delegate
+				float jitter = Random.Range(-0.1f, 0.1f);
+				Vector3 midpoint = new Vector3(jitter + (beginpos.x + endpos.x) / 2f, (endpos.y + beginpos.y) / 2f, 0f);
+				Vector3[] path = new Vector3[3] { beginpos, midpoint, endpos };
+				dimalist[i].transform.DOPath(path, 0.5f, PathType.CatmullRom, PathMode.Ignore).OnComplete(delegate
 				{
-					obj.SetActive(value: false);
+					icon.SetActive(value: false);
 				});
 				dimalist[i].name = i.ToString();
 			}
@@ -230,30 +228,30 @@ public class UiCoinParAni : ItemBase
 			{
 				CoinList[i].SetActive(value: true);
 				CoinList[i].transform.position = beginpos;
-				GameObject go2 = CoinList[i];
-				float num = Random.Range(-0.1f, 0.1f);
-				Vector3 vector = new Vector3(num + (beginpos.x + endpos.x) / 2f, (endpos.y + beginpos.y) / 2f, 0f);
-				Vector3[] array = new Vector3[3] { beginpos, vector, endpos };
-				CoinList[i].transform.DOPath(array, 0.5f, PathType.CatmullRom, PathMode.Ignore).OnComplete(delegate
+				GameObject icon = CoinList[i];
+				float jitter = Random.Range(-0.1f, 0.1f);
+				Vector3 midpoint = new Vector3(jitter + (beginpos.x + endpos.x) / 2f, (endpos.y + beginpos.y) / 2f, 0f);
+				Vector3[] path = new Vector3[3] { beginpos, midpoint, endpos };
+				CoinList[i].transform.DOPath(path, 0.5f, PathType.CatmullRom, PathMode.Ignore).OnComplete(delegate
 				{
-					go2.SetActive(value: false);
+					icon.SetActive(value: false);
 				});
 				CoinList[i].name = i.ToString();
 			}
 			else
 			{
-				GameObject obj = Object.Instantiate(CloneMoney);
-				obj.transform.parent = Father.transform;
-				obj.transform.localScale = Vector3.one;
-				CoinList.Add(obj);
+				GameObject icon = Object.Instantiate(CloneMoney);
+				icon.transform.parent = Father.transform;
+				icon.transform.localScale = Vector3.one;
+				CoinList.Add(icon);
 				CoinList[i].SetActive(value: true);
 				CoinList[i].transform.position = beginpos;
-				float num2 = Random.Range(-0.1f, 0.1f);
-				Vector3 vector2 = new Vector3(num2 + (beginpos.x + endpos.x) / 2f, (endpos.y + beginpos.y) / 2f, 0f);
-				Vector3[] array2 = new Vector3[3] { beginpos, vector2, endpos };
-				CoinList[i].transform.DOPath(array2, 0.5f, PathType.CatmullRom, PathMode.Ignore).OnComplete(delegate
+				float jitter = Random.Range(-0.1f, 0.1f);
+				Vector3 midpoint = new Vector3(jitter + (beginpos.x + endpos.x) / 2f, (endpos.y + beginpos.y) / 2f, 0f);
+				Vector3[] path = new Vector3[3] { beginpos, midpoint, endpos };
+				CoinList[i].transform.DOPath(path, 0.5f, PathType.CatmullRom, PathMode.Ignore).OnComplete(delegate
 				{
-					obj.SetActive(value: false);
+					icon.SetActive(value: false);
 				});
 				CoinList[i].name = i.ToString();
 			}
