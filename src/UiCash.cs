@@ -61,21 +61,21 @@ public class UiCash : ItemBase
 	/// </summary>
 	private void ClickBuy(GameObject go)
 	{
-		int num = 0;
+		int cashIndex = 0;
 		// A missing key reads as stage 0, the free claim.
 		if (PlayerPrefs.HasKey("CashIndex"))
 		{
-			num = PlayerPrefs.GetInt("CashIndex");
+			cashIndex = PlayerPrefs.GetInt("CashIndex");
 		}
 		BigInt money = ConfigManager.GetOfflineEarningsMath(10800);
-		if (num == 0)
+		if (cashIndex == 0)
 		{
 			ConfigManager.UpdateCurLandBuildCoin(money, isadd: true);
 			PlayerPrefs.SetInt("CashIndex", 1);
 			Hide();
 			UiBuildMoneyAni.Self.SetShow(money);
 		}
-		else if (num == 1)
+		else if (cashIndex == 1)
 		{
 			// Stops a second tap from requesting another ad while one is pending.
 			if (isplaymv)
@@ -116,7 +116,7 @@ public class UiCash : ItemBase
 				UiTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[42].describe);
 			}
 		}
-		else if (num == 2)
+		else if (cashIndex == 2)
 		{
 			if (ConfigManager.CurUseConfig.Diamond < 10)
 			{
@@ -264,18 +264,18 @@ public class UiCash : ItemBase
 		LbList[1].text = ConfigManager.ClinetLanguageConfig[141].describe;
 		LbList[2].text = ConfigManager.ClinetLanguageConfig[134].describe;
 		LbMoney.text = ConfigManager.GetOfflineEarningsMath(10800).GetUnitText();
-		int num = 0;
+		int cashIndex = 0;
 		if (PlayerPrefs.HasKey("CashIndex"))
 		{
-			num = PlayerPrefs.GetInt("CashIndex");
+			cashIndex = PlayerPrefs.GetInt("CashIndex");
 		}
-		if (num == 0)
+		if (cashIndex == 0)
 		{
 			Lb_BtLb.text = ConfigManager.ClinetLanguageConfig[7].describe;
 			LbCoin.gameObject.SetActive(value: true);
 			LbCoin.text = "0";
 		}
-		else if (num == 1)
+		else if (cashIndex == 1)
 		{
 			LbCoin.gameObject.SetActive(value: false);
 			Lb_BtLb.text = ConfigManager.ClinetLanguageConfig[31].describe;

@@ -56,7 +56,7 @@ public class UiFlyChoose : ItemBase
             return self;
         }
     }
-    BigInt curbigint = new BigInt(0);
+    BigInt curcoin = new BigInt(0);
     int curtype = 1;
     IEnumerator WaitSet()
     {
@@ -93,11 +93,11 @@ public class UiFlyChoose : ItemBase
                     {
                         // The stored amount is overwritten with the multiplied value, so a second
                         // successful callback on the same offer would multiply it again.
-                        curbigint = curbigint * 5;
-                        ConfigManager.UpdateCurLandBuildCoin(curbigint, true);
+                        curcoin = curcoin * 5;
+                        ConfigManager.UpdateCurLandBuildCoin(curcoin, true);
                         // Index 0 of moveroot is the coin fly-out target and index 3 the diamond
                         // target; the last argument picks the matching icon type.
-                        UiCoinParAni.Self.SetShow(UiRolePanel.Self.rananiroot.SpAni.transform.position, UiRolePanel.Self.moveroot[0].position, curbigint, 1);
+                        UiCoinParAni.Self.SetShow(UiRolePanel.Self.rananiroot.SpAni.transform.position, UiRolePanel.Self.moveroot[0].position, curcoin, 1);
                     }
                     else
                     {
@@ -136,8 +136,8 @@ public class UiFlyChoose : ItemBase
             return;
         if (curtype == 1)
         {
-            ConfigManager.UpdateCurLandBuildCoin(curbigint, true);
-            UiCoinParAni.Self.SetShow(UiRolePanel.Self.rananiroot.SpAni.transform.position, UiRolePanel.Self.moveroot[0].position, curbigint, 1);
+            ConfigManager.UpdateCurLandBuildCoin(curcoin, true);
+            UiCoinParAni.Self.SetShow(UiRolePanel.Self.rananiroot.SpAni.transform.position, UiRolePanel.Self.moveroot[0].position, curcoin, 1);
         }
         else
         {
@@ -164,12 +164,12 @@ public class UiFlyChoose : ItemBase
         // is stored as given; the base amounts are also cleared so a previous offer never carries
         // over.
         curtype = 0;
-        curbigint = new BigInt(0);
+        curcoin = new BigInt(0);
         curdim = 0;
         if (type == 1)
         {
             curtype = type;
-            curbigint = Money;
+            curcoin = Money;
             MainTip.text = string.Format(ConfigManager.ClinetLanguageConfig[221].describe, Money.GetUnitText());
             LbMoney.text = Money.GetUnitText();
             // The label preview must match the multiplier applied in ClickTwo: coins are shown and
@@ -196,7 +196,7 @@ public class UiFlyChoose : ItemBase
     }
     public override void Hide()
     {
-        SoundHelper.Self.PlaySound("panelclose", 2, 1f);
+        SoundHelper.Self.PlaySound("panelclose", (int) SoundHelper.SoundType.Other, 1f);
         GameManager.Self.candrag = true;
         base.Hide();
     }
@@ -220,7 +220,7 @@ public class UiFlyChoose : ItemBase
 
     public override void Show()
     {
-        SoundHelper.Self.PlaySound("panelopen", 2, 1f);
+        SoundHelper.Self.PlaySound("panelopen", (int) SoundHelper.SoundType.Other, 1f);
         // Map dragging is disabled while the popup is open and turned back on in Hide.
         GameManager.Self.candrag = false;
         base.Show();

@@ -43,10 +43,10 @@ public class UiOffline : ItemBase
         LbList.Add(transform.Find("Button_green/Label").GetComponent<UILabel>());
         LbList.Add(transform.Find("Button_Black/Label").GetComponent<UILabel>());
         LbList.Add(transform.Find("Button_Next/Label").GetComponent<UILabel>());
-        UIEventListener.Get(Bt_CostPlay).onClick += ClcikCostPlay;
+        UIEventListener.Get(Bt_CostPlay).onClick += ClickCostPlay;
         UIEventListener.Get(Bt_Close).onClick += ClickHide;
         UIEventListener.Get(bgblack).onClick += ClickHide;
-        UIEventListener.Get(Bt_Play).onClick += ClcikPlayGg;
+        UIEventListener.Get(Bt_Play).onClick += ClickPlayGg;
         Father.transform.localScale = new Vector3(GameManager.Self.XBigCoefficient, GameManager.Self.YBigCoefficient, GameManager.Self.ZBigCoefficient);
         // The panel starts hidden; only SetShow reveals it, after a one second delay.
         Hide();
@@ -67,7 +67,7 @@ public class UiOffline : ItemBase
     /// Triple reward costs 10 diamonds; with fewer, the shop prompt opens and nothing is granted or
     /// spent.
     /// </summary>
-    void ClcikCostPlay(GameObject go)
+    void ClickCostPlay(GameObject go)
     {
         if (!bgblack.activeSelf)
         {
@@ -106,7 +106,7 @@ public class UiOffline : ItemBase
     /// Double reward after a rewarded video; coins are granted only when the ad callback reports
     /// success.
     /// </summary>
-    void ClcikPlayGg(GameObject go)
+    void ClickPlayGg(GameObject go)
     {
         if (isplaymv || !bgblack.activeSelf)
         {
@@ -161,8 +161,7 @@ public class UiOffline : ItemBase
         // granted.
         if (PlayerPrefs.HasKey("hasselldimland"))
         {
-            int val = PlayerPrefs.GetInt("hasselldimland");
-            if (val == 1)
+            if (PlayerPrefs.GetInt("hasselldimland") == 1)
             {
                 if (ConfigManager.CurUseConfig.CurLandIndex == 4)
                 {
@@ -170,11 +169,11 @@ public class UiOffline : ItemBase
                 }
             }
         }
-        // The video button stays replaced by the inactive one until WaitLoadAdvMrg sees a loaded
+        // The video button stays replaced by the inactive one until WaitLoadAdvMgr sees a loaded
         // ad.
         Bt_Black.SetActive(true);
         GameIe.Self.StartCoroutine(WaitShowUi(Earn, lasttime));
-        GameIe.Self.StartCoroutine(WaitLoadAdvMrg());
+        GameIe.Self.StartCoroutine(WaitLoadAdvMgr());
 
         LbList[0].text = ConfigManager.ClinetLanguageConfig[196].describe;
         LbList[1].text = ConfigManager.ClinetLanguageConfig[197].describe;
@@ -187,7 +186,7 @@ public class UiOffline : ItemBase
     /// Polls every 0.1 s until a reward ad is loaded and then swaps the inactive button for the
     /// live one; it never stops if no ad ever loads.
     /// </summary>
-    System.Collections.IEnumerator WaitLoadAdvMrg()
+    System.Collections.IEnumerator WaitLoadAdvMgr()
     {
         while (!AdMgr.Instance.IsRewardVideoAdLoaded)
         {

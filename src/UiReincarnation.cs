@@ -146,13 +146,12 @@ public class UiReincarnation : ItemBase
 
         Show();
         string coinval = ConfigManager.CurUseConfig.LandCoinList[ConfigManager.CurUseConfig.CurLandIndex].Landmoney.AngelCoin;
-        int mod = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Angelmod;
-        string curangelinsc = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.AngelcoinNub;
+        string curangelcoin = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.AngelcoinNub;
         int curmod = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Angelmod;
-        LbText[0].text = ConfigManager.ChangeUnit(new BigInt(curangelinsc));
+        LbText[0].text = ConfigManager.ChangeUnit(new BigInt(curangelcoin));
         LbText[1].text = curmod + "%";
         // Multiplier is coins × percent / 100 + 100; e.g. 50 coins at 10% gives X150.
-        LbText[2].text = "X" + ((new BigInt(curangelinsc) * new BigInt(curmod)) / 100 + 100).GetUnitText();
+        LbText[2].text = "X" + ((new BigInt(curangelcoin) * new BigInt(curmod)) / 100 + 100).GetUnitText();
         LbText[3].text = new BigInt(coinval).GetUnitText();
         LbList[0].text = ConfigManager.ClinetLanguageConfig[76].describe;
         LbList[1].text = ConfigManager.ClinetLanguageConfig[88].describe;

@@ -199,13 +199,12 @@ public class UiReincarnationInfo : ItemBase
         Lblist[4].text = ConfigManager.ClinetLanguageConfig[123].describe.Replace("-", "\n"); ;
         Lblist[5].text = ConfigManager.ClinetLanguageConfig[124].describe;
         string coinval = ConfigManager.CurUseConfig.LandCoinList[ConfigManager.CurUseConfig.CurLandIndex].Landmoney.AngelCoin;
-        int mod = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Angelmod;
-        string curangelinsc = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.AngelcoinNub;
+        string curangelcoin = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.AngelcoinNub;
         int curmod = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Angelmod;
         // Current multiplier: e.g. 50 angel coins at 10% gives X150.
-        NubList[0].text = "X" + (((new BigInt(curangelinsc) * new BigInt(curmod)) / 100) + 100).GetUnitText();
+        NubList[0].text = "X" + (((new BigInt(curangelcoin) * new BigInt(curmod)) / 100) + 100).GetUnitText();
         // Multiplier after rebirth with the new coins added: e.g. 50 + 30 coins at 10% gives X180.
-        NubList[1].text = "X" + ((((new BigInt(curangelinsc) + new BigInt(coinval)) * new BigInt(curmod))) / 100 + 100).GetUnitText();
+        NubList[1].text = "X" + ((((new BigInt(curangelcoin) + new BigInt(coinval)) * new BigInt(curmod))) / 100 + 100).GetUnitText();
 
         // Integer division: one level for every full 500 main-building levels, so 1499 gives 1.
         curlv = ConfigManager.GetCurBuildMainLv() / 500;
@@ -237,7 +236,7 @@ public class UiReincarnationInfo : ItemBase
  
         SoundHelper.Self.PlaySound("panelopen", (int) SoundHelper.SoundType.Other, 1f);
         GameManager.Self.candrag = false;
-        // Unlike the other two panels, no dark background is toggled here, and closing shows no
+        // Unlike UiReincarnation, no dark background is toggled here, and closing shows no
         // ad.
         base.Show();      
 

@@ -33,7 +33,7 @@ public class UiSetting : ItemBase {
 
 	GameObject bgblack;
 
-	GameObject Bt_Lange;
+	GameObject Bt_Language;
 	List<UILabel> LbList = new List<UILabel> ();
 
 	string val = string.Empty;
@@ -54,7 +54,7 @@ public class UiSetting : ItemBase {
 
 		UIEventListener.Get (Bt_Close).onClick += ClickHide;
 
-		Bt_Lange = transform.Find ("PopupList").gameObject;
+		Bt_Language = transform.Find ("PopupList").gameObject;
 
 		UIEventListener.Get (Sound_On).onClick += ClickSoundOn;
 		UIEventListener.Get (Sound_Off).onClick += ClickSoundOff;
@@ -63,7 +63,7 @@ public class UiSetting : ItemBase {
 
 		UIEventListener.Get (Bt_Reset).onClick += ClickResetConfig;
 
-		UIEventListener.Get (Bt_Lange).onClick += ClickLange;
+		UIEventListener.Get (Bt_Language).onClick += ClickLanguage;
 
 		// Starts at the full target scale; Show then resets it to 0.1 and animates back up to this
 		// size.
@@ -80,7 +80,7 @@ public class UiSetting : ItemBase {
 		LbList.Add (transform.Find ("PopupList/Label").GetComponent<UILabel> ());
 	}
 
-	void ClickLange (GameObject go){
+	void ClickLanguage (GameObject go){
 
 		UiLanguage.Self.SetShow ();
 		base.Hide ();
@@ -93,42 +93,42 @@ public class UiSetting : ItemBase {
 		// tried again.
 		if (!PlayerPrefs.HasKey ("usereset")) {
 			UiAdvancedTip.Self.SetShow (ConfigManager.ClinetLanguageConfig [43].describe, ConfigManager.ClinetLanguageConfig [45].describe, ConfigManager.ClinetLanguageConfig [44].describe, null, delegate {
-				int randomone = HwSaveRestoreData.restoreData(1);
-				Debug.Log("data2:"+ randomone);
-				int randomtwo = HwSaveRestoreData.restoreData(2);
-				int randomthree = HwSaveRestoreData.restoreData(3);
+				int priceone = HwSaveRestoreData.restoreData(1);
+				Debug.Log("data2:"+ priceone);
+				int pricetwo = HwSaveRestoreData.restoreData(2);
+				int pricethree = HwSaveRestoreData.restoreData(3);
 
 				// A value of 1 for all three slots is treated as nothing to restore, and the tip
 				// at index 48 is shown instead.
-				if (randomone != 1 || randomtwo != 1 || randomthree != 1)
+				if (priceone != 1 || pricetwo != 1 || pricethree != 1)
 				{
 					PlayerPrefs.SetInt("usereset", 1);
 
 					// The same value goes to both the SaveLandAddNub and the
 					// LandUnLockPriceForShow keys so both reads stay in step after a restart.
-					PlayerPrefs.SetInt("SaveLandAddNub1", randomone);
-					PlayerPrefs.SetInt("SaveLandAddNub2", randomtwo);
-					PlayerPrefs.SetInt("SaveLandAddNub3", randomthree);
+					PlayerPrefs.SetInt("SaveLandAddNub1", priceone);
+					PlayerPrefs.SetInt("SaveLandAddNub2", pricetwo);
+					PlayerPrefs.SetInt("SaveLandAddNub3", pricethree);
 
-					PlayerPrefs.SetInt("LandUnLockPriceForShow_1", randomone);
-					PlayerPrefs.SetInt("LandUnLockPriceForShow_2", randomtwo);
-					PlayerPrefs.SetInt("LandUnLockPriceForShow_3", randomthree);
+					PlayerPrefs.SetInt("LandUnLockPriceForShow_1", priceone);
+					PlayerPrefs.SetInt("LandUnLockPriceForShow_2", pricetwo);
+					PlayerPrefs.SetInt("LandUnLockPriceForShow_3", pricethree);
 
 					// The live config is patched only for land ids that exist, so a missing id is
 					// skipped rather than throwing.
 					if (ConfigManager.CurUseConfig.LandList.ContainsKey(1))
 					{
-						ConfigManager.CurUseConfig.LandList[1].land.UnlockingPrice = randomone; 
+						ConfigManager.CurUseConfig.LandList[1].land.UnlockingPrice = priceone; 
 					}
 
 					if (ConfigManager.CurUseConfig.LandList.ContainsKey(2))
 					{
-						ConfigManager.CurUseConfig.LandList[2].land.UnlockingPrice = randomtwo; 
+						ConfigManager.CurUseConfig.LandList[2].land.UnlockingPrice = pricetwo; 
 					}
 
 					if (ConfigManager.CurUseConfig.LandList.ContainsKey(3))
 					{
-						ConfigManager.CurUseConfig.LandList[3].land.UnlockingPrice = randomthree; 
+						ConfigManager.CurUseConfig.LandList[3].land.UnlockingPrice = pricethree; 
 					}
 
 					// Earnings are recalculated after the prices change so displayed income
@@ -300,7 +300,7 @@ public class UiSetting : ItemBase {
 
 	public override void Hide(){
 		canchange = false;
-		SoundHelper.Self.PlaySound ("panelclose", 2);
+		SoundHelper.Self.PlaySound ("panelclose", (int) SoundHelper.SoundType.Other);
 		// Restores map dragging, which Show disables while the panel is open.
 		GameManager.Self.candrag = true;
 		base.Hide ();
@@ -325,7 +325,7 @@ public class UiSetting : ItemBase {
 
 	public override void Show ()
 	{
-		SoundHelper.Self.PlaySound ("panelopen", 2);
+		SoundHelper.Self.PlaySound ("panelopen", (int) SoundHelper.SoundType.Other);
 		GameManager.Self.candrag = false;
 
 		base.Show ();
