@@ -38,7 +38,7 @@ public class AdMgr : MonoBehaviour {
         LoadRewardAd();
         interAd.adArr = ServerConfig.GetInterAdConfig();
         interAd.Init();
-        LoadInterdAd();
+        LoadInterAd();
         bannerAd.adArr = ServerConfig.GetBannerAdConfig();
         bannerAd.Init();
         bannerAd.LoadBannerAd();
@@ -84,7 +84,7 @@ public class AdMgr : MonoBehaviour {
         rewardVideoAd.LoadRewardAd();
     }
 
-    public void LoadInterdAd()
+    public void LoadInterAd()
     {
         interAd.LoadInterAd();
     }

@@ -13,7 +13,7 @@ public class Admob_Banner1 : MonoBehaviour {
         }
     }
 	void Start () {
-        interAd = Banner_Ctrl.Instance;
+        bannerAd = Banner_Ctrl.Instance;
 
 	}
     #if UNITY_ANDROID
@@ -23,7 +23,7 @@ public class Admob_Banner1 : MonoBehaviour {
     public bool isLoading = false;
     public bool isLoaded = false;
 
-    Banner_Ctrl interAd;
+    Banner_Ctrl bannerAd;
 
     string DebugTag = "Admob BannerAd ";
     /// <summary>

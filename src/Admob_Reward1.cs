@@ -23,9 +23,9 @@ public class Admob_Reward1
         #if UNITY_ANDROID
         Admob_RewardAd = RewardBasedVideoAd.Instance;
         Admob_RewardAd.OnAdLoaded += HandleRewardBasedVideoLoadedOne;
-        Admob_RewardAd.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoadone;
+        Admob_RewardAd.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoadOne;
         Admob_RewardAd.OnAdClosed += HandleRewardBasedVideoClosed;
-        Admob_RewardAd.OnAdRewarded += HandleRewardBasedVideoToSuccessone;
+        Admob_RewardAd.OnAdRewarded += HandleRewardBasedVideoToSuccessOne;
         #endif
     }
 
@@ -37,7 +37,7 @@ public class Admob_Reward1
         OnRewardAdStatusChange();
     }
 
-    void HandleRewardBasedVideoFailedToLoadone(object sender, AdFailedToLoadEventArgs args)
+    void HandleRewardBasedVideoFailedToLoadOne(object sender, AdFailedToLoadEventArgs args)
     {
         Debug.Log(DebugTag + "admob one load failed:" + args.Message);
         isLoaded = false;
@@ -66,7 +66,7 @@ public class Admob_Reward1
         OnRewardAdClosed();
     }
 
-    void HandleRewardBasedVideoToSuccessone(object sender, Reward args)
+    void HandleRewardBasedVideoToSuccessOne(object sender, Reward args)
     {
         isPlaySuccess = true;
         Debug.Log(DebugTag + "admob one play success");
@@ -75,8 +75,7 @@ public class Admob_Reward1
     #if UNITY_ANDROID
     private AdRequest getAdmobRequest()
     {
-        var request = new AdRequest.Builder();
-        return request.Build();
+        return new AdRequest.Builder().Build();
     }
     #endif
 

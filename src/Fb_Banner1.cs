@@ -17,7 +17,7 @@ public class Fb_Banner1 : MonoBehaviour {
     public bool isLoading = false;
     public bool isLoaded = false;
 
-    private Banner_Ctrl interAd;
+    private Banner_Ctrl bannerAd;
 
     void Awake()
     {
@@ -29,7 +29,7 @@ public class Fb_Banner1 : MonoBehaviour {
     }
 
     void Start () {
-        interAd = Banner_Ctrl.Instance;
+        bannerAd = Banner_Ctrl.Instance;
     }
 
 

@@ -30,158 +30,146 @@ public class RewardAd_Ctrl
 
     public void Init(string AdType, string AdId)
     {
-        string str = AdType;
-        if (str != null)
+        if (AdType != null)
         {
-            if (str == "facebook_1")
+            if (AdType == "facebook_1")
             {
-                bool fb_1Init = this.Fb_1Init;
-                if (!fb_1Init)
+                if (!this.Fb_1Init)
                 {
                     Debug.Log("RE_FB1 初始化");
                     this.Fb_1Init = true;
-                    Fb_Reward1.Instance.OnRewardedAd += new Action(AdMgr.Instance.OnRewardedAd);
-                    Fb_Reward1.Instance.OnRewardAdStatusChange += new Action(AdMgr.Instance.OnRewardAdStatusChange);
-                    Fb_Reward1.Instance.OnRewardPlayFailed += new Action(AdMgr.Instance.OnRewardPlayFailed);
-                    Fb_Reward1.Instance.OnRewardAdClosed += new Action(AdMgr.Instance.OnRewardAdClosed);
+                    Fb_Reward1.Instance.OnRewardedAd += AdMgr.Instance.OnRewardedAd;
+                    Fb_Reward1.Instance.OnRewardAdStatusChange += AdMgr.Instance.OnRewardAdStatusChange;
+                    Fb_Reward1.Instance.OnRewardPlayFailed += AdMgr.Instance.OnRewardPlayFailed;
+                    Fb_Reward1.Instance.OnRewardAdClosed += AdMgr.Instance.OnRewardAdClosed;
                 }
             }
-            else if (str == "facebook_2")
+            else if (AdType == "facebook_2")
             {
-                bool fb_2Init = this.Fb_2Init;
-                if (!fb_2Init)
+                if (!this.Fb_2Init)
                 {
                     Debug.Log("RE_FB2 初始化");
                     this.Fb_2Init = true;
-                    Fb_Reward2.Instance.OnRewardedAd += new Action(AdMgr.Instance.OnRewardedAd);
-                    Fb_Reward2.Instance.OnRewardAdStatusChange += new Action(AdMgr.Instance.OnRewardAdStatusChange);
-                    Fb_Reward2.Instance.OnRewardPlayFailed += new Action(AdMgr.Instance.OnRewardPlayFailed);
-                    Fb_Reward2.Instance.OnRewardAdClosed += new Action(AdMgr.Instance.OnRewardAdClosed);
+                    Fb_Reward2.Instance.OnRewardedAd += AdMgr.Instance.OnRewardedAd;
+                    Fb_Reward2.Instance.OnRewardAdStatusChange += AdMgr.Instance.OnRewardAdStatusChange;
+                    Fb_Reward2.Instance.OnRewardPlayFailed += AdMgr.Instance.OnRewardPlayFailed;
+                    Fb_Reward2.Instance.OnRewardAdClosed += AdMgr.Instance.OnRewardAdClosed;
                 }
             }
-            else if (str == "facebook_3")
+            else if (AdType == "facebook_3")
             {
-                bool fb_3Init = this.Fb_3Init;
-                if (!fb_3Init)
+                if (!this.Fb_3Init)
                 {
                     Debug.Log("RE_FB3 初始化");
                     this.Fb_3Init = true;
-                    Fb_Reward3.Instance.OnRewardedAd += new Action(AdMgr.Instance.OnRewardedAd);
-                    Fb_Reward3.Instance.OnRewardAdStatusChange += new Action(AdMgr.Instance.OnRewardAdStatusChange);
-                    Fb_Reward3.Instance.OnRewardPlayFailed += new Action(AdMgr.Instance.OnRewardPlayFailed);
-                    Fb_Reward3.Instance.OnRewardAdClosed += new Action(AdMgr.Instance.OnRewardAdClosed);
+                    Fb_Reward3.Instance.OnRewardedAd += AdMgr.Instance.OnRewardedAd;
+                    Fb_Reward3.Instance.OnRewardAdStatusChange += AdMgr.Instance.OnRewardAdStatusChange;
+                    Fb_Reward3.Instance.OnRewardPlayFailed += AdMgr.Instance.OnRewardPlayFailed;
+                    Fb_Reward3.Instance.OnRewardAdClosed += AdMgr.Instance.OnRewardAdClosed;
                 }
             }
-            else if (str == "facebook_4")
+            else if (AdType == "facebook_4")
             {
-                bool fb_4Init = this.Fb_4Init;
-                if (!fb_4Init)
+                if (!this.Fb_4Init)
                 {
                     Debug.Log("RE_FB4 初始化");
                     this.Fb_4Init = true;
-                    Fb_Reward4.Instance.OnRewardedAd += new Action(AdMgr.Instance.OnRewardedAd);
-                    Fb_Reward4.Instance.OnRewardAdStatusChange += new Action(AdMgr.Instance.OnRewardAdStatusChange);
-                    Fb_Reward4.Instance.OnRewardPlayFailed += new Action(AdMgr.Instance.OnRewardPlayFailed);
-                    Fb_Reward4.Instance.OnRewardAdClosed += new Action(AdMgr.Instance.OnRewardAdClosed);
+                    Fb_Reward4.Instance.OnRewardedAd += AdMgr.Instance.OnRewardedAd;
+                    Fb_Reward4.Instance.OnRewardAdStatusChange += AdMgr.Instance.OnRewardAdStatusChange;
+                    Fb_Reward4.Instance.OnRewardPlayFailed += AdMgr.Instance.OnRewardPlayFailed;
+                    Fb_Reward4.Instance.OnRewardAdClosed += AdMgr.Instance.OnRewardAdClosed;
                 }
             }
-            else if (str == "admob_1")
+            else if (AdType == "admob_1")
             {
-                bool admob_1Init = this.Admob_1Init;
-                if (!admob_1Init)
+                if (!this.Admob_1Init)
                 {
                     Debug.Log("RE_ADMOB1 初始化");
                     this.Admob_1Init = true;
                     this.admob_1Ad = new Admob_Reward1();
-                    this.admob_1Ad.OnRewardedAd += new Action(AdMgr.Instance.OnRewardedAd);
-                    this.admob_1Ad.OnRewardAdStatusChange += new Action(AdMgr.Instance.OnRewardAdStatusChange);
-                    this.admob_1Ad.OnRewardPlayFailed += new Action(AdMgr.Instance.OnRewardPlayFailed);
-                    this.admob_1Ad.OnRewardAdClosed += new Action(AdMgr.Instance.OnRewardAdClosed);
+                    this.admob_1Ad.OnRewardedAd += AdMgr.Instance.OnRewardedAd;
+                    this.admob_1Ad.OnRewardAdStatusChange += AdMgr.Instance.OnRewardAdStatusChange;
+                    this.admob_1Ad.OnRewardPlayFailed += AdMgr.Instance.OnRewardPlayFailed;
+                    this.admob_1Ad.OnRewardAdClosed += AdMgr.Instance.OnRewardAdClosed;
                     this.admob_1Ad.Init();
                 }
             }
-            else if (str == "applovin1")
+            else if (AdType == "applovin1")
             {
-                bool applovin_1Init = this.Applovin_1Init;
-                if (!applovin_1Init)
+                if (!this.Applovin_1Init)
                 {
                     Debug.Log("RE_APPLOVIN1初始化");
                     this.Applovin_1Init = true;
-                    Applpvin_Ads.Instance.OnRewardedAd += new Action(AdMgr.Instance.OnRewardedAd);
-                    Applpvin_Ads.Instance.OnRewardAdStatusChange += new Action(AdMgr.Instance.OnRewardAdStatusChange);
-                    Applpvin_Ads.Instance.OnRewardPlayFailed += new Action(AdMgr.Instance.OnRewardPlayFailed);
-                    Applpvin_Ads.Instance.OnRewardAdClosed += new Action(AdMgr.Instance.OnRewardAdClosed);
+                    Applpvin_Ads.Instance.OnRewardedAd += AdMgr.Instance.OnRewardedAd;
+                    Applpvin_Ads.Instance.OnRewardAdStatusChange += AdMgr.Instance.OnRewardAdStatusChange;
+                    Applpvin_Ads.Instance.OnRewardPlayFailed += AdMgr.Instance.OnRewardPlayFailed;
+                    Applpvin_Ads.Instance.OnRewardAdClosed += AdMgr.Instance.OnRewardAdClosed;
                     Applpvin_Ads.Instance.Init();
                 }
             }
-            else if (str == "applovin2")
+            else if (AdType == "applovin2")
             {
-                bool applovin_1Init = this.Applovin_1Init;
-                if (!applovin_1Init)
+                if (!this.Applovin_1Init)
                 {
                     Debug.Log("RE_APPLOVIN2初始化");
                     this.Applovin_1Init = true;
-                    Applpvin_Ads.Instance.OnRewardedAd += new Action(AdMgr.Instance.OnRewardedAd);
-                    Applpvin_Ads.Instance.OnRewardAdStatusChange += new Action(AdMgr.Instance.OnRewardAdStatusChange);
-                    Applpvin_Ads.Instance.OnRewardPlayFailed += new Action(AdMgr.Instance.OnRewardPlayFailed);
-                    Applpvin_Ads.Instance.OnRewardAdClosed += new Action(AdMgr.Instance.OnRewardAdClosed);
+                    Applpvin_Ads.Instance.OnRewardedAd += AdMgr.Instance.OnRewardedAd;
+                    Applpvin_Ads.Instance.OnRewardAdStatusChange += AdMgr.Instance.OnRewardAdStatusChange;
+                    Applpvin_Ads.Instance.OnRewardPlayFailed += AdMgr.Instance.OnRewardPlayFailed;
+                    Applpvin_Ads.Instance.OnRewardAdClosed += AdMgr.Instance.OnRewardAdClosed;
                     Applpvin_Ads.Instance.Init();
                 }
             }
-            else if (str == "applovin3")
+            else if (AdType == "applovin3")
             {
-                bool applovin_1Init = this.Applovin_1Init;
-                if (!applovin_1Init)
+                if (!this.Applovin_1Init)
                 {
                     Debug.Log("RE_APPLOVIN3初始化");
                     this.Applovin_1Init = true;
-                    Applpvin_Ads.Instance.OnRewardedAd += new Action(AdMgr.Instance.OnRewardedAd);
-                    Applpvin_Ads.Instance.OnRewardAdStatusChange += new Action(AdMgr.Instance.OnRewardAdStatusChange);
-                    Applpvin_Ads.Instance.OnRewardPlayFailed += new Action(AdMgr.Instance.OnRewardPlayFailed);
-                    Applpvin_Ads.Instance.OnRewardAdClosed += new Action(AdMgr.Instance.OnRewardAdClosed);
+                    Applpvin_Ads.Instance.OnRewardedAd += AdMgr.Instance.OnRewardedAd;
+                    Applpvin_Ads.Instance.OnRewardAdStatusChange += AdMgr.Instance.OnRewardAdStatusChange;
+                    Applpvin_Ads.Instance.OnRewardPlayFailed += AdMgr.Instance.OnRewardPlayFailed;
+                    Applpvin_Ads.Instance.OnRewardAdClosed += AdMgr.Instance.OnRewardAdClosed;
                     Applpvin_Ads.Instance.Init();
                 }
             }
-            else if (str == "vungle")
+            else if (AdType == "vungle")
             {
-                bool vungle_1Init = this.Vungle_1Init;
-                if (!vungle_1Init)
+                if (!this.Vungle_1Init)
                 {
                     Debug.Log("RE_VUNGLE初始化");
                     this.Vungle_1Init = true;
-                    Vungle_Ads.Instance.OnRewardedAd += new Action(AdMgr.Instance.OnRewardedAd);
-                    Vungle_Ads.Instance.OnRewardAdStatusChange += new Action(AdMgr.Instance.OnRewardAdStatusChange);
-                    Vungle_Ads.Instance.OnRewardPlayFailed += new Action(AdMgr.Instance.OnRewardPlayFailed);
-                    Vungle_Ads.Instance.OnRewardAdClosed += new Action(AdMgr.Instance.OnRewardAdClosed);
+                    Vungle_Ads.Instance.OnRewardedAd += AdMgr.Instance.OnRewardedAd;
+                    Vungle_Ads.Instance.OnRewardAdStatusChange += AdMgr.Instance.OnRewardAdStatusChange;
+                    Vungle_Ads.Instance.OnRewardPlayFailed += AdMgr.Instance.OnRewardPlayFailed;
+                    Vungle_Ads.Instance.OnRewardAdClosed += AdMgr.Instance.OnRewardAdClosed;
                 }
             }
-            else if (str == "unity")
+            else if (AdType == "unity")
             {
-                bool unity_1Init = this.Unity_1Init;
-                if (!unity_1Init)
+                if (!this.Unity_1Init)
                 {
                     Debug.Log("RE_UNITY初始化，id:" + AdId);
                     this.Unity_1Init = true;
                     this.unity_Ad = new Unity_Reward();
-                    this.unity_Ad.OnRewardedAd += new Action(AdMgr.Instance.OnRewardedAd);
-                    this.unity_Ad.OnRewardAdStatusChange += new Action(AdMgr.Instance.OnRewardAdStatusChange);
-                    this.unity_Ad.OnRewardPlayFailed += new Action(AdMgr.Instance.OnRewardPlayFailed);
-                    this.unity_Ad.OnRewardAdClosed += new Action(AdMgr.Instance.OnRewardAdClosed);
+                    this.unity_Ad.OnRewardedAd += AdMgr.Instance.OnRewardedAd;
+                    this.unity_Ad.OnRewardAdStatusChange += AdMgr.Instance.OnRewardAdStatusChange;
+                    this.unity_Ad.OnRewardPlayFailed += AdMgr.Instance.OnRewardPlayFailed;
+                    this.unity_Ad.OnRewardAdClosed += AdMgr.Instance.OnRewardAdClosed;
                     this.unity_Ad.Init();
                 }
             }
-            else if (str == "ironsource")
+            else if (AdType == "ironsource")
             {
-                bool ironSource_Init = this.IronSource_Init;
-                if (!ironSource_Init)
+                if (!this.IronSource_Init)
                 {
                     Debug.Log("ironsource 初始化");
                     this.IronSource_Init = true;
                     IronSource_Reward.Instance.init();
-                    IronSource_Reward.Instance.OnRewardedAd += new Action(AdMgr.Instance.OnRewardedAd);
-                    IronSource_Reward.Instance.OnRewardAdStatusChange += new Action(AdMgr.Instance.OnRewardAdStatusChange);
-                    IronSource_Reward.Instance.OnRewardPlayFailed += new Action(AdMgr.Instance.OnRewardPlayFailed);
-                    IronSource_Reward.Instance.OnRewardAdClosed += new Action(AdMgr.Instance.OnRewardAdClosed);
+                    IronSource_Reward.Instance.OnRewardedAd += AdMgr.Instance.OnRewardedAd;
+                    IronSource_Reward.Instance.OnRewardAdStatusChange += AdMgr.Instance.OnRewardAdStatusChange;
+                    IronSource_Reward.Instance.OnRewardPlayFailed += AdMgr.Instance.OnRewardPlayFailed;
+                    IronSource_Reward.Instance.OnRewardAdClosed += AdMgr.Instance.OnRewardAdClosed;
                 }
             }
         }
@@ -189,50 +177,49 @@ public class RewardAd_Ctrl
 
     public void LoadAd(string AdType, string AdId)
     {
-        string str = AdType;
-        if (str != null)
+        if (AdType != null)
         {
-            if (str == "facebook_1")
+            if (AdType == "facebook_1")
             {
                 Fb_Reward1.Instance.LoadAd(AdId);
             }
-            else if (str == "facebook_2")
+            else if (AdType == "facebook_2")
             {
                 Fb_Reward2.Instance.LoadAd(AdId);
             }
-            else if (str == "facebook_3")
+            else if (AdType == "facebook_3")
             {
                 Fb_Reward3.Instance.LoadAd(AdId);
             }
-            else if (str == "facebook_4")
+            else if (AdType == "facebook_4")
             {
                 Fb_Reward4.Instance.LoadAd(AdId);
             }
-            else if (str == "admob_1")
+            else if (AdType == "admob_1")
             {
                 this.admob_1Ad.LoadAd(AdId);
             }
-            else if (str == "applovin1")
+            else if (AdType == "applovin1")
             {
                 Applpvin_Ads.Instance.LoadRewardAd(AdId);
             }
-            else if (str == "applovin2")
+            else if (AdType == "applovin2")
             {
                 Applpvin_Ads.Instance.LoadRewardAd(AdId);
             }
-            else if (str == "applovin3")
+            else if (AdType == "applovin3")
             {
                 Applpvin_Ads.Instance.LoadRewardAd(AdId);
             }
-            else if (str == "vungle")
+            else if (AdType == "vungle")
             {
                 Vungle_Ads.Instance.LoadAd(AdId);
             }
-            else if (str == "unity")
+            else if (AdType == "unity")
             {
                 this.unity_Ad.LoadAd(AdId);
             }
-            else if (str == "ironsource")
+            else if (AdType == "ironsource")
             {
                 IronSource_Reward.Instance.LoadAd();
             }
@@ -241,52 +228,50 @@ public class RewardAd_Ctrl
 
     public bool isLoaded(string AdType)
     {
-        string str = AdType;
-        if (str != null)
+        if (AdType != null)
         {
-            if (str == "facebook_1")
+            if (AdType == "facebook_1")
             {
                 return Fb_Reward1.Instance.isLoaded;
             }
-            if (str == "facebook_2")
+            if (AdType == "facebook_2")
             {
                 return Fb_Reward2.Instance.isLoaded;
             }
-            if (str == "facebook_3")
+            if (AdType == "facebook_3")
             {
-                bool isLoaded = Fb_Reward3.Instance.isLoaded;
-                return isLoaded;
+                return Fb_Reward3.Instance.isLoaded;
             }
-            if (str == "facebook_4")
+            if (AdType == "facebook_4")
             {
                 return Fb_Reward4.Instance.isLoaded;
             }
-            if (str == "admob_1")
+            if (AdType == "admob_1")
             {
                 Debug.Log(this.admob_1Ad.isLoaded);
                 return this.admob_1Ad.isLoaded;
             }
-            if (str == "applovin1")
+            if (AdType == "applovin1")
             {
                 return Applpvin_Ads.Instance.IsRewardLoaded1;
             }
-            if (str == "applovin2")
+            if (AdType == "applovin2")
             {
                 return Applpvin_Ads.Instance.IsRewardLoaded2;
             }
-            if (str == "applovin3")
+            if (AdType == "applovin3")
             {
                 return Applpvin_Ads.Instance.IsRewardLoaded3;
             }
-            if (str == "vungle")
+            if (AdType == "vungle")
             {
                 return Vungle_Ads.Instance.isRewardLoaded;
             }
-            if (str == "unity")
+            if (AdType == "unity")
             {
                 return this.unity_Ad.isLoaded;
             }
-            if (str == "ironsource")
+            if (AdType == "ironsource")
             {
                 return IronSource_Reward.Instance.isLoaded;
             }
@@ -296,50 +281,49 @@ public class RewardAd_Ctrl
 
     public void ShowAd(string AdType, string AdId)
     {
-        string str = AdType;
-        if (str != null)
+        if (AdType != null)
         {
-            if (str == "facebook_1")
+            if (AdType == "facebook_1")
             {
                 Fb_Reward1.Instance.ShowAd();
             }
-            else if (str == "facebook_2")
+            else if (AdType == "facebook_2")
             {
                 Fb_Reward2.Instance.ShowAd();
             }
-            else if (str == "facebook_3")
+            else if (AdType == "facebook_3")
             {
                 Fb_Reward3.Instance.ShowAd();
             }
-            else if (str == "facebook_4")
+            else if (AdType == "facebook_4")
             {
                 Fb_Reward4.Instance.ShowAd();
             }
-            else if (str == "admob_1")
+            else if (AdType == "admob_1")
             {
                 this.admob_1Ad.ShowAd();
             }
-            else if (str == "applovin1")
+            else if (AdType == "applovin1")
             {
                 Applpvin_Ads.Instance.ShowRewardAd(AdId);
             }
-            else if (str == "applovin2")
+            else if (AdType == "applovin2")
             {
                 Applpvin_Ads.Instance.ShowRewardAd(AdId);
             }
-            else if (str == "applovin3")
+            else if (AdType == "applovin3")
             {
                 Applpvin_Ads.Instance.ShowRewardAd(AdId);
             }
-            else if (str == "vungle")
+            else if (AdType == "vungle")
             {
                 Vungle_Ads.Instance.ShowAd(AdId);
             }
-            else if (str == "unity")
+            else if (AdType == "unity")
             {
                 this.unity_Ad.ShowAd(AdId);
             }
-            else if (str == "ironsource")
+            else if (AdType == "ironsource")
             {
                 IronSource_Reward.Instance.ShowAd();
             }
@@ -356,8 +340,7 @@ public class RewardAd_Ctrl
         for (int i = 0; i < this.adArr.Count; i++)
         {
             Debug.Log(this.adArr[i].Key + this.isLoaded(this.adArr[i].Key));
-            bool flag = this.isLoaded(this.adArr[i].Key);
-            if (flag)
+            if (this.isLoaded(this.adArr[i].Key))
             {
                 Debug.Log(this.adArr[i].Key + this.isLoaded(this.adArr[i].Key));
                 AdMgr.Instance.setLastShowAdTime();
@@ -376,8 +359,7 @@ public class RewardAd_Ctrl
             Debug.Log("Reward Ads:" + this.adArr[i].Key + " value:" + this.adArr[i].Value);
             this.LoadAd(this.adArr[i].Key, this.adArr[i].Value);
             yield return new WaitForSeconds(5f);
-            bool flag = this.isLoaded(this.adArr[i].Key);
-            if (flag)
+            if (this.isLoaded(this.adArr[i].Key))
             {
                 Debug.Log("Reward Ads yield break");
                 break;
@@ -389,13 +371,11 @@ public class RewardAd_Ctrl
 
     public bool IsRewardVideoAdLoaded()
     {
-        bool flag = this.adArr != null;
-        if (flag)
+        if (this.adArr != null)
         {
             for (int i = 0; i < this.adArr.Count; i++)
             {
-                bool flag2 = this.isLoaded(this.adArr[i].Key);
-                if (flag2)
+                if (this.isLoaded(this.adArr[i].Key))
                 {
                     return true;
                 }

@@ -35,9 +35,9 @@ public class admob_2
             admobInter.Destroy();
         }
         admobInter = new InterstitialAd(AdId);
-        admobInter.OnAdLoaded += InterstitialOnOnAdLoadedOne;
-        admobInter.OnAdClosed += InterstitialOnOnAdCloseOne;
-        admobInter.OnAdFailedToLoad += InterstitialOnOnAdFailedToLoadOne;
+        admobInter.OnAdLoaded += InterstitialOnAdLoadedOne;
+        admobInter.OnAdClosed += InterstitialOnAdCloseOne;
+        admobInter.OnAdFailedToLoad += InterstitialOnAdFailedToLoadOne;
         Debug.Log(DebugTag+"admob_2 one Load");
         AdRequest admobrequest = new AdRequest.Builder().Build();
         admobInter.LoadAd(admobrequest);
@@ -45,21 +45,21 @@ public class admob_2
         Debug.LogError("The admobInter is null");
 #endif
     }
-    void InterstitialOnOnAdFailedToLoadOne(object sender, AdFailedToLoadEventArgs adFailedToLoadEventArgs)
+    void InterstitialOnAdFailedToLoadOne(object sender, AdFailedToLoadEventArgs adFailedToLoadEventArgs)
     {
         isLoaded = false;
         isLoading = false;
         Debug.Log(DebugTag+"admob_2 ad failed : "+ adFailedToLoadEventArgs.Message);
     }
 
-    void InterstitialOnOnAdLoadedOne(object sender, EventArgs eventArgs)
+    void InterstitialOnAdLoadedOne(object sender, EventArgs eventArgs)
     {
         isLoaded = true;
         isLoading = false;
         Debug.Log(DebugTag+"admob_2 loaded success");
     }
 
-    void InterstitialOnOnAdCloseOne(object sender, EventArgs eventArgs)
+    void InterstitialOnAdCloseOne(object sender, EventArgs eventArgs)
     {
         isLoaded = false;
         isLoading = false;
