@@ -447,13 +447,13 @@ public class InterAd_Ctrl : MonoBehaviour
 			admob_3Ad.LoadAd(AdId);
 			break;
 		case "applovin1":
-			MonoSingleton<Applpvin_Ads>.Instance.LoadInterAd(AdId);
+			MonoSingleton<AppLovin_Ads>.Instance.LoadInterAd(AdId);
 			break;
 		case "applovin2":
-			MonoSingleton<Applpvin_Ads>.Instance.LoadInterAd(AdId);
+			MonoSingleton<AppLovin_Ads>.Instance.LoadInterAd(AdId);
 			break;
 		case "applovin3":
-			MonoSingleton<Applpvin_Ads>.Instance.LoadInterAd(AdId);
+			MonoSingleton<AppLovin_Ads>.Instance.LoadInterAd(AdId);
 			break;
 		case "vungle":
 			MonoSingleton<Vungle_Ads>.Instance.LoadAd(AdId);
@@ -511,19 +511,19 @@ public class InterAd_Ctrl : MonoBehaviour
 			}
 			return false;
 		case "applovin1":
-			if (MonoSingleton<Applpvin_Ads>.Instance.IsInterLoaded1)
+			if (MonoSingleton<AppLovin_Ads>.Instance.IsInterLoaded1)
 			{
 				return true;
 			}
 			return false;
 		case "applovin2":
-			if (MonoSingleton<Applpvin_Ads>.Instance.IsInterLoaded2)
+			if (MonoSingleton<AppLovin_Ads>.Instance.IsInterLoaded2)
 			{
 				return true;
 			}
 			return false;
 		case "applovin3":
-			if (MonoSingleton<Applpvin_Ads>.Instance.IsInterLoaded3)
+			if (MonoSingleton<AppLovin_Ads>.Instance.IsInterLoaded3)
 			{
 				return true;
 			}
@@ -597,13 +597,13 @@ public class InterAd_Ctrl : MonoBehaviour
 			admob_3Ad.ShowAd();
 			break;
 		case "applovin1":
-			MonoSingleton<Applpvin_Ads>.Instance.ShowInterAd(AdId);
+			MonoSingleton<AppLovin_Ads>.Instance.ShowInterAd(AdId);
 			break;
 		case "applovin2":
-			MonoSingleton<Applpvin_Ads>.Instance.ShowInterAd(AdId);
+			MonoSingleton<AppLovin_Ads>.Instance.ShowInterAd(AdId);
 			break;
 		case "applovin3":
-			MonoSingleton<Applpvin_Ads>.Instance.ShowInterAd(AdId);
+			MonoSingleton<AppLovin_Ads>.Instance.ShowInterAd(AdId);
 			break;
 		case "vungle":
 			MonoSingleton<Vungle_Ads>.Instance.ShowAd(AdId);

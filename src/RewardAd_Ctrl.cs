@@ -100,11 +100,11 @@ public class RewardAd_Ctrl
                 {
                     Debug.Log("RE_APPLOVIN1初始化");
                     this.Applovin_1Init = true;
-                    Applpvin_Ads.Instance.OnRewardedAd += AdMgr.Instance.OnRewardedAd;
-                    Applpvin_Ads.Instance.OnRewardAdStatusChange += AdMgr.Instance.OnRewardAdStatusChange;
-                    Applpvin_Ads.Instance.OnRewardPlayFailed += AdMgr.Instance.OnRewardPlayFailed;
-                    Applpvin_Ads.Instance.OnRewardAdClosed += AdMgr.Instance.OnRewardAdClosed;
-                    Applpvin_Ads.Instance.Init();
+                    AppLovin_Ads.Instance.OnRewardedAd += AdMgr.Instance.OnRewardedAd;
+                    AppLovin_Ads.Instance.OnRewardAdStatusChange += AdMgr.Instance.OnRewardAdStatusChange;
+                    AppLovin_Ads.Instance.OnRewardPlayFailed += AdMgr.Instance.OnRewardPlayFailed;
+                    AppLovin_Ads.Instance.OnRewardAdClosed += AdMgr.Instance.OnRewardAdClosed;
+                    AppLovin_Ads.Instance.Init();
                 }
             }
             else if (AdType == "applovin2")
@@ -113,11 +113,11 @@ public class RewardAd_Ctrl
                 {
                     Debug.Log("RE_APPLOVIN2初始化");
                     this.Applovin_1Init = true;
-                    Applpvin_Ads.Instance.OnRewardedAd += AdMgr.Instance.OnRewardedAd;
-                    Applpvin_Ads.Instance.OnRewardAdStatusChange += AdMgr.Instance.OnRewardAdStatusChange;
-                    Applpvin_Ads.Instance.OnRewardPlayFailed += AdMgr.Instance.OnRewardPlayFailed;
-                    Applpvin_Ads.Instance.OnRewardAdClosed += AdMgr.Instance.OnRewardAdClosed;
-                    Applpvin_Ads.Instance.Init();
+                    AppLovin_Ads.Instance.OnRewardedAd += AdMgr.Instance.OnRewardedAd;
+                    AppLovin_Ads.Instance.OnRewardAdStatusChange += AdMgr.Instance.OnRewardAdStatusChange;
+                    AppLovin_Ads.Instance.OnRewardPlayFailed += AdMgr.Instance.OnRewardPlayFailed;
+                    AppLovin_Ads.Instance.OnRewardAdClosed += AdMgr.Instance.OnRewardAdClosed;
+                    AppLovin_Ads.Instance.Init();
                 }
             }
             else if (AdType == "applovin3")
@@ -126,11 +126,11 @@ public class RewardAd_Ctrl
                 {
                     Debug.Log("RE_APPLOVIN3初始化");
                     this.Applovin_1Init = true;
-                    Applpvin_Ads.Instance.OnRewardedAd += AdMgr.Instance.OnRewardedAd;
-                    Applpvin_Ads.Instance.OnRewardAdStatusChange += AdMgr.Instance.OnRewardAdStatusChange;
-                    Applpvin_Ads.Instance.OnRewardPlayFailed += AdMgr.Instance.OnRewardPlayFailed;
-                    Applpvin_Ads.Instance.OnRewardAdClosed += AdMgr.Instance.OnRewardAdClosed;
-                    Applpvin_Ads.Instance.Init();
+                    AppLovin_Ads.Instance.OnRewardedAd += AdMgr.Instance.OnRewardedAd;
+                    AppLovin_Ads.Instance.OnRewardAdStatusChange += AdMgr.Instance.OnRewardAdStatusChange;
+                    AppLovin_Ads.Instance.OnRewardPlayFailed += AdMgr.Instance.OnRewardPlayFailed;
+                    AppLovin_Ads.Instance.OnRewardAdClosed += AdMgr.Instance.OnRewardAdClosed;
+                    AppLovin_Ads.Instance.Init();
                 }
             }
             else if (AdType == "vungle")
@@ -201,15 +201,15 @@ public class RewardAd_Ctrl
             }
             else if (AdType == "applovin1")
             {
-                Applpvin_Ads.Instance.LoadRewardAd(AdId);
+                AppLovin_Ads.Instance.LoadRewardAd(AdId);
             }
             else if (AdType == "applovin2")
             {
-                Applpvin_Ads.Instance.LoadRewardAd(AdId);
+                AppLovin_Ads.Instance.LoadRewardAd(AdId);
             }
             else if (AdType == "applovin3")
             {
-                Applpvin_Ads.Instance.LoadRewardAd(AdId);
+                AppLovin_Ads.Instance.LoadRewardAd(AdId);
             }
             else if (AdType == "vungle")
             {
@@ -253,15 +253,15 @@ public class RewardAd_Ctrl
             }
             if (AdType == "applovin1")
             {
-                return Applpvin_Ads.Instance.IsRewardLoaded1;
+                return AppLovin_Ads.Instance.IsRewardLoaded1;
             }
             if (AdType == "applovin2")
             {
-                return Applpvin_Ads.Instance.IsRewardLoaded2;
+                return AppLovin_Ads.Instance.IsRewardLoaded2;
             }
             if (AdType == "applovin3")
             {
-                return Applpvin_Ads.Instance.IsRewardLoaded3;
+                return AppLovin_Ads.Instance.IsRewardLoaded3;
             }
             if (AdType == "vungle")
             {
@@ -305,15 +305,15 @@ public class RewardAd_Ctrl
             }
             else if (AdType == "applovin1")
             {
-                Applpvin_Ads.Instance.ShowRewardAd(AdId);
+                AppLovin_Ads.Instance.ShowRewardAd(AdId);
             }
             else if (AdType == "applovin2")
             {
-                Applpvin_Ads.Instance.ShowRewardAd(AdId);
+                AppLovin_Ads.Instance.ShowRewardAd(AdId);
             }
             else if (AdType == "applovin3")
             {
-                Applpvin_Ads.Instance.ShowRewardAd(AdId);
+                AppLovin_Ads.Instance.ShowRewardAd(AdId);
             }
             else if (AdType == "vungle")
             {

@@ -202,9 +202,9 @@ public class AdTests
         // AppLovin starts from any of its zones, and a zone loaded while another is ready is marked.
         Start("applovin2=Z-2");
         Start("applovin1=Z-1", "applovin2=Z-2");
-        Applpvin_Ads.Instance.LoadRewardAd("Z-2");
+        AppLovin_Ads.Instance.LoadRewardAd("Z-2");
         Engine.Run(2.1f);
-        Assert.True(Applpvin_Ads.Instance.IsRewardLoaded2 && !Applpvin_Ads.Instance.IsRewardLoading2);
+        Assert.True(AppLovin_Ads.Instance.IsRewardLoaded2 && !AppLovin_Ads.Instance.IsRewardLoading2);
 
         // A failed Vungle interstitial load can be tried again.
         AdFill.NoFill.Add("vungle");

@@ -6,7 +6,7 @@ using DG.Tweening;
 /// Wraps the AppLovin SDK for three interstitial and three rewarded zones. Each zone keeps a
 /// Loading/Loaded flag pair, and SDK callbacks arrive as strings in onAppLovinEventReceived.
 /// </summary>
-public class Applpvin_Ads : MonoSingleton<Applpvin_Ads> {
+public class AppLovin_Ads : MonoSingleton<AppLovin_Ads> {
     
     private string DebugTag = "Applovin ";
     public event Action OnRewardedAd;    
