@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public static class ConfigManager
 {
-    public static Dictionary<int, LanguageItem> ClinetLanguageConfig;
+    public static Dictionary<int, LanguageItem> ClientLanguageConfig;
     public static Dictionary<int, List<ShopItem>> ShopTextConfig;
     public static LocalConfiguration CurUseConfig;
 
@@ -29,11 +29,11 @@ public static class ConfigManager
     /// </summary>
     public static void LoadLanguage()
     {
-        ClinetLanguageConfig = new Dictionary<int, LanguageItem>();
+        ClientLanguageConfig = new Dictionary<int, LanguageItem>();
         int column = UiSetting.LanguageKey() - 1;
         foreach (JSONNode item in LoadJson("Language").Childs)
         {
-            ClinetLanguageConfig[item["id"].AsInt] = new LanguageItem { describe = item["describe"][column] };
+            ClientLanguageConfig[item["id"].AsInt] = new LanguageItem { describe = item["describe"][column] };
         }
     }
 
@@ -91,7 +91,7 @@ public static class ConfigManager
         {
             LandData land = pair.Value.land;
             LandMoney money = CurUseConfig.LandCoinList[pair.Key].Landmoney;
-            List<string> bufs = land.Buflist.ConvertAll(b => "[" + string.Join(",", b.BufIndex, b.TotalTime, b.BufType, b.BufLv, b.HaveRunTime, b.BufUpClinet, b.AddTime) + "]");
+            List<string> bufs = land.Buflist.ConvertAll(b => "[" + string.Join(",", b.BufIndex, b.TotalTime, b.BufType, b.BufLv, b.HaveRunTime, b.BufUpClient, b.AddTime) + "]");
             lands.Add("{\"id\":" + pair.Key + ",\"Earn\":\"" + land.Earn + "\",\"UnlockingPrice\":" + land.UnlockingPrice
                 + ",\"Angelmod\":" + land.Angelmod + ",\"AngelcoinNub\":\"" + land.AngelcoinNub + "\",\"MainLv\":" + land.MainLv
                 + ",\"BuildCoin\":\"" + money.BuildCoin + "\",\"AllCoin\":\"" + money.AllCoin + "\",\"AngelCoin\":\"" + money.AngelCoin

@@ -37,7 +37,7 @@ public class DBuildManagerTwo : ItemBase
     /// </summary>
     private int useindex = 0;
     /// <summary>
-    /// Holds later PlayIdelAni calls back so that two walks never start within the same gap.
+    /// Holds later PlayIdleAni calls back so that two walks never start within the same gap.
     /// </summary>
     private bool isplaying = false;
 
@@ -124,7 +124,7 @@ public class DBuildManagerTwo : ItemBase
     /// <summary>
     /// 播放动画
     /// </summary>
-    public System.Collections.IEnumerator PlayIdelAni(int buildindex)
+    public System.Collections.IEnumerator PlayIdleAni(int buildindex)
     {
         // The first call waits 2 s before releasing the gate, while a queued call waits 3 s. Each
         // call takes the next mover, and mover 0 goes right, 1 left, 2 right, and so on. Once all
@@ -456,7 +456,7 @@ public class DBuildManagerTwo : ItemBase
     /// </summary>
     public void Init()
     {
-        // Clearing isplaying also lets later PlayIdelAni calls start at once. useindex goes back
+        // Clearing isplaying also lets later PlayIdleAni calls start at once. useindex goes back
         // to 0, so the next walk starts on the right with mover 0.
         isplaying = false;
         ParRightBuild.SetActive(false);

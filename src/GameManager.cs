@@ -65,7 +65,7 @@ public class GameManager : MonoBehaviour
             for (int n = 1; n <= scene.indexlist.Length; n++)
             {
                 scene.SetLockType(false, scene.indexlist[n - 1], false);
-                GameBuildIe.Self.StartCoroutine(scene.PlayIdelAni(n));
+                GameBuildIe.Self.StartCoroutine(scene.PlayIdleAni(n));
             }
         }
         // A frame later, so that the other objects' Start (AdMgr's, which the offline panel asks)
@@ -75,7 +75,7 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Base earnings x UnlockingPrice x each earning buff's BufUpClinet x the angel bonus
+    /// Base earnings x UnlockingPrice x each earning buff's BufUpClient x the angel bonus
     /// (angels x Angelmod / 100 + 100) / 100, shown on the HUD.
     /// </summary>
     public void UpdateAllBuildEarn()
@@ -86,7 +86,7 @@ public class GameManager : MonoBehaviour
         {
             if (buf.BufIndex == 1)
             {
-                earn = earn * buf.BufUpClinet;
+                earn = earn * buf.BufUpClient;
             }
         }
         AllBuildEarn = earn * ((new BigInt(land.AngelcoinNub) * land.Angelmod) / 100 + 100) / 100;

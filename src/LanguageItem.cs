@@ -1,5 +1,5 @@
 /// <summary>
-/// One text of Config/Language.json, looked up by id in ConfigManager.ClinetLanguageConfig.
+/// One text of Config/Language.json, looked up by id in ConfigManager.ClientLanguageConfig.
 /// </summary>
 public class LanguageItem
 {

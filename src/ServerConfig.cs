@@ -69,8 +69,8 @@ public class ServerConfig : MonoBehaviour {
     public static int NewUserNoAdDayTime {get; private set;}
     private static string NewUserNoAdDayTimeKey = "noadday";
     // 插屏广告的间隔时间
-    public static int InterAdsInteral {get; private set;}
-    private static string InterAdsInteralKey = "interadsinteral";
+    public static int InterAdsInterval {get; private set;}
+    private static string InterAdsIntervalKey = "interadsinteral";
     private static string InterAdsCountKey = "interadscount";
     public static int InterAdsCount {get; private set;}
     // 累计登录时间每个多少分钟奖励
@@ -115,7 +115,7 @@ public class ServerConfig : MonoBehaviour {
 
         NewUserNoAdTime = 20;
         NewUserNoAdDayTime = 300;
-        InterAdsInteral = 30;
+        InterAdsInterval = 30;
         InterAdsCount = 3;
         Gift_Time = 60;
 
@@ -250,14 +250,14 @@ public class ServerConfig : MonoBehaviour {
             // RequestAdsAgain keep the values set in Awake.
             NewUserNoAdTime = StringToInt(configArr[NewUserNoAdTimeKey], NewUserNoAdTime);
             NewUserNoAdDayTime = StringToInt(configArr[NewUserNoAdDayTimeKey], NewUserNoAdDayTime);
-            InterAdsInteral = StringToInt(configArr[InterAdsInteralKey], InterAdsInteral);
+            InterAdsInterval = StringToInt(configArr[InterAdsIntervalKey], InterAdsInterval);
             InterAdsCount = StringToInt(configArr[InterAdsCountKey], InterAdsCount);
             Gift_Time = StringToInt(configArr[Gift_TimeKey], Gift_Time);
             AdBreak_Switch = StringToInt(configArr[AdBreak_Key], AdBreak_Switch);
             AdBreak_Time= configArr[AdBreakTime_Key] != null ? configArr[AdBreakTime_Key].AsFloat : AdBreak_Time;
             upltv_switch_on = StringToInt(configArr[upltv_switch_on_Key], upltv_switch_on);
 
-            Debug.Log("InterAdsCount:" + InterAdsCount + " NewUserNoAdTime:" + NewUserNoAdTime + " NewUserNoAdDayTime:" + NewUserNoAdDayTime + " InterAdsInteral:" + InterAdsInteral + " Gift_Time:" + Gift_Time );
+            Debug.Log("InterAdsCount:" + InterAdsCount + " NewUserNoAdTime:" + NewUserNoAdTime + " NewUserNoAdDayTime:" + NewUserNoAdDayTime + " InterAdsInterval:" + InterAdsInterval + " Gift_Time:" + Gift_Time );
             GA_Ctrl.GA_GetServersDataSuccess();
         } catch (Exception e) {
             GA_Ctrl.GA_GetServersDataFailed();

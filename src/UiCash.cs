@@ -103,7 +103,7 @@ public class UiCash : ItemBase
 					}
 					else
 					{
-						UiAdvancedTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[1].describe, "Ok", "Ok");
+						UiAdvancedTip.Self.SetShow(ConfigManager.ClientLanguageConfig[1].describe, "Ok", "Ok");
 						GA_Ctrl.GA_EVENT("playmv", false);
 						GA_Ctrl.GA_EVENT("playmvroot", 2, false);
 					}
@@ -113,7 +113,7 @@ public class UiCash : ItemBase
 			{
 				// With no ad loaded the guard is released at once, since WaitSet is not started.
 				isplaymv = false;
-				UiTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[42].describe);
+				UiTip.Self.SetShow(ConfigManager.ClientLanguageConfig[42].describe);
 			}
 		}
 		else if (cashIndex == 2)
@@ -123,7 +123,7 @@ public class UiCash : ItemBase
 				// Counts refusals for lack of diamonds; on every third one (3, 6, 9...) closing
 				// the tip also opens the prize tip.
 				GameManager.Self.moneynub++;
-				UiAdvancedTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[2].describe, ConfigManager.ClinetLanguageConfig[4].describe, ConfigManager.ClinetLanguageConfig[3].describe, delegate
+				UiAdvancedTip.Self.SetShow(ConfigManager.ClientLanguageConfig[2].describe, ConfigManager.ClientLanguageConfig[4].describe, ConfigManager.ClientLanguageConfig[3].describe, delegate
 				{
 					if (GameManager.Self.moneynub / 3 > 0 && GameManager.Self.moneynub % 3 == 0)
 					{
@@ -149,7 +149,7 @@ public class UiCash : ItemBase
 			if (ConfigManager.CurUseConfig.Diamond < 10)
 			{
 				GameManager.Self.moneynub++;
-				UiAdvancedTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[2].describe, ConfigManager.ClinetLanguageConfig[4].describe, ConfigManager.ClinetLanguageConfig[3].describe, delegate
+				UiAdvancedTip.Self.SetShow(ConfigManager.ClientLanguageConfig[2].describe, ConfigManager.ClientLanguageConfig[4].describe, ConfigManager.ClientLanguageConfig[3].describe, delegate
 				{
 					if (GameManager.Self.moneynub / 3 > 0 && GameManager.Self.moneynub % 3 == 0)
 					{
@@ -227,7 +227,7 @@ public class UiCash : ItemBase
 		Lb_BtLb = transform.Find("Bt_Get/Label").GetComponent<UILabel>();
 		UIEventListener.Get(Bt_Close).onClick += ClickHide;
 		UIEventListener.Get(Bt_Buy).onClick += ClickBuy;
-		LbTip.text = ConfigManager.ClinetLanguageConfig[55].describe;
+		LbTip.text = ConfigManager.ClientLanguageConfig[55].describe;
 		// Base scale comes from the game-wide coefficients; Show and AniHide tween relative to
 		// these same values.
 		Father.transform.localScale = new Vector3(GameManager.Self.XBigCoefficient, GameManager.Self.YBigCoefficient, GameManager.Self.ZBigCoefficient);
@@ -260,9 +260,9 @@ public class UiCash : ItemBase
 
 	public void SetShow()
 	{
-		LbList[0].text = ConfigManager.ClinetLanguageConfig[81].describe;
-		LbList[1].text = ConfigManager.ClinetLanguageConfig[141].describe;
-		LbList[2].text = ConfigManager.ClinetLanguageConfig[134].describe;
+		LbList[0].text = ConfigManager.ClientLanguageConfig[81].describe;
+		LbList[1].text = ConfigManager.ClientLanguageConfig[141].describe;
+		LbList[2].text = ConfigManager.ClientLanguageConfig[134].describe;
 		LbMoney.text = ConfigManager.GetOfflineEarningsMath(10800).GetUnitText();
 		int cashIndex = 0;
 		if (PlayerPrefs.HasKey("CashIndex"))
@@ -271,21 +271,21 @@ public class UiCash : ItemBase
 		}
 		if (cashIndex == 0)
 		{
-			Lb_BtLb.text = ConfigManager.ClinetLanguageConfig[7].describe;
+			Lb_BtLb.text = ConfigManager.ClientLanguageConfig[7].describe;
 			LbCoin.gameObject.SetActive(value: true);
 			LbCoin.text = "0";
 		}
 		else if (cashIndex == 1)
 		{
 			LbCoin.gameObject.SetActive(value: false);
-			Lb_BtLb.text = ConfigManager.ClinetLanguageConfig[31].describe;
+			Lb_BtLb.text = ConfigManager.ClientLanguageConfig[31].describe;
 		}
 		else
 		{
 			// Stages 2 and above all show a cost of ten, matching the diamond check in ClickBuy.
 			LbCoin.gameObject.SetActive(value: true);
 			LbCoin.text = "10";
-			Lb_BtLb.text = ConfigManager.ClinetLanguageConfig[6].describe;
+			Lb_BtLb.text = ConfigManager.ClientLanguageConfig[6].describe;
 		}
 		// The icon sprite name is built from the current land index, so each land needs a matching
 		// sprite.

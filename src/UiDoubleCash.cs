@@ -103,11 +103,11 @@ public class UiDoubleCash : ItemBase
         bool ishave = false;
         // Labels are filled by index in the same order as they were added to LbList in the
         // constructor.
-        LbList[0].text = ConfigManager.ClinetLanguageConfig[78].describe;
-        LbList[1].text = ConfigManager.ClinetLanguageConfig[70].describe;
-        LbList[2].text = ConfigManager.ClinetLanguageConfig[137].describe;
-        LbList[3].text = ConfigManager.ClinetLanguageConfig[137].describe;
-        LbList[4].text = ConfigManager.ClinetLanguageConfig[138].describe;
+        LbList[0].text = ConfigManager.ClientLanguageConfig[78].describe;
+        LbList[1].text = ConfigManager.ClientLanguageConfig[70].describe;
+        LbList[2].text = ConfigManager.ClientLanguageConfig[137].describe;
+        LbList[3].text = ConfigManager.ClientLanguageConfig[137].describe;
+        LbList[4].text = ConfigManager.ClientLanguageConfig[138].describe;
         for (int i = 0; i < ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist.Count; i++)
         {
             if (ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufIndex == 1)
@@ -169,8 +169,8 @@ public class UiDoubleCash : ItemBase
             {
                 addcashnub = PlayerPrefs.GetInt("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex);
             }
-            LbAdd.text = string.Format(ConfigManager.ClinetLanguageConfig[71].describe, addcashnub);
-            LbTip.text = ConfigManager.ClinetLanguageConfig[70].describe;
+            LbAdd.text = string.Format(ConfigManager.ClientLanguageConfig[71].describe, addcashnub);
+            LbTip.text = ConfigManager.ClientLanguageConfig[70].describe;
         }
         IEnumerator WaitSet()
         {
@@ -230,14 +230,14 @@ public class UiDoubleCash : ItemBase
                     {
                         GA_Ctrl.GA_EVENT("playmvroot", 3, false);
                         GA_Ctrl.GA_EVENT("playmv", false);
-                        UiAdvancedTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[1].describe, "Ok", "Ok", null, null, true, string.Empty);
+                        UiAdvancedTip.Self.SetShow(ConfigManager.ClientLanguageConfig[1].describe, "Ok", "Ok", null, null, true, string.Empty);
                     }
                 });
             }
 
             else
             {
-                UiTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[42].describe);
+                UiTip.Self.SetShow(ConfigManager.ClientLanguageConfig[42].describe);
                 // With no ad loaded, the lock is released at once so the player can try again.
                 isplaymv = false;
             }
@@ -349,7 +349,7 @@ public class UiDoubleCash : ItemBase
             if (ConfigManager.CurUseConfig.Diamond < costnub)
             {
                 GameManager.Self.moneynub++;
-                UiAdvancedTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[2].describe, ConfigManager.ClinetLanguageConfig[4].describe, ConfigManager.ClinetLanguageConfig[3].describe, () =>
+                UiAdvancedTip.Self.SetShow(ConfigManager.ClientLanguageConfig[2].describe, ConfigManager.ClientLanguageConfig[4].describe, ConfigManager.ClientLanguageConfig[3].describe, () =>
                 {
                     // Every third time the player lacks gems, a prize tip is shown when the dialog
                     // closes.
@@ -371,7 +371,7 @@ public class UiDoubleCash : ItemBase
             {
                 if (ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufIndex == 1)
                 {
-                    tmpearnup = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClinet;
+                    tmpearnup = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClient;
                     break;
                 }
             }
@@ -395,17 +395,17 @@ public class UiDoubleCash : ItemBase
                     if (ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufIndex == 1)
                     {
                         ishave = true;
-                        ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClinet=
-                            ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClinet+ 1;
+                        ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClient=
+                            ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClient+ 1;
                         // The new multiplier is saved per land index so that a later boost on this
                         // land starts from it instead of the default of 2.
-                        PlayerPrefs.SetInt("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex, ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClinet);
-                        LbMainAddNub.text = string.Format(ConfigManager.ClinetLanguageConfig[50].describe, ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClinet);
-                        LbAddCurNub.text = string.Format(ConfigManager.ClinetLanguageConfig[51].describe, ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClinet);
+                        PlayerPrefs.SetInt("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex, ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClient);
+                        LbMainAddNub.text = string.Format(ConfigManager.ClientLanguageConfig[50].describe, ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClient);
+                        LbAddCurNub.text = string.Format(ConfigManager.ClientLanguageConfig[51].describe, ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClient);
 
-                        UiRolePanel.Self.LbAdvBtNubLb1.text = "x" + ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClinet;
-                        UiRolePanel.Self.LbAdvBtNubLb2.text = "x" + ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClinet;
-                        TbLbAddNub.text = "X" + ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClinet.ToString();
+                        UiRolePanel.Self.LbAdvBtNubLb1.text = "x" + ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClient;
+                        UiRolePanel.Self.LbAdvBtNubLb2.text = "x" + ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClient;
+                        TbLbAddNub.text = "X" + ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClient.ToString();
                         break;
                     }
                 }
@@ -420,8 +420,8 @@ public class UiDoubleCash : ItemBase
                         savedaddcashnub = PlayerPrefs.GetInt("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex);
                     }
                     ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist.Add(new BufItem(1, 4320000, 3, 1, 0, savedaddcashnub, 2880000));
-                    LbMainAddNub.text = string.Format(ConfigManager.ClinetLanguageConfig[50].describe, savedaddcashnub);
-                    LbAddCurNub.text = string.Format(ConfigManager.ClinetLanguageConfig[51].describe, savedaddcashnub);
+                    LbMainAddNub.text = string.Format(ConfigManager.ClientLanguageConfig[50].describe, savedaddcashnub);
+                    LbAddCurNub.text = string.Format(ConfigManager.ClientLanguageConfig[51].describe, savedaddcashnub);
                     UiRolePanel.Self.LbAdvBtNubLb1.text = "x" + savedaddcashnub;
                     UiRolePanel.Self.LbAdvBtNubLb2.text = "x" + savedaddcashnub;
                     TbLbAddNub.text ="X"+savedaddcashnub.ToString();
@@ -432,7 +432,7 @@ public class UiDoubleCash : ItemBase
             }
             else
             {
-                UiTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[49].describe);
+                UiTip.Self.SetShow(ConfigManager.ClientLanguageConfig[49].describe);
             }
         }
         public override void Show()
@@ -456,11 +456,11 @@ public class UiDoubleCash : ItemBase
                 if (ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufIndex == 1)
                 {
                     ishave = true;
-                    Debug.Log(ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClinet);
-                    costnub = (ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClinet - 1) * 100;
-                    TbLbAddNub.text = "X" + ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClinet.ToString();
-                    LbMainAddNub.text = string.Format(ConfigManager.ClinetLanguageConfig[50].describe, ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClinet);
-                    LbAddCurNub.text = string.Format(ConfigManager.ClinetLanguageConfig[51].describe, ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClinet);
+                    Debug.Log(ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClient);
+                    costnub = (ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClient - 1) * 100;
+                    TbLbAddNub.text = "X" + ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClient.ToString();
+                    LbMainAddNub.text = string.Format(ConfigManager.ClientLanguageConfig[50].describe, ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClient);
+                    LbAddCurNub.text = string.Format(ConfigManager.ClientLanguageConfig[51].describe, ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufUpClient);
                     break;
                 }
             }
@@ -476,8 +476,8 @@ public class UiDoubleCash : ItemBase
                 // With no active boost, the price comes from the stored multiplier, capped at 500 as
                 // in ClickMoneyAdd.
                 LbCostNub.text = System.Math.Min((addcashnub-1) * 100, 500).ToString();
-                LbMainAddNub.text = string.Format(ConfigManager.ClinetLanguageConfig[50].describe, addcashnub);
-                LbAddCurNub.text = string.Format(ConfigManager.ClinetLanguageConfig[51].describe,addcashnub);
+                LbMainAddNub.text = string.Format(ConfigManager.ClientLanguageConfig[50].describe, addcashnub);
+                LbAddCurNub.text = string.Format(ConfigManager.ClientLanguageConfig[51].describe,addcashnub);
                 TbLbAddNub.text = "X" + addcashnub.ToString();
             }
             else
@@ -551,7 +551,7 @@ public class UiDoubleCash : ItemBase
                     else
                     {
                         GA_Ctrl.GA_EVENT("playmv", false);
-                        UiAdvancedTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[1].describe, "Ok", "Ok", null, null, true, string.Empty);
+                        UiAdvancedTip.Self.SetShow(ConfigManager.ClientLanguageConfig[1].describe, "Ok", "Ok", null, null, true, string.Empty);
 
                     }
                 });
@@ -560,7 +560,7 @@ public class UiDoubleCash : ItemBase
             else
             {
                 isplaymv = false;
-                UiTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[42].describe);
+                UiTip.Self.SetShow(ConfigManager.ClientLanguageConfig[42].describe);
             }
 
         }

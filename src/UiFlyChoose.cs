@@ -111,7 +111,7 @@ public class UiFlyChoose : ItemBase
                 else
                 {
                     GA_Ctrl.GA_EVENT("playmvroot", 4, false);
-                    UiAdvancedTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[1].describe, "Ok", "Ok", null, null, true,string.Empty);
+                    UiAdvancedTip.Self.SetShow(ConfigManager.ClientLanguageConfig[1].describe, "Ok", "Ok", null, null, true,string.Empty);
                     GA_Ctrl.GA_EVENT("playmv", false);
                 }
             });
@@ -121,7 +121,7 @@ public class UiFlyChoose : ItemBase
             // With no ad loaded the flag is released at once so the player can try again after the
             // tip.
             isplaymv = false;
-            UiTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[42].describe);
+            UiTip.Self.SetShow(ConfigManager.ClientLanguageConfig[42].describe);
         }
     }
 
@@ -159,7 +159,7 @@ public class UiFlyChoose : ItemBase
     }
     public void SetShow(BigInt Money, int dim = 2, int type = 1)
     {
-        LbHead.text = ConfigManager.ClinetLanguageConfig[82].describe;
+        LbHead.text = ConfigManager.ClientLanguageConfig[82].describe;
         // curtype is reset to 0 first, so any type other than 1 falls into the diamond branch and
         // is stored as given; the base amounts are also cleared so a previous offer never carries
         // over.
@@ -170,21 +170,21 @@ public class UiFlyChoose : ItemBase
         {
             curtype = type;
             curcoin = Money;
-            MainTip.text = string.Format(ConfigManager.ClinetLanguageConfig[221].describe, Money.GetUnitText());
+            MainTip.text = string.Format(ConfigManager.ClientLanguageConfig[221].describe, Money.GetUnitText());
             LbMoney.text = Money.GetUnitText();
             // The label preview must match the multiplier applied in ClickTwo: coins are shown and
             // paid at five times, e.g. 200 becomes 1000.
             LbTwo.text = (Money * 5).GetUnitText();
             dimsplist[1].GetComponent<UISprite>().spriteName = "icon_mainland_" + ConfigManager.CurUseConfig.CurLandIndex;
             dimsplist[1].GetComponent<UISprite>().MakePixelPerfect();
-            Lb_Tip1.text = ConfigManager.ClinetLanguageConfig[57].describe;
+            Lb_Tip1.text = ConfigManager.ClientLanguageConfig[57].describe;
         }
         else
         {
             dimsplist[1].GetComponent<UISprite>().spriteName = "diamond0";
             dimsplist[1].GetComponent<UISprite>().MakePixelPerfect();
-            MainTip.text = string.Format(ConfigManager.ClinetLanguageConfig[221].describe, dim);
-            Lb_Tip1.text = ConfigManager.ClinetLanguageConfig[234].describe;
+            MainTip.text = string.Format(ConfigManager.ClientLanguageConfig[221].describe, dim);
+            Lb_Tip1.text = ConfigManager.ClientLanguageConfig[234].describe;
             curdim = dim;
             curtype = type;//钻石类型
             LbMoney.text = dim.ToString();

@@ -21,6 +21,6 @@ public class UiGuide : Singleton<UiGuide>
     public void SetShopGuide()
     {
         PlayerPrefs.SetInt("ShopMvGuide", 3);
-        UiShop.Self.DeletePayUiListPanell();
+        UiShop.Self.DeletePayUiListPanel();
     }
 }

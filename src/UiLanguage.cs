@@ -47,7 +47,7 @@ public class UiLanguage : UiPopup
     {
         for (int i = 0; i < 6; i++)
         {
-            LbList[i].text = ConfigManager.ClinetLanguageConfig[251 + i].describe;
+            LbList[i].text = ConfigManager.ClientLanguageConfig[251 + i].describe;
         }
         Show();
     }

@@ -76,7 +76,7 @@ public class UiOffline : ItemBase
         if (ConfigManager.CurUseConfig.Diamond < 10)
         {
             GameManager.Self.moneynub += 1;
-            UiAdvancedTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[2].describe, ConfigManager.ClinetLanguageConfig[4].describe, ConfigManager.ClinetLanguageConfig[3].describe, () =>
+            UiAdvancedTip.Self.SetShow(ConfigManager.ClientLanguageConfig[2].describe, ConfigManager.ClientLanguageConfig[4].describe, ConfigManager.ClientLanguageConfig[3].describe, () =>
                     {
 
                     }, () =>
@@ -137,7 +137,7 @@ public class UiOffline : ItemBase
                 else
                 {
                     //播放失败
-                    UiAdvancedTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[1].describe, "Ok", "Ok");
+                    UiAdvancedTip.Self.SetShow(ConfigManager.ClientLanguageConfig[1].describe, "Ok", "Ok");
 
                     GA_Ctrl.GA_EVENT("playmv", false);
                     GA_Ctrl.GA_EVENT("playmvroot", 5, false);
@@ -147,7 +147,7 @@ public class UiOffline : ItemBase
         else
         {
             isplaymv = false;
-            UiTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[42].describe);
+            UiTip.Self.SetShow(ConfigManager.ClientLanguageConfig[42].describe);
         }
     }
 
@@ -175,12 +175,12 @@ public class UiOffline : ItemBase
         GameIe.Self.StartCoroutine(WaitShowUi(Earn, lasttime));
         GameIe.Self.StartCoroutine(WaitLoadAdvMgr());
 
-        LbList[0].text = ConfigManager.ClinetLanguageConfig[196].describe;
-        LbList[1].text = ConfigManager.ClinetLanguageConfig[197].describe;
-        LbList[2].text = ConfigManager.ClinetLanguageConfig[198].describe;
-        LbList[3].text = ConfigManager.ClinetLanguageConfig[199].describe;
-        LbList[4].text = ConfigManager.ClinetLanguageConfig[200].describe;
-        LbList[5].text = ConfigManager.ClinetLanguageConfig[201].describe;
+        LbList[0].text = ConfigManager.ClientLanguageConfig[196].describe;
+        LbList[1].text = ConfigManager.ClientLanguageConfig[197].describe;
+        LbList[2].text = ConfigManager.ClientLanguageConfig[198].describe;
+        LbList[3].text = ConfigManager.ClientLanguageConfig[199].describe;
+        LbList[4].text = ConfigManager.ClientLanguageConfig[200].describe;
+        LbList[5].text = ConfigManager.ClientLanguageConfig[201].describe;
     }
     /// <summary>
     /// Polls every 0.1 s until a reward ad is loaded and then swaps the inactive button for the

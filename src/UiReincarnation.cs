@@ -72,7 +72,7 @@ public class UiReincarnation : ItemBase
     /// </summary>
     public void AniHide()
     {
-        if (GameIe.Self.costbadmvtime > ServerConfig.InterAdsInteral)
+        if (GameIe.Self.costbadmvtime > ServerConfig.InterAdsInterval)
         {
             GA_Ctrl.GA_EVENT("Interloadingtime", true);
             AdMgr.Instance.ShowInterAd();
@@ -153,16 +153,16 @@ public class UiReincarnation : ItemBase
         // Multiplier is coins × percent / 100 + 100; e.g. 50 coins at 10% gives X150.
         LbText[2].text = "X" + ((new BigInt(curangelcoin) * new BigInt(curmod)) / 100 + 100).GetUnitText();
         LbText[3].text = new BigInt(coinval).GetUnitText();
-        LbList[0].text = ConfigManager.ClinetLanguageConfig[76].describe;
-        LbList[1].text = ConfigManager.ClinetLanguageConfig[88].describe;
-        LbList[2].text = ConfigManager.ClinetLanguageConfig[89].describe;
-        LbList[3].text = ConfigManager.ClinetLanguageConfig[90].describe;
-        LbList[4].text = ConfigManager.ClinetLanguageConfig[91].describe;
-        LbList[5].text = ConfigManager.ClinetLanguageConfig[92].describe;
-        LbList[6].text = ConfigManager.ClinetLanguageConfig[93].describe;
-        LbList[7].text = ConfigManager.ClinetLanguageConfig[94].describe;
+        LbList[0].text = ConfigManager.ClientLanguageConfig[76].describe;
+        LbList[1].text = ConfigManager.ClientLanguageConfig[88].describe;
+        LbList[2].text = ConfigManager.ClientLanguageConfig[89].describe;
+        LbList[3].text = ConfigManager.ClientLanguageConfig[90].describe;
+        LbList[4].text = ConfigManager.ClientLanguageConfig[91].describe;
+        LbList[5].text = ConfigManager.ClientLanguageConfig[92].describe;
+        LbList[6].text = ConfigManager.ClientLanguageConfig[93].describe;
+        LbList[7].text = ConfigManager.ClientLanguageConfig[94].describe;
 
-        LbList[8].text = ConfigManager.ClinetLanguageConfig[120].describe;
+        LbList[8].text = ConfigManager.ClientLanguageConfig[120].describe;
 
 
     }

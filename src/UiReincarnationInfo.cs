@@ -73,7 +73,7 @@ public class UiReincarnationInfo : ItemBase
         if (ConfigManager.CurUseConfig.Diamond > 100)
         {
             GA_Ctrl.GA_EVENT("UiReincarnation", "Bt_Reincarnation", true);
-            UiAdvancedTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[29].describe, ConfigManager.ClinetLanguageConfig[32].describe, ConfigManager.ClinetLanguageConfig[31].describe, () =>
+            UiAdvancedTip.Self.SetShow(ConfigManager.ClientLanguageConfig[29].describe, ConfigManager.ClientLanguageConfig[32].describe, ConfigManager.ClientLanguageConfig[31].describe, () =>
              {
                  // The first option rebirths with diamonds and no video; the second plays a video
                  // and passes the extra flag only on success.
@@ -108,16 +108,16 @@ public class UiReincarnationInfo : ItemBase
                              GA_Ctrl.GA_EVENT("playmvroot", 6, false);
                              GA_Ctrl.GA_EVENT("playmv", false);
                              //播放失败
-                             UiAdvancedTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[1].describe, "Ok", "Ok");
+                             UiAdvancedTip.Self.SetShow(ConfigManager.ClientLanguageConfig[1].describe, "Ok", "Ok");
                          }
                      });
                  }
                  else
                  {
                      isplaymv = false;
-                     UiTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[42].describe);
+                     UiTip.Self.SetShow(ConfigManager.ClientLanguageConfig[42].describe);
                  }
-             }, false, ConfigManager.ClinetLanguageConfig[28].describe);
+             }, false, ConfigManager.ClientLanguageConfig[28].describe);
 
         }
         else
@@ -126,7 +126,7 @@ public class UiReincarnationInfo : ItemBase
             // Counts how often the player ran short; on every third miss, once the prompt's first
             // option is chosen, a prize popup is offered.
             GameManager.Self.moneynub += 1;
-            UiAdvancedTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[2].describe, ConfigManager.ClinetLanguageConfig[4].describe, ConfigManager.ClinetLanguageConfig[3].describe, () =>
+            UiAdvancedTip.Self.SetShow(ConfigManager.ClientLanguageConfig[2].describe, ConfigManager.ClientLanguageConfig[4].describe, ConfigManager.ClientLanguageConfig[3].describe, () =>
             {
                 Debug.Log(2222);
                 if (GameManager.Self.moneynub / 3 > 0 && GameManager.Self.moneynub % 3 == 0)
@@ -146,7 +146,7 @@ public class UiReincarnationInfo : ItemBase
     /// </summary>
     void ClickBuildChange(GameObject go)
     {
-        UiAdvancedTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[29].describe, ConfigManager.ClinetLanguageConfig[32].describe, ConfigManager.ClinetLanguageConfig[31].describe, () =>
+        UiAdvancedTip.Self.SetShow(ConfigManager.ClientLanguageConfig[29].describe, ConfigManager.ClientLanguageConfig[32].describe, ConfigManager.ClientLanguageConfig[31].describe, () =>
         {
             ConfigManager.ReincarnationCurLand(false);
             UiAdvancedTip.Self.Hide();
@@ -179,25 +179,25 @@ public class UiReincarnationInfo : ItemBase
                         GA_Ctrl.GA_EVENT("playmvroot", 6, false);
                         GA_Ctrl.GA_EVENT("playmv", false);
                         //播放失败
-                        UiAdvancedTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[1].describe, "Ok", "Ok");
+                        UiAdvancedTip.Self.SetShow(ConfigManager.ClientLanguageConfig[1].describe, "Ok", "Ok");
                     }
                 });
             }
             else
             {
                 isplaymv = false;
-                UiTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[42].describe);
+                UiTip.Self.SetShow(ConfigManager.ClientLanguageConfig[42].describe);
             }
         }, false);
     }
     public void SetShow()
     {
-        Lblist[0].text = ConfigManager.ClinetLanguageConfig[95].describe;
-        Lblist[1].text = ConfigManager.ClinetLanguageConfig[96].describe;
-        Lblist[2].text = ConfigManager.ClinetLanguageConfig[121].describe;
-        Lblist[3].text = ConfigManager.ClinetLanguageConfig[122].describe;
-        Lblist[4].text = ConfigManager.ClinetLanguageConfig[123].describe.Replace("-", "\n"); ;
-        Lblist[5].text = ConfigManager.ClinetLanguageConfig[124].describe;
+        Lblist[0].text = ConfigManager.ClientLanguageConfig[95].describe;
+        Lblist[1].text = ConfigManager.ClientLanguageConfig[96].describe;
+        Lblist[2].text = ConfigManager.ClientLanguageConfig[121].describe;
+        Lblist[3].text = ConfigManager.ClientLanguageConfig[122].describe;
+        Lblist[4].text = ConfigManager.ClientLanguageConfig[123].describe.Replace("-", "\n"); ;
+        Lblist[5].text = ConfigManager.ClientLanguageConfig[124].describe;
         string coinval = ConfigManager.CurUseConfig.LandCoinList[ConfigManager.CurUseConfig.CurLandIndex].Landmoney.AngelCoin;
         string curangelcoin = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.AngelcoinNub;
         int curmod = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Angelmod;
@@ -209,7 +209,7 @@ public class UiReincarnationInfo : ItemBase
         // Integer division: one level for every full 500 main-building levels, so 1499 gives 1.
         curlv = ConfigManager.GetCurBuildMainLv() / 500;
         NubList[2].text = curlv.ToString();
-        NubList[3].text = ConfigManager.ClinetLanguageConfig[226].describe;
+        NubList[3].text = ConfigManager.ClientLanguageConfig[226].describe;
         // Show runs last so the panel appears with its texts already set.
         Show();
     }

@@ -92,7 +92,7 @@ public class UiSetting : ItemBase {
 		// differs from the defaults, so a restore that finds all three values equal to 1 can be
 		// tried again.
 		if (!PlayerPrefs.HasKey ("usereset")) {
-			UiAdvancedTip.Self.SetShow (ConfigManager.ClinetLanguageConfig [43].describe, ConfigManager.ClinetLanguageConfig [45].describe, ConfigManager.ClinetLanguageConfig [44].describe, null, delegate {
+			UiAdvancedTip.Self.SetShow (ConfigManager.ClientLanguageConfig [43].describe, ConfigManager.ClientLanguageConfig [45].describe, ConfigManager.ClientLanguageConfig [44].describe, null, delegate {
 				int priceone = HwSaveRestoreData.restoreData(1);
 				Debug.Log("data2:"+ priceone);
 				int pricetwo = HwSaveRestoreData.restoreData(2);
@@ -134,12 +134,12 @@ public class UiSetting : ItemBase {
 					// Earnings are recalculated after the prices change so displayed income
 					// reflects the restored values.
 					GameManager.Self.UpdateAllBuildEarn();
-					UiTip.Self.SetShow (ConfigManager.ClinetLanguageConfig [47].describe);
+					UiTip.Self.SetShow (ConfigManager.ClientLanguageConfig [47].describe);
 				}
 				else
 				{
 
-					UiTip.Self.SetShow (ConfigManager.ClinetLanguageConfig [48].describe);
+					UiTip.Self.SetShow (ConfigManager.ClientLanguageConfig [48].describe);
 				}
 			}, false);
 			// Hides the panel right after opening the confirm dialog; the callback runs later,
@@ -148,7 +148,7 @@ public class UiSetting : ItemBase {
 		} 
 		else {
 
-			UiTip.Self.SetShow (ConfigManager.ClinetLanguageConfig [46].describe);
+			UiTip.Self.SetShow (ConfigManager.ClientLanguageConfig [46].describe);
 		}
 	}
 
@@ -186,32 +186,32 @@ public class UiSetting : ItemBase {
 		// Language codes 1-6 map to text entries 251-256. A stored code outside that range leaves
 		// the label unchanged.
 		if (curlanguage == 1) {
-			LbList [6].text = ConfigManager.ClinetLanguageConfig [251].describe;
+			LbList [6].text = ConfigManager.ClientLanguageConfig [251].describe;
 		} 
 		else if (curlanguage == 2) {
-			LbList [6].text = ConfigManager.ClinetLanguageConfig [252].describe;
+			LbList [6].text = ConfigManager.ClientLanguageConfig [252].describe;
 		} 
 		else if (curlanguage == 3) {
-			LbList [6].text = ConfigManager.ClinetLanguageConfig [253].describe;
+			LbList [6].text = ConfigManager.ClientLanguageConfig [253].describe;
 		} 
 		else if (curlanguage == 4) {
 
-			LbList [6].text = ConfigManager.ClinetLanguageConfig [254].describe;
+			LbList [6].text = ConfigManager.ClientLanguageConfig [254].describe;
 		} 
 		else if (curlanguage == 5) {
 
-			LbList [6].text = ConfigManager.ClinetLanguageConfig [255].describe;
+			LbList [6].text = ConfigManager.ClientLanguageConfig [255].describe;
 		} 
 		else if (curlanguage == 6) {
 
-			LbList [6].text = ConfigManager.ClinetLanguageConfig [256].describe;
+			LbList [6].text = ConfigManager.ClientLanguageConfig [256].describe;
 		}
-		LbList [0].text = ConfigManager.ClinetLanguageConfig [84].describe;
-		LbList [1].text = ConfigManager.ClinetLanguageConfig [102].describe;
-		LbList [2].text = ConfigManager.ClinetLanguageConfig [103].describe;
-		LbList [3].text = ConfigManager.ClinetLanguageConfig [101].describe;
-		LbList [4].text = ConfigManager.ClinetLanguageConfig [104].describe;
-		LbList [5].text = ConfigManager.ClinetLanguageConfig [184].describe;
+		LbList [0].text = ConfigManager.ClientLanguageConfig [84].describe;
+		LbList [1].text = ConfigManager.ClientLanguageConfig [102].describe;
+		LbList [2].text = ConfigManager.ClientLanguageConfig [103].describe;
+		LbList [3].text = ConfigManager.ClientLanguageConfig [101].describe;
+		LbList [4].text = ConfigManager.ClientLanguageConfig [104].describe;
+		LbList [5].text = ConfigManager.ClientLanguageConfig [184].describe;
 
 		// Stored 0 or a missing key both mean "on". Any other value shows the off button.
 		if (PlayerPrefs.HasKey ("SoundSwitch")) {

@@ -144,7 +144,7 @@ public class UiShop : ItemBase
     /// This removes the panel that SetPayUiListPanel added, so the first row draws with the shared
     /// panel again.
     /// </summary>
-    public void DeletePayUiListPanell()
+    public void DeletePayUiListPanel()
     {
         if (PayUiList[0].Father.GetComponent<UIPanel>() != null)
         {
@@ -165,7 +165,7 @@ public class UiShop : ItemBase
     {
         // An interstitial ad is shown on close only after costbadmvtime goes past the configured
         // interval; the counter is then reset to 0.
-        if (GameIe.Self.costbadmvtime > ServerConfig.InterAdsInteral)
+        if (GameIe.Self.costbadmvtime > ServerConfig.InterAdsInterval)
         {
            
             GA_Ctrl.GA_EVENT("Interloadingtime", true);
@@ -307,18 +307,18 @@ public class UiShop : ItemBase
         SetItem(type);
         upitem.SetShow();
 
-        LbList[0].text = ConfigManager.ClinetLanguageConfig[77].describe;
-        LbList[1].text = ConfigManager.ClinetLanguageConfig[129].describe;
-        LbList[2].text = ConfigManager.ClinetLanguageConfig[97].describe;
-        LbList[3].text = ConfigManager.ClinetLanguageConfig[98].describe;
-        LbList[4].text = ConfigManager.ClinetLanguageConfig[99].describe;
-        LbList[5].text = ConfigManager.ClinetLanguageConfig[126].describe.Replace("-","\n");
-        LbList[6].text = ConfigManager.ClinetLanguageConfig[127].describe.Replace("-", "\n");
-        LbList[7].text = ConfigManager.ClinetLanguageConfig[126].describe.Replace("-", "\n");
-        LbList[8].text = ConfigManager.ClinetLanguageConfig[128].describe;
-        LbList[9].text = ConfigManager.ClinetLanguageConfig[130].describe;
-        LbList[10].text = ConfigManager.ClinetLanguageConfig[125].describe;
-        LbList[11].text = ConfigManager.ClinetLanguageConfig[125].describe;
+        LbList[0].text = ConfigManager.ClientLanguageConfig[77].describe;
+        LbList[1].text = ConfigManager.ClientLanguageConfig[129].describe;
+        LbList[2].text = ConfigManager.ClientLanguageConfig[97].describe;
+        LbList[3].text = ConfigManager.ClientLanguageConfig[98].describe;
+        LbList[4].text = ConfigManager.ClientLanguageConfig[99].describe;
+        LbList[5].text = ConfigManager.ClientLanguageConfig[126].describe.Replace("-","\n");
+        LbList[6].text = ConfigManager.ClientLanguageConfig[127].describe.Replace("-", "\n");
+        LbList[7].text = ConfigManager.ClientLanguageConfig[126].describe.Replace("-", "\n");
+        LbList[8].text = ConfigManager.ClientLanguageConfig[128].describe;
+        LbList[9].text = ConfigManager.ClientLanguageConfig[130].describe;
+        LbList[10].text = ConfigManager.ClientLanguageConfig[125].describe;
+        LbList[11].text = ConfigManager.ClientLanguageConfig[125].describe;
 
         // The scroll view is turned off and on again across frames so NGUI redraws the rebuilt
         // list.
@@ -390,7 +390,7 @@ public class UiShop : ItemBase
                     GA_Ctrl.GA_EVENT("UiShop", Curconfig.productId.Replace(".", string.Empty), false);
                     GameManager.Self.moneynub++;
 
-                    UiAdvancedTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[2].describe, ConfigManager.ClinetLanguageConfig[4].describe, ConfigManager.ClinetLanguageConfig[3].describe, () =>
+                    UiAdvancedTip.Self.SetShow(ConfigManager.ClientLanguageConfig[2].describe, ConfigManager.ClientLanguageConfig[4].describe, ConfigManager.ClientLanguageConfig[3].describe, () =>
                     {
                     }, delegate
                     {
@@ -457,13 +457,13 @@ public class UiShop : ItemBase
 
                         UiCoinParAni.Self.SetShow(Father.transform.position, UiRolePanel.Self.moveroot[3].position, new BigInt(Curconfig.costnumber), 2);
                         ConfigManager.UpdateDiamond(Curconfig.costnumber, true);
-                        string tip = string.Format(ConfigManager.ClinetLanguageConfig[33].describe, Curconfig.costnumber);
+                        string tip = string.Format(ConfigManager.ClientLanguageConfig[33].describe, Curconfig.costnumber);
                         UiTip.Self.SetShow(tip);
                     }
                     else
                     {
                         GA_Ctrl.GA_EVENT("UiShop", Curconfig.productId.Replace(".", string.Empty), false);
-                        UiAdvancedTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[10].describe, "Ok", "Ok", null, null, true, string.Empty);
+                        UiAdvancedTip.Self.SetShow(ConfigManager.ClientLanguageConfig[10].describe, "Ok", "Ok", null, null, true, string.Empty);
                     }
                 });
             }
@@ -478,7 +478,7 @@ public class UiShop : ItemBase
             {
                 if (config.number == "0")
                 {
-                    LbMoney.text = ConfigManager.ClinetLanguageConfig[202].describe; //"Free"
+                    LbMoney.text = ConfigManager.ClientLanguageConfig[202].describe; //"Free"
                     MoneyIcon.spriteName = "icon_diamond";
                 }
                 else
@@ -555,11 +555,11 @@ public class UiShop : ItemBase
             if (curtype == 1)
             {
                 // Both variants buy the same product id; they differ only in the reward.
-                productId = ConfigManager.ClinetLanguageConfig[40].describe;
+                productId = ConfigManager.ClientLanguageConfig[40].describe;
             }
             else
             {
-                productId = ConfigManager.ClinetLanguageConfig[40].describe;
+                productId = ConfigManager.ClientLanguageConfig[40].describe;
             }
             GA_Ctrl.GA_EVENT("UiShop", "Shop", productId.Replace(".",string.Empty));
             IAPCtrl.BuyProduct(productId, (state) =>
@@ -592,7 +592,7 @@ public class UiShop : ItemBase
                 else
                 {
                     GA_Ctrl.GA_EVENT("UiShop", productId.Replace(".", string.Empty), false);
-                    UiAdvancedTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[10].describe, "Ok", "Ok", null, null, true, string.Empty);
+                    UiAdvancedTip.Self.SetShow(ConfigManager.ClientLanguageConfig[10].describe, "Ok", "Ok", null, null, true, string.Empty);
 
                 }
             });

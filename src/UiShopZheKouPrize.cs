@@ -57,7 +57,7 @@ public class UiShopZheKouPrize : ItemBase
     private void ClickBuy(GameObject go)
     {
         // The product id comes from language config entry 163.
-        string productId = ConfigManager.ClinetLanguageConfig[163].describe;
+        string productId = ConfigManager.ClientLanguageConfig[163].describe;
         IAPCtrl.BuyProduct(productId, (state) =>
         {
 
@@ -85,7 +85,7 @@ public class UiShopZheKouPrize : ItemBase
             else
             {
                 GA_Ctrl.GA_EVENT("UiRolePanel", "TimeBagBuy" + 3, false);
-                UiAdvancedTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[10].describe, "Ok", "Ok", null, null, true, string.Empty);
+                UiAdvancedTip.Self.SetShow(ConfigManager.ClientLanguageConfig[10].describe, "Ok", "Ok", null, null, true, string.Empty);
 
             }
         });
@@ -100,12 +100,12 @@ public class UiShopZheKouPrize : ItemBase
         GA_Ctrl.GA_EVENT("UiRolePanel", "Bt_bag" + 3, true);
         // The offline popup is hidden first so the two don't overlap.
         UiOffline.Self.Hide();
-        lbList[0].text = ConfigManager.ClinetLanguageConfig[158].describe;
-        lbList[1].text = ConfigManager.ClinetLanguageConfig[160].describe;
-        lbList[2].text = ConfigManager.ClinetLanguageConfig[159].describe;
-        lbList[3].text = ConfigManager.ClinetLanguageConfig[161].describe;
-        lbList[4].text = ConfigManager.ClinetLanguageConfig[162].describe;
-        lbList[5].text = ConfigManager.ClinetLanguageConfig[134].describe;
+        lbList[0].text = ConfigManager.ClientLanguageConfig[158].describe;
+        lbList[1].text = ConfigManager.ClientLanguageConfig[160].describe;
+        lbList[2].text = ConfigManager.ClientLanguageConfig[159].describe;
+        lbList[3].text = ConfigManager.ClientLanguageConfig[161].describe;
+        lbList[4].text = ConfigManager.ClientLanguageConfig[162].describe;
+        lbList[5].text = ConfigManager.ClientLanguageConfig[134].describe;
 
         Show();
 

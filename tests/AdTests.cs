@@ -71,7 +71,7 @@ public class AdTests
         {
             Assert.Empty(ServerConfig.RewardvideoArr);
             Assert.Equal((20, 300, 30, 3, 60, 1, 0.9f), (ServerConfig.NewUserNoAdTime, ServerConfig.NewUserNoAdDayTime,
-                ServerConfig.InterAdsInteral, ServerConfig.InterAdsCount, ServerConfig.Gift_Time, ServerConfig.AdBreak_Switch, ServerConfig.AdBreak_Time));
+                ServerConfig.InterAdsInterval, ServerConfig.InterAdsCount, ServerConfig.Gift_Time, ServerConfig.AdBreak_Switch, ServerConfig.AdBreak_Time));
             Assert.Equal(new[] { "facebook_1", "admob_1" }, ServerConfig.GetInterAdConfig().Select(p => p.Key));
             Assert.True(Scene.Logged("Reward Ads:facebook_1") && Scene.Logged("InterAds i:0 key:facebook_1") && Scene.Logged("Banners i:0 key:facebook_1"));
         }
@@ -89,7 +89,7 @@ public class AdTests
             Assert.Equal(new[] { P("vungle", "I-1"), P("facebook_2", "F-2") }, ServerConfig.GetInterAdConfig());
             Assert.Equal(new[] { P("admob_1", "B-1") }, ServerConfig.GetBannerAdConfig());
             Assert.Equal(new[] { "I-1", "R-1" }, ServerConfig.vungleIdArr);
-            Assert.Equal((7, 8, 9, 4, 5, 0, 0.5f, 0), (ServerConfig.NewUserNoAdTime, ServerConfig.NewUserNoAdDayTime, ServerConfig.InterAdsInteral,
+            Assert.Equal((7, 8, 9, 4, 5, 0, 0.5f, 0), (ServerConfig.NewUserNoAdTime, ServerConfig.NewUserNoAdDayTime, ServerConfig.InterAdsInterval,
                 ServerConfig.InterAdsCount, ServerConfig.Gift_Time, ServerConfig.AdBreak_Switch, ServerConfig.AdBreak_Time, ServerConfig.upltv_switch_on));
             Assert.True(Scene.Logged("Reward Ads:vungle value:R-1") && Scene.Logged("InterAds i:0 key:vungle value:I-1") && Scene.Logged("Banners i:0 key:admob_1 value:B-1"));
             // the gift bird, shown at start, comes back after the server's 5 minutes

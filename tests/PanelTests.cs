@@ -9,7 +9,7 @@ public class PanelTests
     static BigInt Coins => ConfigManager.CurUseConfig.LandCoinList[ConfigManager.CurUseConfig.CurLandIndex].Landmoney.BuildCoin;
     static LandData Land => ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land;
     static int Dia { get => ConfigManager.CurUseConfig.Diamond; set => ConfigManager.CurUseConfig.Diamond = value; }
-    static string T(int id) => ConfigManager.ClinetLanguageConfig[id].describe;
+    static string T(int id) => ConfigManager.ClientLanguageConfig[id].describe;
     static bool On(string p) => GameObject.Find("UiRoot").transform.Find(p)?.gameObject.activeInHierarchy == true;
     const string Bird = "UiRolePanel/RanAniRoot/SpAni";
 
@@ -128,7 +128,7 @@ public class PanelTests
         Assert.Equal(string.Format(T(71), 2), Scene.Text("UiDoubleCash/Root0/Label3"));
         Scene.Tap("UiDoubleCash/Root0/Button_green");
         BufItem b = Land.Buflist.Single(x => x.BufIndex == 1);
-        Assert.Equal(2, b.BufUpClinet);
+        Assert.Equal(2, b.BufUpClient);
         Assert.Equal(4320000, b.TotalTime);
         Assert.Equal((new BigInt(400), "400/s"), (GameManager.Self.AllBuildEarn, Scene.Text("UiRolePanel/Earn/Label")));
         Assert.False(On("UiDoubleCash/Root0"));
@@ -160,12 +160,12 @@ public class PanelTests
         Scene.Tap(buy);
         Assert.Equal(T(2), Scene.Text("UiAdvancedTip/LbText"));
         Assert.Equal(50, Dia);
-        Assert.Equal(2, b.BufUpClinet);
+        Assert.Equal(2, b.BufUpClient);
 
         Dia = 1000;
         Scene.Tap(buy);
         Assert.Equal(900, Dia);
-        Assert.Equal(3, b.BufUpClinet);
+        Assert.Equal(3, b.BufUpClient);
         Assert.Equal(3, PlayerPrefs.GetInt("addCashBufNub_2"));
         Assert.Equal("200", Scene.Text(buy + "/Label2"));
         Assert.Equal("X3", Scene.Text("UiDoubleCash/Root1/Label4"));
@@ -174,13 +174,13 @@ public class PanelTests
 
         // The price stops at 500.
         PlayerPrefs.SetInt("addCashBufNub_2", 7);
-        b.BufUpClinet = 7;
+        b.BufUpClient = 7;
         Scene.Tap(buy);
         Assert.Equal(400, Dia);
-        Assert.Equal(8, b.BufUpClinet);
+        Assert.Equal(8, b.BufUpClient);
         Assert.Equal("500", Scene.Text(buy + "/Label2"));
         // No raise past x100.
-        b.BufUpClinet = 100;
+        b.BufUpClient = 100;
         Dia = 1000;
         Scene.Tap(buy);
         Assert.Equal(1000, Dia);

@@ -8,7 +8,7 @@ public class ShopTests
     static LocalConfiguration C => ConfigManager.CurUseConfig;
     static LandData L => C.LandList[C.CurLandIndex].land;
     static LandMoney M => C.LandCoinList[C.CurLandIndex].Landmoney;
-    static string T(int id) => ConfigManager.ClinetLanguageConfig[id].describe;
+    static string T(int id) => ConfigManager.ClientLanguageConfig[id].describe;
     static void Click(GameObject go) => UIEventListener.Get(go).onClick(go);
     static string Coins => M.BuildCoin.ToString();
     static string Plus(string a, long b) => (new BigInt(a) + new BigInt(b)).ToString();
@@ -384,7 +384,7 @@ public class ShopTests
         Assert.Equal(0.3f, clip.Cast<AnimationState>().Single().speed);
 
         // an eleventh walk, with all ten movers out, starts none
-        GameBuildIe.Self.StartCoroutine(d.PlayIdelAni(1));
+        GameBuildIe.Self.StartCoroutine(d.PlayIdleAni(1));
         Engine.Run(32);
         Assert.False(Scene.Logged("Exception"));
 
