@@ -261,7 +261,7 @@ public class DBuildManagerTwo : ItemBase
     }
 
     /// <summary>
-    /// Idels the people left.
+    /// Idles the people left.
     /// </summary>
     /// <returns>The people left.</returns>
     /// <param name="index">Index.</param>
